@@ -1,0 +1,13 @@
+namespace Telterex.Framework.FirePlace
+{
+	/// <summary>
+	/// Load state of an asset, reported through IFireAsset.StatusChanged.
+	/// </summary>
+	public enum AssetStatus
+	{
+		Pending,
+		Ok,
+		Disposed,
+		Error
+	}
+}

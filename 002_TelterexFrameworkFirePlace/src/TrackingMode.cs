@@ -1,0 +1,13 @@
+namespace Telterex.Framework.FirePlace
+{
+	/// <summary>
+	/// Selects which playback input drives an asset, as set through SetTrackingMode.
+	/// </summary>
+	public enum TrackingMode
+	{
+		Default,
+		EventCode,
+		AnimationGraph,
+		StateMachine
+	}
+}

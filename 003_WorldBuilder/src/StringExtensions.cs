@@ -1,0 +1,18 @@
+using System;
+using System.IO;
+
+namespace WorldBuilder
+{
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// Compares case-insensitively, so ".civ5map" matches ".Civ5Map". The extension passed must
+        /// include the leading dot.
+        /// </summary>
+        public static bool UsesPathExtension(this String path, String extension)
+        {
+            String pathExtension = Path.GetExtension(path);
+            return pathExtension.Equals(extension, StringComparison.InvariantCultureIgnoreCase);
+        }
+    }
+}

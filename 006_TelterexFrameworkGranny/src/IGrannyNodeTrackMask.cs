@@ -1,0 +1,10 @@
+namespace Telterex.Framework.Granny
+{
+	public interface IGrannyNodeTrackMask
+	{
+		/// <summary>
+		/// Settable here; IGrannyTrackMaskProvider exposes the same name read-only.
+		/// </summary>
+		string TrackMaskName { get; set; }
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+
+using Telterex.Framework;
+using Telterex.Framework.Graph;
+
+namespace Telterex.Framework.Granny
+{
+    public partial class GrannyContainerCreator : IGrannyAnimGraphCreator
+    {
+        public GrannyContainerCreator()
+        { 
+        }
+        
+        
+        public virtual IGrannyAnimGraph CreateAnimGraph()
+        {
+            GrannyContainer     c = null;
+            c = new GrannyContainer();
+
+            IGrannyAnimGraph graph = c;
+            return graph;
+        }
+
+        public virtual IGrannyAnimGraph LoadAnimGraph(String file)
+        {   
+
+            IVirtualFile item = null;
+            IVirtualSpace vs = null;
+            
+            item = null;
+            FileStream fs = null;
+
+            vs = Context.Get<IVirtualSpace>();
+            // Without a registered virtual space nothing is loaded, not even from disk.
+            if (vs == null)
+                return null;
+
+            item = vs.FindItem(file);
+
+            if (item != null)
+                return LoadAnimGraph(item.Stream);
+
+            // The disk is used only when the virtual space has no such item; a missing file makes
+            // FileStream throw.
+            fs = new FileStream(file, FileMode.Open, FileAccess.Read);
+
+            return LoadAnimGraph(fs);
+        }
+    }
+}
