@@ -30,7 +30,7 @@ namespace Telterex.ModBuddy.Tasks
         }
 
         /// <summary>
-        /// True when ModBuddy.reg exists in the working directory and StubExePath is missing or not
+        /// True when ModBuddy.reg exists beside this assembly and StubExePath is missing or not
         /// exactly this folder's ModBuddy.exe; the comparison is case-sensitive.
         /// </summary>
         public bool ShouldExecute
@@ -40,7 +40,7 @@ namespace Telterex.ModBuddy.Tasks
                 bool result = false;
 
                 // Determine the path we need to write to the registry
-                if (File.Exists("ModBuddy.reg"))
+                if (File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\ModBuddy.reg"))
                 {
                     result = true;
 
