@@ -79,6 +79,7 @@ namespace Telterex.Framework.Granny
 			NubFactory.Add(new Maker<Telterex.Framework.Granny.State.Nubs.FFSMConditionRandomRoll>());
 			NubFactory.Add(new Maker<Telterex.Framework.Granny.State.Nubs.FFSMConditionEventRandomPathOption>());
 			NubFactory.Add(new Maker<Telterex.Framework.Granny.State.Nubs.FFSMConditionECComplete>());
+			NubFactory.Add(new Maker<Telterex.Framework.Granny.State.Nubs.FFSMConditionAnyComplete>());
 		}
 
 		bool Is64Bit

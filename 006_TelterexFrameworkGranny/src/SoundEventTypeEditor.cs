@@ -8,7 +8,7 @@ namespace Telterex.Framework.Granny {
     /// Modal property editor that picks a sound event name from a dialog.
     /// </summary>
     public class SoundEventTypeEditor : UITypeEditor {
-        private SoundEventTypeEditor() {
+        public SoundEventTypeEditor() {
 
         }
 

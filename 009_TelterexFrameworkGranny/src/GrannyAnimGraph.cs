@@ -427,7 +427,7 @@ namespace Telterex.Framework.Granny
         }
     }
 
-    class GrannyContainerNode : IGrannyAnimGraphNode, IGrannyNodeSequence, IGrannyNodeAnimation, IGrannyNodeTrackMask,
+    partial class GrannyContainerNode : IGrannyAnimGraphNode, IGrannyNodeSequence, IGrannyNodeAnimation, IGrannyNodeTrackMask,
       IGrannyNodeScalarCallback, IGrannyNodeSelection, IGrannyNodeScalarSwitch
     {
         //------------------------------------------------------------------
@@ -508,6 +508,7 @@ namespace Telterex.Framework.Granny
             {
                 return this.GetValue<string>("CallbackStringHint");
             }
+            set { this.SetValue<string>("CallbackStringHint", value); }
         }
 
         public virtual unsafe int EventCode

@@ -1,5 +1,4 @@
 using System;
-using Telterex.Framework.Core;
 
 namespace Telterex.Framework.Granny.State
 {

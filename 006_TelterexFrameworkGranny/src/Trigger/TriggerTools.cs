@@ -1,4 +1,3 @@
-using Telterex.Framework.Core;
 
 namespace Telterex.Framework.Granny.Trigger
 {

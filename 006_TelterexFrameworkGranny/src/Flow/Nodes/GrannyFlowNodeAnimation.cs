@@ -1,5 +1,4 @@
 using Telterex.Framework.Graph;
-using Telterex.Framework.Granny.Flow.Graphics;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;

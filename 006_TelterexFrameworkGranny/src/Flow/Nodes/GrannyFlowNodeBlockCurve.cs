@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using Telterex.Framework.Graph;
-using Telterex.Framework.Graph.Graphics;
-using Telterex.Framework.Graph.Rendering;
 
 namespace Telterex.Framework.Granny.Flow.Nodes
 {

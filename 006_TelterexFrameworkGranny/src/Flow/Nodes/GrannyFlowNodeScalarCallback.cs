@@ -9,6 +9,7 @@ using System.Drawing.Design;
 
 namespace Telterex.Framework.Granny.Flow.Nodes
 {
+	using Resources = Telterex.Framework.Granny.Properties.Resources;
 	/// <summary>
 	/// Computes a scalar through an engine-defined function. The number and names of the input
 	/// sockets depend on Function, as reported by IGrannyCallbackInfo.
@@ -125,7 +126,7 @@ namespace Telterex.Framework.Granny.Flow.Nodes
 		{
 			// The order matters here. Function is set first, so the socket resize and the names
 			// match the loaded function.
-			IGrannyCallbackInfo service = base.Context.Get<IGrannyCallbackInfo>();
+			IGrannyCallbackInfo service = Context.Get<IGrannyCallbackInfo>();
 			this.Function = (GrannyCallbackFunction)node.GetValue<int>("CallbackBindHint");
 			this.Value = node.GetValue<float>("CallbackValue");
 			this.VariableName = ((IGrannyNodeScalarCallback)node).CallbackHint;
@@ -263,7 +264,7 @@ namespace Telterex.Framework.Granny.Flow.Nodes
 		/// </summary>
 		private void RenameInputs()
 		{
-			IGrannyCallbackInfo service = base.Context.Get<IGrannyCallbackInfo>();
+			IGrannyCallbackInfo service = Context.Get<IGrannyCallbackInfo>();
 			int count = base.InputSockets.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -290,7 +291,7 @@ namespace Telterex.Framework.Granny.Flow.Nodes
 		private void FixupInputCount()
 		{
 			int count = base.InputSockets.Count;
-			IGrannyCallbackInfo service = base.Context.Get<IGrannyCallbackInfo>();
+			IGrannyCallbackInfo service = Context.Get<IGrannyCallbackInfo>();
 			while (service.IsParameterRequired(this.Function, count++))
 			{
 				base.Add(service.GetParameterName(this.Function, base.InputSockets.Count), typeof(GrannySocketTypeScalar), FlowGraphSocketType.Input);

@@ -1,0 +1,7 @@
+namespace Telterex.Framework.Granny
+{
+	public interface IGrannyBone
+	{
+		string Name { get; }
+	}
+}
