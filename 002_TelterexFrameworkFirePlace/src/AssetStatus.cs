@@ -5,9 +5,10 @@ namespace Telterex.Framework.FirePlace
 	/// </summary>
 	public enum AssetStatus
 	{
+		None,
 		Pending,
-		Ok,
+		Complete,
 		Disposed,
-		Error
+		Failed
 	}
 }

@@ -5,9 +5,9 @@ namespace Telterex.Framework.FirePlace
 	/// </summary>
 	public enum TrackingMode
 	{
-		Default,
-		EventCode,
-		AnimationGraph,
-		StateMachine
+		Forward,
+		Animate,
+		Action,
+		TimeOnly
 	}
 }

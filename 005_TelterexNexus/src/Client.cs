@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Telterex.Framework;
-using Telterex.ModManager;
 
 namespace Telterex.Nexus
 {
@@ -64,9 +63,8 @@ namespace Telterex.Nexus
             message.Write(ID);
             message.Write(ModeType.Name);
 
-            // GetBuffer returns the stream's whole internal array, which can be longer than the
-            // bytes written.
-            Framework.Connection.SendMessage(messageBuffer.GetBuffer());
+            // ToArray copies only the bytes written; the stream's internal array can be longer.
+            Framework.Connection.SendMessage(messageBuffer.ToArray());
 
             Valid = true;
         }
@@ -104,17 +102,17 @@ namespace Telterex.Nexus
             message.Write((ushort)NexusFramework.EBuiltInMessageType.DestroyClient);
             message.Write(ID);
 
-            Framework.Connection.SendMessage(messageBuffer.GetBuffer());
+            Framework.Connection.SendMessage(messageBuffer.ToArray());
 
             Valid = false;
         }
 
-        private void RegisterMessage(object o, string sMethod)
+        private void RegisterMessage(object o, string sMethod, MethodInfo method)
         {
             try
             {
                 IncomingMessageDescriptor descriptor = new IncomingMessageDescriptor();
-                descriptor.Init(o, sMethod);
+                descriptor.Init(o, sMethod, method);
 
                 // Update the name collision map
                 Type type = o.GetType();
@@ -190,9 +188,8 @@ namespace Telterex.Nexus
                     NexusMessageAttribute att = (NexusMessageAttribute)customAtts[0];
 
                     // An empty attribute name falls back to the method name.
-                    // IncomingMessageDescriptor.Init looks the method up by this name, so a custom
-                    // name must also be a method on the object.
-                    RegisterMessage(o, string.IsNullOrEmpty(att.MessageName) ? method.Name : att.MessageName);
+                    // The message is registered under this name and bound to the marked method.
+                    RegisterMessage(o, string.IsNullOrEmpty(att.MessageName) ? method.Name : att.MessageName, method);
                 }
             }
         }
@@ -376,7 +373,7 @@ namespace Telterex.Nexus
                     throw new Exception("Message type \"" + sMessageName + "\" was not found.");
                 }
 
-                Framework.Connection.SendMessage(messageBuffer.GetBuffer());
+                Framework.Connection.SendMessage(messageBuffer.ToArray());
             }
             catch (System.Exception ex)
             {
@@ -408,7 +405,7 @@ namespace Telterex.Nexus
                     throw new Exception("Message type \"" + sMessageName + "\" was not found.");
                 }
 
-                Framework.Connection.SendMessage(messageBuffer.GetBuffer());
+                Framework.Connection.SendMessage(messageBuffer.ToArray());
             }
             catch (System.Exception ex)
             {

@@ -124,6 +124,7 @@ namespace Telterex.Nexus
         public Game()
         {
             m_Process.Exited += new EventHandler(GameExited);
+            m_Process.EnableRaisingEvents = true;
             m_Process.StartInfo.Arguments = "-Nexus";
             m_tmrStatusUpdate.Elapsed += new ElapsedEventHandler(m_tmrStatusUpdate_Elapsed);
             // Polls the process once a second while the game is running.

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using Telterex.Framework;
-using Telterex.ModManager;
 
 namespace Telterex.Nexus
 {
@@ -18,7 +17,7 @@ namespace Telterex.Nexus
         private Type[] m_ParameterTypes;
         private object[] m_Parameters;
 
-        public void Init(object o, string sMethod)
+        public void Init(object o, string sMethod, MethodInfo method)
         {
             if(o == null)
             {
@@ -28,8 +27,8 @@ namespace Telterex.Nexus
             m_Object = o;
 
             Type type = m_Object.GetType();
-            // Looked up by name only, so an overloaded method name makes GetMethod throw.
-            m_Method = type.GetMethod(sMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            // The marked method itself, so a custom message name or an overload binds correctly.
+            m_Method = method;
 
             if (m_Method == null)
             {

@@ -33,6 +33,13 @@ namespace Telterex.Nexus
     /// </summary>
     public class NexusFramework
     {
+        public enum EBuiltInMessageType : ushort
+        {
+            CreateClient = 0xFFFF,
+            DestroyClient = 0xFFFE,
+            CreateModeFailed = 0xFFFD
+        }
+
         private string m_sGameBuild;
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace Telterex.Nexus.Launcher
 
 		public string GetModuleSettingsRegkey( object module )
 		{
-			return Path.Combine( Resources.SettingsModulesRegPath, ReflectionHelper.GetDisplayName( module ) );
+			return Path.Combine( Properties.Resources.SettingsModulesRegPath, ReflectionHelper.GetDisplayName( module ) );
 		}
 
 		public Form MainForm
@@ -239,7 +239,7 @@ namespace Telterex.Nexus.Launcher
 				NexusSaveSettings( this, EventArgs.Empty );
 			}
 
-			RegistryObject.Save( Context.Get<NexusSettings>(), Resources.SettingsRegistryPath );
+			RegistryObject.Save( Context.Get<NexusSettings>(), Properties.Resources.SettingsRegistryPath );
 		}
 
 		/// <summary>
@@ -249,7 +249,7 @@ namespace Telterex.Nexus.Launcher
 		void LoadSettings()
 		{
 			NexusSettings settings = Context.Get<NexusSettings>();
-			RegistryObject.Load( settings, Resources.SettingsRegistryPath );
+			RegistryObject.Load( settings, Properties.Resources.SettingsRegistryPath );
 			settings.ApplySettings();
 
 			if ( NexusLoadSettings != null )

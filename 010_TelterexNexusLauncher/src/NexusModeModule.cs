@@ -87,6 +87,8 @@ namespace Telterex.Nexus.Launcher
 				// keep track of pending splash screens and show them.
 				INexusClientHandle handle = this.NexusFramework.AddClient( NexusModeType );
 				handle.ModeCreated += new NexusFramework.ModeCreatedHandler( OnModeCreated );
+				((INexusClient)handle).AddUtility( typeof( MessageBoxNexusUtility ) );
+				((INexusClient)handle).AddUtility( typeof( PerforceUtility ) );
 
 				m_uiSplashCount ++;
 

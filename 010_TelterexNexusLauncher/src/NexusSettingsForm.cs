@@ -57,12 +57,13 @@ namespace Telterex.Nexus.Launcher
         private void NexusSettingsForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             SaveFormBounds();
-            exceptionLogControl.Detach();
             if (e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
                 this.Hide();
             }
+            else
+                exceptionLogControl.Detach();
         }
 
         private void propertyGridEx_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)

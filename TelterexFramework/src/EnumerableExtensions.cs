@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Telterex.Framework
+{
+	public static class EnumerableExtensions
+	{
+		/// <summary>Runs action on each item, in order.</summary>
+		public static void ForEach<T>( this IEnumerable<T> items, Action<T> action )
+		{
+			foreach ( T item in items )
+				action( item );
+		}
+	}
+}

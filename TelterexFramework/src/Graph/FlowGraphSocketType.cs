@@ -1,0 +1,8 @@
+namespace Telterex.Framework.Graph
+{
+	public enum FlowGraphSocketType
+	{
+		Input,
+		Output
+	}
+}

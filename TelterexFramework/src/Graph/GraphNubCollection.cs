@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Telterex.Framework.Graph
+{
+	public class GraphNubCollection : List<IGraphNub>
+	{
+	}
+}

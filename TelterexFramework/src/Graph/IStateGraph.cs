@@ -1,0 +1,8 @@
+namespace Telterex.Framework.Graph
+{
+	public interface IStateGraph : IGraph
+	{
+		IGraphNode CreateNode();
+		IGraphNode DefaultState { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Telterex.Framework.Graph
+{
+	public interface IStateGraphNode : IGraphNode
+	{
+		IGraphSocket CreateSocket();
+	}
+}

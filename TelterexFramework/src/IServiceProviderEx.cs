@@ -1,0 +1,10 @@
+using System;
+
+namespace Telterex.Framework
+{
+	/// <summary>A service provider with a typed lookup.</summary>
+	public interface IServiceProviderEx : IServiceProvider
+	{
+		T GetService<T>();
+	}
+}

@@ -1,0 +1,9 @@
+namespace Telterex.Framework.Trigger
+{
+	public interface ITriggerSystem
+	{
+		TriggerCollection Triggers { get; }
+		TriggerTrackCollection Tracks { get; }
+		Factory<ITrigger> TriggerFactory { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Telterex.Framework
+{
+	public enum ValidationResultLevel
+	{
+		Info,
+		Warning,
+		Error
+	}
+}

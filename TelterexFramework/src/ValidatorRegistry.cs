@@ -1,0 +1,7 @@
+namespace Telterex.Framework
+{
+	public class ValidatorRegistry : IValidatorRegistry
+	{
+		public System.Collections.Generic.List<ValidatorProvider> Providers { get; } = new System.Collections.Generic.List<ValidatorProvider>();
+	}
+}

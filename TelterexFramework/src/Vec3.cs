@@ -1,0 +1,19 @@
+namespace Telterex.Framework
+{
+	public struct Vec3
+	{
+		public float X, Y, Z;
+
+		public Vec3( float x, float y, float z )
+		{
+			X = x;
+			Y = y;
+			Z = z;
+		}
+
+		public override string ToString()
+		{
+			return string.Format( "({0}, {1}, {2})", X, Y, Z );
+		}
+	}
+}

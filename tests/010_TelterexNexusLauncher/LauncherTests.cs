@@ -1,0 +1,93 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Telterex.Framework;
+using Telterex.Nexus.Launcher;
+using Xunit;
+
+namespace Telterex.Tests.Launcher
+{
+	[CollectionDefinition( "Launcher", DisableParallelization = true )]
+	public class LauncherCollection { }
+
+	[Collection( "Launcher" )]
+	public class LauncherTests
+	{
+		internal static T Field<T>( object o, string name )
+		{
+			return (T)o.GetType().GetField( name, BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( o );
+		}
+
+		[Fact]
+		public void LoadShowsEnabledCategoriesAsTabsWithButtonsSortedByText()
+		{
+			using ( NexusLauncher launcher = new NexusLauncher() )
+			{
+				launcher.Show();
+				TabControl tabs = (TabControl)launcher.Controls[0];
+				Func<string, string[]> buttons = tab => tabs.TabPages.Cast<TabPage>().Single( p => p.Text == tab ).Controls[0].Controls.Cast<Control>().Select( c => c.Text ).ToArray();
+
+				Assert.Equal( new[] { "Asset Browser", "Exception Browser", "Script Browser" }, buttons( "Nexus" ) );
+				Assert.Equal( new[] { "Alpha", "Zeta" }, buttons( "Test Category" ) );
+				Assert.DoesNotContain( tabs.TabPages.Cast<TabPage>(), p => p.Text == "Disabled Category" );
+				launcher.Close();
+			}
+		}
+
+		[Fact]
+		public void SettingsSavedOnCloseAreLoadedOnTheNextStart()
+		{
+			Rectangle bounds = new Rectangle( 50, 60, 450, 210 );
+			using ( NexusLauncher first = new NexusLauncher() )
+			{
+				first.Show();
+				first.Bounds = bounds;
+				first.Close();
+			}
+			using ( NexusLauncher second = new NexusLauncher() )
+			{
+				second.Show();
+				Assert.Equal( bounds, second.Bounds );
+				second.Close();
+			}
+		}
+
+		[Fact]
+		public void AnAssetNamedOnTheCommandLineOfASecondStartIsOpened()
+		{
+			using ( NexusLauncher launcher = new NexusLauncher() )
+			{
+				launcher.Show();
+				Context.Get<IAssetManager>().Factory.Add( new Maker<TestAssetEditor>() );
+
+				WindowMessager.Send( NativeMethods.FindWindow( IntPtr.Zero, "Nexus" ), "Nexus.exe \"/tmp/my assets/a.testasset\" ignored" );
+
+				Assert.Contains( "/tmp/my assets/a.testasset", TestAssetEditor.Opened );
+				launcher.Close();
+			}
+		}
+
+		[Fact]
+		public void TheSettingsFormErrorLogFollowsNewErrorsAfterItWasClosedAndOpenedAgain()
+		{
+			using ( NexusLauncher launcher = new NexusLauncher() )
+			{
+				launcher.Show();
+				NexusSettingsForm form = new NexusSettingsForm();
+				form.SelectedObject( launcher.Categories[0] );
+				form.Close();
+				form.SelectedObject( launcher.Categories[0] );
+
+				ErrorHandling.Error( new Exception( "x" ), "raised after reopening", ErrorLevel.Info );
+
+				ExceptionLogControl log = Field<ExceptionLogControl>( form, "exceptionLogControl" );
+				Assert.Equal( "raised after reopening", log.Items[0].SubItems[2].Text );
+				launcher.Close();
+			}
+		}
+	}
+}
