@@ -24,3 +24,4 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyCulture("")]
 
 [assembly: AssemblyVersion("1.0.*")]
+[assembly: InternalsVisibleTo("Telterex.Tests")]

@@ -351,8 +351,7 @@ namespace WorldBuilder
                 {
                     // Documents are closed before the mod screen is shown. Cancel leaves both the
                     // maps and the screen as they were.
-                    UI.MapEditor.CloseAllDocuments();
-                    changeMods = true;
+                    changeMods = UI.MapEditor.CloseAllDocuments();
                 }
             }
             

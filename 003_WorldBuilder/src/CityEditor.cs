@@ -31,6 +31,7 @@ namespace WorldBuilder
 		public void Init(MapEditorUI editor)
 		{
 			m_Editor = editor;
+			m_Editor.MapChanged -= m_Editor_MapChanged;
 			m_Editor.MapChanged += m_Editor_MapChanged;
 
 			// Called directly to pick up whatever map is already active.

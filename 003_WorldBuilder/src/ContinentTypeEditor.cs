@@ -89,6 +89,7 @@ namespace WorldBuilder
 		public void Init(MapEditorUI editor)
 		{
 			m_Editor = editor;
+            m_Editor.MapChanged -= m_Editor_MapChanged;
             m_Editor.MapChanged += m_Editor_MapChanged;
 
             m_Editor_MapChanged(null, EventArgs.Empty);

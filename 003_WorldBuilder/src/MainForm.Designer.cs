@@ -1,4 +1,3 @@
-using WorldBuilder.Controls;
 using WorldBuilderEngine;
 
 namespace WorldBuilder

@@ -4,11 +4,8 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
-using WorldBuilder.Screens;
 using WorldBuilderEngine;
 using Telterex.Framework;
-using Telterex.Framework.CivilizationV;
-using NexusConnection;
 
 namespace WorldBuilder
 {

@@ -118,6 +118,7 @@ namespace WorldBuilder
 
             m_DockPanel.Dock = DockStyle.Fill;
             m_DockPanel.DocumentStyle = DocumentStyle.DockingWindow;
+            m_DockPanel.Theme = new DockTheme(m_DockPanel.Theme);
             Controls.Add(m_DockPanel);
 
             m_Tools = new MapTools();

@@ -27,6 +27,7 @@ namespace WorldBuilder
 
             // Edit Plot is selected at start without a Selected event, so its tool is activated
             // here.
+            m_CurrentTab = m_TabControl.SelectedTab;
             m_PlotEditor.Activate();
         }
 

@@ -25,6 +25,7 @@ namespace WorldBuilder
         {
             m_Editor = editor;
 
+            m_Editor.MapChanged -= new EventHandler(m_Editor_MapChanged);
             m_Editor.MapChanged += new EventHandler(m_Editor_MapChanged);
             // Pick up the editor's current view and map now. m_bActive is still false here, so
             // this only copies the fields and attaches nothing.

@@ -25,10 +25,12 @@ namespace WorldBuilder
         public void Init(MapEditorUI editor)
         {
             m_Editor = editor;
+            m_Editor.MapChanged -= new EventHandler(m_Editor_MapChanged);
             m_Editor.MapChanged += new EventHandler(m_Editor_MapChanged);
             m_Editor_MapChanged(null, EventArgs.Empty);
 
             // With a null list the combo stays empty, and Plop ignores that category.
+            m_cmbFeatures.Items.Clear();
             if (Program.Mod.FeatureTypes != null)
             {
                 foreach (FeatureInfo info in Program.Mod.FeatureTypes)
@@ -42,6 +44,7 @@ namespace WorldBuilder
                 }
             }
 
+            m_cmbResources.Items.Clear();
             if (Program.Mod.ResourceTypes != null)
             {
                 foreach (ResourceInfo info in Program.Mod.ResourceTypes)
@@ -55,6 +58,7 @@ namespace WorldBuilder
                 }
             }
 
+            m_cmbImprovements.Items.Clear();
             if (Program.Mod.ImprovementTypes != null)
             {
                 foreach (ImprovementInfo info in Program.Mod.ImprovementTypes)
@@ -68,6 +72,7 @@ namespace WorldBuilder
                 }
             }
 
+            m_cmbNaturalWonders.Items.Clear();
             if (Program.Mod.NaturalWonderTypes != null)
             {
                 foreach (FeatureInfo info in Program.Mod.NaturalWonderTypes)

@@ -44,6 +44,7 @@ namespace WorldBuilder
         public void Init(MapEditorUI editor)
         {
             m_Editor = editor;
+            m_Editor.MapChanged -= m_Editor_MapChanged;
             m_Editor.MapChanged += m_Editor_MapChanged;
             // Called once here to pick up whatever map is already active.
             m_Editor_MapChanged(null, EventArgs.Empty);
@@ -801,7 +802,7 @@ namespace WorldBuilder
                 {
                     // Compare the type codes with m_cmbRouteType: index 1 is code 0 and index 2 is
                     // code 1.
-                    bool railRoad = type > 1;
+                    bool railRoad = type > 0;
                     uint routeOwner = (uint)m_cmbRouteOwner.SelectedIndex;
                     // This covers the "No Route Owner" entry, whose index equals PlayerCount. It
                     // also covers SelectedIndex -1, which becomes 4294967295 when cast to uint.

@@ -102,6 +102,7 @@ namespace WorldBuilder
 		)
 		{
 			m_Editor = editor;
+			m_Editor.MapChanged -= new EventHandler( m_Editor_MapChanged );
 			m_Editor.MapChanged += new EventHandler( m_Editor_MapChanged );
 			// Called directly once so the current map and view are picked up at startup, before
 			// any MapChanged event fires.

@@ -193,8 +193,8 @@ namespace WorldBuilder
             if (e.Success && e.Client.Mode is NexusModDescriptionMode)
             {
                 NexusModDescription = e.Client.Mode as NexusModDescriptionMode;
-                NexusModDescription.UpdateModData();
                 NexusModDescription.FinishedCollectingModInfo += new EventHandler(OnModInfoCollected);
+                NexusModDescription.UpdateModData();
             }
             else
             {

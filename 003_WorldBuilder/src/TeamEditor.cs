@@ -788,6 +788,7 @@ namespace WorldBuilder
         public void Init(MapEditorUI editor)
         {
             m_Editor = editor;
+            m_Editor.MapChanged -= new EventHandler(m_Editor_MapChanged);
             m_Editor.MapChanged += new EventHandler(m_Editor_MapChanged);
             // Picks up the map that is already open before any MapChanged is raised.
             m_Editor_MapChanged(null, new EventArgs());
@@ -1693,7 +1694,7 @@ namespace WorldBuilder
         private void m_cmbTeamColors_DrawItem(object sender, DrawItemEventArgs e)
         {
             // Index is -1 when there is no item to draw, such as an empty edit portion.
-            if (e.Index < 0 || e.Index > m_cmbTeamColors.Items.Count)
+            if (e.Index < 0 || e.Index >= m_cmbTeamColors.Items.Count)
             {
                 return;
             }
@@ -1877,13 +1878,13 @@ namespace WorldBuilder
                 if (!m_bUpdatingPlayerInfo && m_Map != null && ActivePlayerList.SelectedIndices.Count > 0)
                 {
                     uint uiPlayer = (uint)ActivePlayerList.SelectedIndices[0];
-                    if (EditingCityStates)
+                    if (EditingCityStates && uiPlayer < m_Map.CityStateCount)
                     {
                         PlayerCreationInfo info = new PlayerCreationInfo(m_Map.GetCityState(uiPlayer));
                         info.Gold = uiGold;
                         m_Map.CommandManager.Do(new EditPlayer(uiPlayer, ref info, true));
                     }
-                    else
+                    else if (!EditingCityStates && uiPlayer < m_Map.PlayerCount)
                     {
                         PlayerCreationInfo info = new PlayerCreationInfo(m_Map.GetPlayer(uiPlayer));
                         info.Gold = uiGold;

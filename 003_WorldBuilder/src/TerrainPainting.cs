@@ -51,6 +51,7 @@ namespace WorldBuilder
         public void Init(MapEditorUI editor)
         {
             m_Editor = editor;
+            m_Editor.MapChanged -= new EventHandler(m_Editor_MapChanged);
             m_Editor.MapChanged += new EventHandler(m_Editor_MapChanged);
             // Called once by hand to pick up whichever map is already open when the tool is set
             // up.
@@ -61,6 +62,7 @@ namespace WorldBuilder
             // Only the assembly that defines IMapBrush is scanned, so brushes in other assemblies
             // never appear.
             Type[] types = brushType.Assembly.GetTypes();
+            m_cmbBrushShape.Items.Clear();
             foreach (var type in types)
             {
                 if (type.IsClass && !type.IsAbstract && brushType.IsAssignableFrom(type))
@@ -72,6 +74,7 @@ namespace WorldBuilder
             // one brush type to have been found.
             m_cmbBrushShape.SelectedIndex = 0;
 
+            m_cmbTerrain.Items.Clear();
             foreach (TerrainInfo terrainInfo in Program.Mod.TerrainTypes)
             {
                 m_cmbTerrain.Items.Add(terrainInfo.Name);
@@ -83,6 +86,7 @@ namespace WorldBuilder
             m_cmbTerrain.Items.Add("Mountains");
             m_cmbTerrain.SelectedIndex = 0;
 
+            m_cmbFeatures.Items.Clear();
             m_cmbFeatures.Items.Add("Clear Features");
 
             foreach (FeatureInfo featureInfo in Program.Mod.FeatureTypes)
@@ -94,14 +98,18 @@ namespace WorldBuilder
             ContinentTypeInfo[] continentTypeInfo = Program.Mod.ContinentTypes;
             // Entry 0 of ContinentTypes is left out. Combo index i therefore stands for
             // ContinentTypes[i + 1].
+            m_cmbContinentTypes.Items.Clear();
             for (int i = 1; i < continentTypeInfo.Length; ++i)
             {
                 m_cmbContinentTypes.Items.Add(continentTypeInfo[i].Name);
             }
             m_cmbContinentTypes.SelectedIndex = 0;
 
+            m_SelectionStyle.BeginPaint -= new WorldBuilderEngine.PaintSelectionStyle.PaintEventHandler(OnBeginPaint);
             m_SelectionStyle.BeginPaint += new WorldBuilderEngine.PaintSelectionStyle.PaintEventHandler(OnBeginPaint);
+            m_SelectionStyle.Paint -= new WorldBuilderEngine.PaintSelectionStyle.PaintEventHandler(OnPaint);
             m_SelectionStyle.Paint += new WorldBuilderEngine.PaintSelectionStyle.PaintEventHandler(OnPaint);
+            m_SelectionStyle.EndPaint -= new WorldBuilderEngine.PaintSelectionStyle.PaintEventHandler(OnEndPaint);
             m_SelectionStyle.EndPaint += new WorldBuilderEngine.PaintSelectionStyle.PaintEventHandler(OnEndPaint);
         }
 

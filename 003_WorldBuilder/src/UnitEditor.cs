@@ -71,6 +71,7 @@ namespace WorldBuilder {
 
 		public void Init(MapEditorUI editor) {
 			m_Editor = editor;
+			m_Editor.MapChanged -= m_Editor_MapChanged;
 			m_Editor.MapChanged += m_Editor_MapChanged;
 			// Loads the map that is already open when the panel is created.
 			m_Editor_MapChanged(null, EventArgs.Empty);
@@ -308,7 +309,7 @@ namespace WorldBuilder {
 				CityInfo city = m_Map.GetCity(plot);
 				// A unit that is already garrisoned keeps the box enabled, so it can still be
 				// unchecked.
-				m_chkGarrisoned.Enabled = (city.Valid && city.Owner == unit.Owner)
+				m_chkGarrisoned.Enabled = (city.Valid && city.Owner == unit.Owner && city.CityState == unit.OwnerCityState)
 					|| unit.Garrisoned;
 			} else {
 				m_cmbEditOwner.SelectedIndex = -1;
