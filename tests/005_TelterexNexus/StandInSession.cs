@@ -12,6 +12,10 @@ using Xunit;
 
 namespace Telterex.Nexus.Tests
 {
+	/// <summary>Sessions that answer message boxes run alone, so no other test's boxes get mixed with theirs.</summary>
+	[CollectionDefinition("GameStandIn", DisableParallelization = true)]
+	public class GameStandInCollection { }
+
 	/// <summary>
 	/// A NexusFramework that has started bin/GameStandIn.exe on a free loopback port and is connected to it,
 	/// with a hidden form as invoke target on its own UI thread. Without launch, only the port and the form are set up.
@@ -92,7 +96,7 @@ namespace Telterex.Nexus.Tests
 				{
 					foreach (Form form in Application.OpenForms)
 					{
-						if (form.GetType().Name == "MessageBoxForm")
+						if (form.GetType().Name == "MessageBoxForm" && !form.InvokeRequired)
 						{
 							timer.Dispose();
 							text[0] = (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);

@@ -35,6 +35,7 @@ namespace Telterex.Nexus.Launcher.Tests
 			public ProbeModule() : base(typeof(ProbeMode)) { }
 		}
 
+		[DisableCategory] // the launcher tests find the categories in this assembly
 		class GameCategory : INexusCategory, INexusFrameworkProvider
 		{
 			public NexusFramework NexusFramework { get; set; }
