@@ -27,7 +27,6 @@ namespace Telterex.Framework
 			list.SelectedIndexChanged += ( s, e ) => details.Lines = list.SelectedItems.Count > 0 ? ( (ErrorEntry)list.SelectedItems[0].Tag ).Details.Replace( "\r", "" ).Split( '\n' ) : new string[0];
 
 			details.Dock = DockStyle.Bottom;
-			details.Height = 80;
 			details.Multiline = true;
 			details.ReadOnly = true;
 			details.ScrollBars = ScrollBars.Both;
@@ -66,6 +65,8 @@ namespace Telterex.Framework
 
 		void Log_AddedItem( object sender, ListEvent<ErrorEntry>.ListEventArgs e )
 		{
+			if ( IsDisposed )
+				return;
 			if ( InvokeRequired && IsHandleCreated )
 				BeginInvoke( new Action<ErrorEntry>( AddEntry ), e.Item );
 			else
@@ -79,6 +80,12 @@ namespace Telterex.Framework
 			if ( entry.Level >= ErrorLevel.Error )
 				item.ForeColor = Color.Red;
 			list.Items.Insert( 0, item );
+		}
+
+		protected override void OnResize( EventArgs e )
+		{
+			details.Height = Height / 3;
+			base.OnResize( e );
 		}
 
 		protected override void Dispose( bool disposing )

@@ -33,8 +33,17 @@ namespace Telterex.Framework
 			}
 
 			foreach ( Type type in types )
-				if ( type != null && !type.IsAbstract && !type.IsInterface && PluginType.IsAssignableFrom( type ) && !Plugins.Contains( type ) )
-					Plugins.Add( type );
+			{
+				try
+				{
+					if ( type != null && !type.IsAbstract && !type.IsInterface && PluginType.IsAssignableFrom( type ) && !Plugins.Contains( type ) )
+						Plugins.Add( type );
+				}
+				catch ( TypeLoadException )
+				{
+					// A type whose own dependencies are missing here cannot be a plug-in.
+				}
+			}
 		}
 
 		public void ScanDirectory( string directory, string pattern )

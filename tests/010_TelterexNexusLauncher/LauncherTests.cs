@@ -64,7 +64,7 @@ namespace Telterex.Tests.Launcher
 				launcher.Show();
 				Context.Get<IAssetManager>().Factory.Add( new Maker<TestAssetEditor>() );
 
-				WindowMessager.Send( NativeMethods.FindWindow( IntPtr.Zero, "Nexus" ), "Nexus.exe \"/tmp/my assets/a.testasset\" ignored" );
+				WindowMessager.Send( launcher.Handle, "Nexus.exe \"/tmp/my assets/a.testasset\" ignored" );
 
 				Assert.Contains( "/tmp/my assets/a.testasset", TestAssetEditor.Opened );
 				launcher.Close();
