@@ -61,6 +61,8 @@ namespace WorldBuilder.Tests
 				string[] terrains = Enumerable.Range(0, 32 * 20).Select(i => Program.Mod.TerrainTypes[map.GetTerrainType(new MapLocation((uint)i % 32, (uint)i / 32))].Type).Distinct().OrderBy(t => t).ToArray();
 				Assert.Equal(new[] { "COAST", "DESERT", "PLAINS" }, terrains);
 				Assert.Equal("", map.FileName);
+				TextBox output = (TextBox)WorldBuilderSession.Get(WorldBuilderSession.Get(Program.NexusMapGenerator, "m_ProgressWindow"), "m_txtOutput");
+				Assert.StartsWith("Running Maps/Pangaea.lua for a 32x20 map", output.Text);
 			});
 		}
 
@@ -87,6 +89,23 @@ namespace WorldBuilder.Tests
 				Assert.True(saved.Load(file));
 				Assert.Equal(2u, saved.GetTerrainType(new MapLocation(3, 4)));
 			});
+		}
+
+		[Fact]
+		public void SavingANewMapAsksForAFileAndNamesTheTabAfterIt()
+		{
+			string file = Path.Combine(m_Session.Folder, "Named.Civ5Map");
+			m_Session.Ui(() =>
+			{
+				UI.MapEditor.AddMap(NewMap());
+				UI.MapEditor.ActiveMap.CommandManager.Do(new SetWorldWrap(true));
+				Assert.Equal("New Map*", UI.MapEditor.ActiveDocument.Text);
+				m_Session.SaveAsName = file;
+				Assert.True(UI.MapEditor.Save());
+				Assert.Equal("Named", UI.MapEditor.ActiveDocument.Text);
+				Assert.Equal(file, UI.MapEditor.ActiveMapFileName);
+			});
+			Assert.True(File.Exists(file));
 		}
 
 		[Fact]

@@ -50,6 +50,21 @@ namespace WorldBuilder.Tests
 				ComboBox features = (ComboBox)WorldBuilderSession.Get(WorldBuilderSession.Get(tools, "m_Plopper"), "m_cmbFeatures");
 				Assert.Equal(Program.Mod.FeatureTypes.Length, features.Items.Count);
 			});
+			SetMods(list, true, false);
+		}
+
+		/// <summary>Through the mod screen again: back to the mods the game started with.</summary>
+		void SetMods(ListView list, bool tundra, bool seafarers)
+		{
+			m_Session.Ui(() => WorldBuilderSession.Call(UI.BuildScreen, "m_btnChangeMods_Click", null, EventArgs.Empty));
+			m_Session.WaitFor(() => list.Enabled);
+			m_Session.Ui(() =>
+			{
+				list.Items.Cast<ListViewItem>().Single(i => i.Text == "Tundra Lands").Checked = tundra;
+				list.Items.Cast<ListViewItem>().Single(i => i.Text == "Seafarers").Checked = seafarers;
+				WorldBuilderSession.Call(UI.ModScreen, "m_btnOk_Click", null, EventArgs.Empty);
+			});
+			m_Session.WaitFor(() => UI.MainForm.Screen != UI.LoadingModInfoScreen);
 		}
 	}
 }

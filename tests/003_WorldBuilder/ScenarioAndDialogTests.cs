@@ -20,6 +20,7 @@ namespace WorldBuilder.Tests
 		public ScenarioAndDialogTests(WorldBuilderSession session)
 		{
 			S = session;
+			System.IO.File.AppendAllText("/tmp/wbt/trace.txt", "ctor\n");
 			m_Map = S.Ui(() =>
 			{
 				UI.MainForm.Screen = UI.BuildScreen;
@@ -33,26 +34,40 @@ namespace WorldBuilder.Tests
 
 		public void Dispose()
 		{
-			// Closes every tab this test opened (unsaved changes: the prompt is answered No).
+			System.IO.File.AppendAllText("/tmp/wbt/trace.txt", "dispose\n");
+			// Dialogs a failed test left open go first (innermost first), then every tab this test
+			// opened (unsaved changes: the prompt is answered No).
+			foreach (Form form in m_Returned.Keys.Reverse())
+			{
+				if (S.Ui(() => form.Visible))
+					CloseModal(form);
+			}
 			S.Ui(() =>
 			{
 				UI.MainForm.Screen = UI.BuildScreen;
-				while (UI.MapEditor.ActiveDocument != null && UI.MapEditor.ActiveMapFileName != S.StartupMap)
+				for (int i = 0; i < 3 && UI.MapEditor.ActiveDocument != null && UI.MapEditor.ActiveMapFileName != S.StartupMap; ++i)
 					UI.MapEditor.ActiveDocument.Close();
 			});
 		}
 
+		readonly System.Collections.Generic.Dictionary<Form, Func<bool>> m_Returned = new System.Collections.Generic.Dictionary<Form, Func<bool>>();
+
 		/// <summary>Runs a toolbar handler that shows a modal dialog and returns the dialog once it is up.</summary>
 		T OpenModal<T>(Action click) where T : Form
 		{
-			S.Ui(() => UI.MainForm.BeginInvoke(click));
+			System.IO.File.AppendAllText("/tmp/wbt/trace.txt", "open " + typeof(T).Name + "\n");
+			bool returned = false;
+			S.Ui(() => UI.MainForm.BeginInvoke((Action)(() => { click(); returned = true; })));
 			T form = null;
 			S.WaitFor(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)) != null);
+			m_Returned[form] = () => returned;
 			return form;
 		}
 
+		/// <summary>Closes the dialog (with its OK button, if named) and waits until the handler that showed it has returned.</summary>
 		void CloseModal(Form form, string okButton = null)
 		{
+			System.IO.File.AppendAllText("/tmp/wbt/trace.txt", "close " + form.GetType().Name + "\n");
 			S.Ui(() =>
 			{
 				if (okButton != null)
@@ -60,7 +75,13 @@ namespace WorldBuilder.Tests
 				else
 					form.Close();
 			});
-			S.WaitFor(() => !form.Visible);
+			S.WaitFor(() => !form.Visible && m_Returned[form]());
+		}
+
+		/// <summary>A click on a check box, as the box itself handles it (toggle, then its events).</summary>
+		static void Click(object checkBox)
+		{
+			typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(checkBox, new object[] { EventArgs.Empty });
 		}
 
 		static void Undo(Map map)
@@ -122,6 +143,21 @@ namespace WorldBuilder.Tests
 			S.Ui(() => Call(editor, "m_btnAddPlayer_Click", null, EventArgs.Empty));
 			Assert.Equal(new[] { 0 }, S.Ui(() => ((ListView)Get(editor, "m_lstPlayers")).SelectedIndices.Cast<int>().ToArray()));
 			CloseModal(form);
+		}
+
+		[Fact]
+		public void TeamColourListDrawsNothingForAnIndexPastItsItems()
+		{
+			TeamEditor editor = (TeamEditor)Get(S.Ui(() => UI.TeamEditor), "m_Editor");
+			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(100, 17))
+			using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
+			{
+				ComboBox colours = (ComboBox)Get(editor, "m_cmbTeamColors");
+				int count = S.Ui(() => colours.Items.Count);
+				Assert.True(count > 0);
+				foreach (int index in new[] { count - 1, count })
+					S.Ui(() => Call(editor, "m_cmbTeamColors_DrawItem", colours, new DrawItemEventArgs(graphics, colours.Font, new System.Drawing.Rectangle(0, 0, 100, 17), index, DrawItemState.None)));
+			}
 		}
 
 		[Fact]
@@ -222,6 +258,7 @@ namespace WorldBuilder.Tests
 		[Fact]
 		public void ScenarioSettingsSignTheStartYearByEraAndSetSpeedTurnsVictoriesAndOptions()
 		{
+			int startYear = m_Map.StartYear;
 			TeamEditorForm form = OpenModal<TeamEditorForm>(() => UI.BuildScreen.ChangeEditor());
 			TeamEditor editor = (TeamEditor)Get(form, "m_Editor");
 			S.Ui(() =>
@@ -251,7 +288,7 @@ namespace WorldBuilder.Tests
 			Assert.False(m_Map.IsGameOptionOn("OPTION_RAGING_BARBARIANS"));
 			Assert.NotEqual(domination, m_Map.IsVictoryTypeEnabled("VICTORY_DOMINATION"));
 			S.Ui(() => Undo(m_Map));
-			Assert.Equal(0, m_Map.StartYear);
+			Assert.Equal(startYear, m_Map.StartYear);
 		}
 
 		[Fact]
@@ -371,6 +408,10 @@ namespace WorldBuilder.Tests
 			{
 				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.ChangeTerrainType(new MapLocation(0, 0), 2));
 				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.AddCity(new MapLocation(5, 10), "Inland", 0, false));
+				PlayerCreationInfo player = new PlayerCreationInfo(new PlayerInfo());
+				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.AddPlayer(ref player));
+				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.ChangeStartPositionStatus(new MapLocation(8, 3), 0, false));
+				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.AddUnit(new MapLocation(9, 4), 0, 0, false));
 				Call(UI.BuildScreen, "m_btnResizeMap_Click", null, EventArgs.Empty);
 			});
 			MapResizerUI ui = S.Ui(() => (MapResizerUI)UI.MainForm.Screen);
@@ -393,6 +434,8 @@ namespace WorldBuilder.Tests
 			Assert.Same(resized, S.Ui(() => UI.MapEditor.ActiveMap));
 			Assert.Equal(2u, resized.GetTerrainType(new MapLocation(2, 1)));
 			Assert.Equal("Inland", resized.GetCity(new MapLocation(7, 11)).Name);
+			Assert.Equal(new[] { 10u, 4u }, new[] { resized.GetPlayer(0).StartPosition.X, resized.GetPlayer(0).StartPosition.Y });
+			Assert.Single(resized.GetUnits(new MapLocation(11, 5)));
 			Assert.Equal(new[] { 24u, 20u }, new[] { m_Map.MapWidth, m_Map.MapHeight });
 			Assert.Equal(2u, m_Map.GetTerrainType(new MapLocation(0, 0)));
 		}
@@ -435,7 +478,7 @@ namespace WorldBuilder.Tests
 				form = OpenModal<MapScalerForm>(() => Call(UI.BuildScreen, "m_btnScaleMap_Click", null, EventArgs.Empty));
 				S.Ui(() => form.MapScalerUI.DestinationHeight = 30);
 				S.Ui(() => ((Button)Get(form.MapScalerUI, "m_btnAccept")).PerformClick());
-				S.WaitFor(() => !form.Visible);
+				S.WaitFor(() => !form.Visible && m_Returned[form]());
 				Assert.Equal(new[] { 24u, 30u }, S.Ui(() => new[] { UI.MapEditor.ActiveMap.MapWidth, UI.MapEditor.ActiveMap.MapHeight }));
 			}
 			finally
@@ -452,11 +495,11 @@ namespace WorldBuilder.Tests
 			Assert.False(S.Ui(() => ((CheckBox)Get(display, "m_chkWorldWrap")).Enabled));
 			S.Ui(() =>
 			{
-				((CheckBox)Get(display, "m_chkGrid")).Checked = true;
-				((CheckBox)Get(display, "m_chkRivers")).Checked = false;
-				((CheckBox)Get(display, "m_chkLargeIcons")).Checked = true;
+				Click(Get(display, "m_chkGrid"));
+				Click(Get(display, "m_chkRivers"));
+				Click(Get(display, "m_chkLargeIcons"));
 				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.SetWorldWrap(true));
-				((CheckBox)Get(display, "m_chkWorldWrap")).Checked = true;
+				Click(Get(display, "m_chkWorldWrap"));
 			});
 			MapRenderFilter filter = view.MapRenderFilter;
 			Assert.True(filter.RenderGrid);
@@ -475,9 +518,9 @@ namespace WorldBuilder.Tests
 		public void WorldViewAndTheMiniMapsBoxClicksAndWheelDriveTheMainView()
 		{
 			MapView view = S.Ui(() => UI.MapEditor.ActiveMapView);
-			S.Ui(() => ((Telterex.Framework.ToolStripCheckBox)Get(UI.BuildScreen, "m_chkWorldView")).Checked = true);
+			S.Ui(() => Click(((Telterex.Framework.ToolStripCheckBox)Get(UI.BuildScreen, "m_chkWorldView")).CheckBox));
 			Assert.True(view.WorldView);
-			S.Ui(() => ((Telterex.Framework.ToolStripCheckBox)Get(UI.BuildScreen, "m_chkMiniMap")).Checked = true);
+			S.Ui(() => Click(((Telterex.Framework.ToolStripCheckBox)Get(UI.BuildScreen, "m_chkMiniMap")).CheckBox));
 			try
 			{
 				MiniMap miniMap = S.Ui(() => (MiniMap)Get(UI.MapEditor, "m_MiniMap"));
@@ -504,7 +547,7 @@ namespace WorldBuilder.Tests
 			}
 			finally
 			{
-				S.Ui(() => ((Telterex.Framework.ToolStripCheckBox)Get(UI.BuildScreen, "m_chkMiniMap")).Checked = false);
+				S.Ui(() => Click(((Telterex.Framework.ToolStripCheckBox)Get(UI.BuildScreen, "m_chkMiniMap")).CheckBox));
 			}
 			Assert.False(S.Ui(() => UI.MapEditor.MiniMap));
 		}

@@ -17,7 +17,7 @@ namespace WorldBuilder.Tests
 	/// Plots are clicked through the map view's mouse handlers; controls are set as a user sets them.
 	/// </summary>
 	[Collection("WorldBuilder")]
-	public class ToolTabTests
+	public class ToolTabTests : IDisposable
 	{
 		static readonly MapLocation Land = new MapLocation(5, 4), Land2 = new MapLocation(7, 4), Water = new MapLocation(0, 4);
 		readonly WorldBuilderSession m_Session;
@@ -27,6 +27,16 @@ namespace WorldBuilder.Tests
 		public ToolTabTests(WorldBuilderSession session)
 		{
 			m_Session = session;
+		}
+
+		/// <summary>Closes the test's map tab (its save prompt is answered No).</summary>
+		public void Dispose()
+		{
+			m_Session.Ui(() =>
+			{
+				if (m_Map != null && UI.MapEditor.ActiveMap == m_Map)
+					UI.MapEditor.ActiveDocument.Close();
+			});
 		}
 
 		static uint Id(string name, string[] names) { return (uint)Array.IndexOf(names, name); }
@@ -304,7 +314,7 @@ namespace WorldBuilder.Tests
 		}
 
 		[Fact]
-		public void PaintModesPaintHeightCultureAndRevealedState()
+		public void PaintModesPaintHeightFeatureContinentCultureAndRevealedState()
 		{
 			m_Session.Ui(() =>
 			{
@@ -315,6 +325,12 @@ namespace WorldBuilder.Tests
 				Control<RadioButton>(tool, "m_radTerrain").Checked = true;
 				Select(tool, "m_cmbTerrain", "Mountains");
 				stroke();
+				Control<RadioButton>(tool, "m_radFeatures").Checked = true;
+				Select(tool, "m_cmbFeatures", "Forest");
+				stroke();
+				Control<RadioButton>(tool, "m_radContinentTypes").Checked = true;
+				Select(tool, "m_cmbContinentTypes", "Asia");
+				stroke();
 				Control<RadioButton>(tool, "m_radCultureBorders").Checked = true;
 				Control<ComboBox>(tool, "m_cmbPlayers").SelectedIndex = 3;
 				stroke();
@@ -324,12 +340,16 @@ namespace WorldBuilder.Tests
 				stroke();
 				bool cityState;
 				Assert.Equal(2u, m_Map.GetPlotHeight(Land));
+				Assert.Equal(Feature("Forest"), m_Map.GetFeatureType(Land));
+				Assert.Equal(2, m_Map.GetContinentType(Land));
 				Assert.Equal(0u, m_Map.GetCultureOwner(Land, out cityState));
 				Assert.True(cityState);
 				Assert.True(m_Map.IsRevealed(Land, 1));
 				Assert.False(m_Map.IsRevealed(Land, 0));
-				m_Map.CommandManager.Undo(3);
+				m_Map.CommandManager.Undo(5);
 				Assert.Equal(0u, m_Map.GetPlotHeight(Land));
+				Assert.Equal(Map.None, m_Map.GetFeatureType(Land));
+				Assert.Equal(0, m_Map.GetContinentType(Land));
 				Assert.Equal(Map.None, m_Map.GetCultureOwner(Land, out cityState));
 				Assert.False(m_Map.IsRevealed(Land, 1));
 			});

@@ -18,9 +18,8 @@ namespace WorldBuilder.Tests
 	/// <summary>
 	/// WorldBuilder started as MainForm_Shown starts it, on its own UI thread, with the game path
 	/// pointing at bin/GameStandIn.exe (port 4320) and one map on the command line. Only the WPF main
-	/// menu is left out (it cannot be built under Mono): UI.MainMenuScreen stays null; so is the
-	/// caption set in MainForm_Load. Message boxes are
-	/// answered No where offered, else OK, and their texts kept in Boxes.
+	/// menu (it cannot be built under Mono: UI.MainMenuScreen stays null) and MainForm_Load's caption
+	/// are left out. Message boxes are answered No where offered, else OK; their texts are kept in Boxes.
 	/// </summary>
 	public sealed class WorldBuilderSession : IDisposable
 	{
@@ -30,6 +29,8 @@ namespace WorldBuilder.Tests
 		public readonly string Folder = Path.Combine(Path.GetTempPath(), "WorldBuilderTests_" + Guid.NewGuid().ToString("N"));
 		public readonly string CommandLineMap;
 		public readonly List<string> Boxes = new List<string>();
+		/// <summary>When set, the next file dialog shown saves under this path.</summary>
+		public string SaveAsName;
 		public Control StartupScreen;
 		public string StartupMap;
 		Form m_Thread;
@@ -141,6 +142,17 @@ namespace WorldBuilder.Tests
 			{
 				foreach (Form form in Application.OpenForms)
 				{
+					if (form.GetType().Name == "DialogForm" && form.Visible && SaveAsName != null)
+					{
+						// A save dialog: type the name into its file name box and press Save.
+						List<Control> controls = new List<Control> { form };
+						for (int i = 0; i < controls.Count; i++)
+							controls.AddRange(controls[i].Controls.Cast<Control>());
+						controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = SaveAsName;
+						SaveAsName = null;
+						controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+						return;
+					}
 					if (form.GetType().Name == "MessageBoxForm" && form.Visible)
 					{
 						Type type = form.GetType();
