@@ -148,25 +148,7 @@ namespace Telterex.Framework
 
 		protected bool SafeInvoke(Delegate d)
 		{
-			Control target = InvokeTarget;
-			if (target != null)
-			{
-				try
-				{
-					target.Invoke(d);
-					return true;
-				}
-				catch (ObjectDisposedException e)
-				{
-					ErrorHandling.Error(e, ErrorLevel.Message);
-				}
-				catch (InvalidOperationException e)
-				{
-					ErrorHandling.Error(e, "An invoke target was assigned before its window handle had been created.\nDo not assign a control as an invoke target in that controls constructor!", ErrorLevel.Error);
-				}
-			}
-
-			return false;
+			return SafeInvoke(d, new object[0]);
 		}
 
 		protected bool SafeInvoke(Delegate d, params object[] args)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using WorldBuilderEngine;
@@ -9,7 +10,7 @@ namespace WorldBuilder.Tests
 {
 	/// <summary>
 	/// The build screen's Scenario Editor, Mod Data, Description, Resize, Scale, display options,
-	/// World View and Mini Map, each opened as its toolbar button opens it, on a new map of its own.
+	/// World View and Mini Map, each opened as its toolbar button opens it, on a new blank map.
 	/// </summary>
 	[Collection("WorldBuilder")]
 	public class ScenarioAndDialogTests : IDisposable
@@ -17,16 +18,28 @@ namespace WorldBuilder.Tests
 		readonly WorldBuilderSession S;
 		readonly Map m_Map;
 
+		/// <summary>One tab serves the whole class: each test hands it a new blank map.</summary>
+		static MapDocument s_Document;
+
 		public ScenarioAndDialogTests(WorldBuilderSession session)
 		{
 			S = session;
-			System.IO.File.AppendAllText("/tmp/wbt/trace.txt", "ctor\n");
 			m_Map = S.Ui(() =>
 			{
 				UI.MainForm.Screen = UI.BuildScreen;
 				Map map = new Map(Program.Mod);
 				map.GenerateBlankMap(24, 20);
-				UI.MapEditor.AddMap(map);
+				if (s_Document == null || s_Document.IsDisposed || s_Document.DockPanel == null)
+				{
+					UI.MapEditor.AddMap(map);
+					s_Document = UI.MapEditor.ActiveDocument;
+				}
+				else
+				{
+					s_Document.MapView.Map = map;
+					if (UI.MapEditor.ActiveDocument != s_Document)
+						s_Document.Activate();
+				}
 				return map;
 			});
 			Assert.Same(m_Map, S.Ui(() => UI.MapEditor.ActiveMap));
@@ -34,9 +47,8 @@ namespace WorldBuilder.Tests
 
 		public void Dispose()
 		{
-			System.IO.File.AppendAllText("/tmp/wbt/trace.txt", "dispose\n");
-			// Dialogs a failed test left open go first (innermost first), then every tab this test
-			// opened (unsaved changes: the prompt is answered No).
+			// Dialogs a failed test left open go first (innermost first), then the tabs a test
+			// added (unsaved changes: the prompt is answered No).
 			foreach (Form form in m_Returned.Keys.Reverse())
 			{
 				if (S.Ui(() => form.Visible))
@@ -45,17 +57,20 @@ namespace WorldBuilder.Tests
 			S.Ui(() =>
 			{
 				UI.MainForm.Screen = UI.BuildScreen;
-				for (int i = 0; i < 3 && UI.MapEditor.ActiveDocument != null && UI.MapEditor.ActiveMapFileName != S.StartupMap; ++i)
+				for (int i = 0; i < 3 && UI.MapEditor.ActiveDocument != null && UI.MapEditor.ActiveDocument != s_Document && UI.MapEditor.ActiveMapFileName != S.StartupMap; ++i)
 					UI.MapEditor.ActiveDocument.Close();
+				// The shared tab is left with an unchanged map, so later closes ask nothing.
+				Map blank = new Map(Program.Mod);
+				blank.GenerateBlankMap(24, 20);
+				s_Document.MapView.Map = blank;
 			});
 		}
 
-		readonly System.Collections.Generic.Dictionary<Form, Func<bool>> m_Returned = new System.Collections.Generic.Dictionary<Form, Func<bool>>();
+		readonly Dictionary<Form, Func<bool>> m_Returned = new Dictionary<Form, Func<bool>>();
 
 		/// <summary>Runs a toolbar handler that shows a modal dialog and returns the dialog once it is up.</summary>
 		T OpenModal<T>(Action click) where T : Form
 		{
-			System.IO.File.AppendAllText("/tmp/wbt/trace.txt", "open " + typeof(T).Name + "\n");
 			bool returned = false;
 			S.Ui(() => UI.MainForm.BeginInvoke((Action)(() => { click(); returned = true; })));
 			T form = null;
@@ -67,7 +82,6 @@ namespace WorldBuilder.Tests
 		/// <summary>Closes the dialog (with its OK button, if named) and waits until the handler that showed it has returned.</summary>
 		void CloseModal(Form form, string okButton = null)
 		{
-			System.IO.File.AppendAllText("/tmp/wbt/trace.txt", "close " + form.GetType().Name + "\n");
 			S.Ui(() =>
 			{
 				if (okButton != null)
