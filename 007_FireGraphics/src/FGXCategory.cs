@@ -78,7 +78,7 @@ namespace FireGraphics
             
             // Settings are loaded once at construction and saved only when the launcher window
             // closes, so edits are lost if the launcher does not close normally.
-            RegistryObject.Load(settings, Resources.SettingsRegistryPath);
+            RegistryObject.Load(settings, Properties.Resources.SettingsRegistryPath);
 
             var launcher = Context.Get<INexusLauncher>();
 
@@ -113,7 +113,7 @@ namespace FireGraphics
 
         void launcher_NexusLauncherClosed(object sender, FormClosedEventArgs e)
         {
-            RegistryObject.Save(settings, Resources.SettingsRegistryPath);
+            RegistryObject.Save(settings, Properties.Resources.SettingsRegistryPath);
         }
 
         private void OnConnectionLost(object sender, EventArgs e)
@@ -368,7 +368,7 @@ namespace FireGraphics
             {
                 get
                 {
-                    return category.clientMode.AlphaModes;
+                    return category.clientMode?.AlphaModes;
                 }
             }
 
@@ -376,7 +376,7 @@ namespace FireGraphics
             {
                 get
                 {
-                    return category.clientMode.AlphaModesDict;
+                    return category.clientMode?.AlphaModesDict;
                 }
             }
 
@@ -384,7 +384,7 @@ namespace FireGraphics
             {
                 get
                 {
-                    return category.clientMode.CurrentAlphaMode;
+                    return category.clientMode?.CurrentAlphaMode ?? 0;
                 }
             }
 
@@ -392,7 +392,7 @@ namespace FireGraphics
             {
                 get
                 {
-                    return category.clientMode.ZModes;
+                    return category.clientMode?.ZModes;
                 }
             }
 
@@ -400,7 +400,7 @@ namespace FireGraphics
             {
                 get
                 {
-                    return category.clientMode.ZModesDict;
+                    return category.clientMode?.ZModesDict;
                 }
             }
 
@@ -408,7 +408,7 @@ namespace FireGraphics
             {
                 get
                 {
-                    return category.clientMode.CurrentZMode;
+                    return category.clientMode?.CurrentZMode ?? -1;
                 }
             }
             public void SetAssetLocalClock(IFireAsset asset, float time)

@@ -265,7 +265,7 @@ namespace FireGraphics.RenderView
         {
             // Bounds for any other asset ID are ignored, so replies to an older RequestBounds do
             // not move the camera.
-            if (id == this.Asset.ID)
+            if (id == this.Asset?.ID)
             {
                 this.CameraState.BoundCenter = kCenter;
             }
@@ -274,7 +274,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoundMin( int id, Vec3 kMin )
         {
-            if (id == this.Asset.ID)
+            if (id == this.Asset?.ID)
             {
                 this.CameraState.BoundMinimum = kMin;
             }
@@ -283,7 +283,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoundMax( int id, Vec3 kMax )
         {
-            if (id == this.Asset.ID)
+            if (id == this.Asset?.ID)
             {
                 this.CameraState.BoundMaximum = kMax;
             }
@@ -498,7 +498,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoneShowPointsEnabled( int id, bool bEnable )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }
@@ -509,7 +509,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoneShowAxesEnabled( int id, bool bEnable )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }
@@ -520,7 +520,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoneShowConnectionsEnabled( int id, bool bEnable )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }
@@ -531,7 +531,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoneShowLabelsEnabled( int id, bool bEnable )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }
@@ -542,7 +542,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoneShowPositionsEnabled( int id, bool bEnable )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }
@@ -553,7 +553,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoneShowIndicesEnabled( int id, bool bEnable )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }
@@ -564,7 +564,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void BoneSetFilter( int id, string szFilter )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }
@@ -577,7 +577,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void ColorType( int id, int iColorType, Color kColor )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }
@@ -619,7 +619,7 @@ namespace FireGraphics.RenderView
         [NexusMessage]
         private void FPSEnable( int id, bool bEnable )
         {
-            if (id != this.Asset.ID)
+            if (id != this.Asset?.ID)
             {
                 return;
             }

@@ -213,7 +213,7 @@ namespace FireGraphics.Scripts
                         data.Add(dgefile, dgefile);
 
                         // load the anim graph which will also load all anims
-                        IGrannyAnimationGraphContainer dge = loader.LoadAnimationGraph(dgefile, null);
+                        IGraph dge = loader.LoadAnimationGraph(dgefile, null);
                         data.Add(dgefile, dge);
                         animGraphs.Add(dgefile);
 

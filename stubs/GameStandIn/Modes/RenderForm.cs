@@ -36,6 +36,12 @@ namespace GameStandIn
 
 		protected override void OnMessage(string name, object[] args)
 		{
+			// The bone, colour and FPS choices name the asset they are for; those for no asset (0) or another are dropped.
+			if (name.StartsWith("Bone") || name.StartsWith("SetColor") || name.StartsWith("SetFPS"))
+			{
+				if ((int)args[0] == 0 || (int)args[0] != m_AssetId)
+					return;
+			}
 			switch (name)
 			{
 				case "SetWindow":

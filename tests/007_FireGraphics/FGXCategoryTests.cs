@@ -1,0 +1,166 @@
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using FireGraphics.RenderView;
+using Telterex.Framework;
+using Telterex.Framework.FirePlace;
+using Telterex.Nexus.Launcher;
+using Telterex.Nexus.Tests;
+using Xunit;
+
+namespace FireGraphics.Tests
+{
+	[Collection("Launcher")]
+	public sealed class FGXCategoryTests : System.IDisposable
+	{
+		readonly ViewerSession m_Session;
+
+		public FGXCategoryTests()
+		{
+			ViewerSession.LoadPlugin();
+			m_Session = new ViewerSession();
+		}
+
+		public void Dispose()
+		{
+			m_Session.Dispose();
+		}
+
+		INexusModule Module<T>()
+		{
+			return (INexusModule)m_Session.Category.ModuleFactory.Single(maker => maker.Type == typeof(T)).Make();
+		}
+
+		IAssetViewerProvider OpenView()
+		{
+			INexusModule module = Module<RenderFormModule>();
+			ViewerSession.Until(() => module.Button.Enabled);
+			module.OnClickedModule();
+			ViewerSession.Until(() => Context.Get<IAssetViewerManager>().AssetViewers.Count > 0);
+			return Context.Get<IAssetViewerManager>().AssetViewers[0];
+		}
+
+		IFireAsset Load(string file)
+		{
+			IFireAsset asset = m_Session.Graphics.LoadAsset(file);
+			ViewerSession.Until(() => asset.Status != AssetStatus.Pending);
+			return asset;
+		}
+
+		[Fact]
+		public void AttachStartsTheViewerWhichSendsItsShaderCatalogue()
+		{
+			FSLShaderPackage package = m_Session.Graphics.ShaderDefinitions.Single();
+
+			Assert.Equal(new object[] { "Skinned", 75 }, new object[] { package.Name, package.SkinBoneCount });
+			Assert.Equal(new[] { "World", "DiffuseColor" }, package.ConstantSets.Single().Variables.Select(v => v.Name));
+			Assert.Equal(4, m_Session.Graphics.AlphaModes.Count);
+			Assert.Equal(2, m_Session.Graphics.ZModesDict["ZOff"]);
+			Assert.True(Module<RestartViewer>().Button.Enabled);
+		}
+
+		[Fact]
+		public void LoadAssetIsCompleteForAFileInTheAssetFolderAndFailedOtherwise()
+		{
+			File.WriteAllText(Path.Combine(m_Session.AssetPath, "unit.gr2"), "");
+
+			Assert.Equal(AssetStatus.Complete, Load("unit.gr2").Status);
+			Assert.Equal(AssetStatus.Failed, Load("missing.gr2").Status);
+		}
+
+		[Fact]
+		public void TheThreeDViewGetsTheViewersStateAndTheBoundsOfItsAsset()
+		{
+			File.WriteAllText(Path.Combine(m_Session.AssetPath, "box.gr2"), "0 0 0\n2 4 6\n");
+			IFireAsset asset = Load("box.gr2");
+			IAssetViewerProvider view = OpenView();
+
+			ViewerSession.Until(() => ViewerSession.Field<ToolStripStatusLabel>(view, "statusLabel").Text == "Ready");
+			Context.Get<IAssetViewerManager>().LaunchViewer(asset, null);
+
+			ViewerSession.Until(() => ViewerSession.Field<Color[]>(view, "akColorTypes")[(int)EColorType.COLORTYPE_TRIPOD_X].ToArgb() == Color.Red.ToArgb());
+			Telterex.Framework.Camera.CameraState camera = ViewerSession.Field<Telterex.Framework.Camera.CameraState>(view, "CameraState");
+			ViewerSession.Until(() => camera.Target.Equals(new Vec3(1, 2, 3)));
+			Assert.True(ViewerSession.Field<ToolStripMenuItem>(view, "BoneShowPoints").Checked);
+		}
+
+		[Fact]
+		public void BoneAndColourChoicesOfTheThreeDViewReachTheViewer()
+		{
+			File.WriteAllText(Path.Combine(m_Session.AssetPath, "unit.gr2"), "");
+			IFireAsset asset = Load("unit.gr2");
+			IAssetViewerProvider view = OpenView();
+			ToolStripMenuItem axes = ViewerSession.Field<ToolStripMenuItem>(view, "BoneShowAxis");
+
+			view.SetAsset(asset, null);
+			ViewerSession.Until(() => ViewerSession.Field<ToolStripMenuItem>(view, "BoneShowPoints").Checked);
+			axes.Checked = true;
+			typeof(RenderForm).GetMethod("kBDOF_ColorTypeChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.Invoke(view, new object[] { null, new ColorTypeChangedEventArgs(EColorType.COLORTYPE_POINTS, Color.Purple) });
+			view.SetAsset(null, null);
+			axes.Checked = false;
+			ViewerSession.Field<Color[]>(view, "akColorTypes")[(int)EColorType.COLORTYPE_POINTS] = Color.Empty;
+			view.SetAsset(asset, null);
+
+			ViewerSession.Until(() => axes.Checked && ViewerSession.Field<Color[]>(view, "akColorTypes")[(int)EColorType.COLORTYPE_POINTS].ToArgb() == Color.Purple.ToArgb());
+		}
+
+		[Fact]
+		public void RestartViewerStartsANewViewer()
+		{
+			int first = m_Session.Viewer.Id;
+
+			Module<RestartViewer>().OnClickedModule();
+
+			ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != first);
+			ViewerSession.Until(() => m_Session.Graphics.Initalized);
+		}
+
+		[Fact]
+		public void AViewerThatEndsBringsTheRestartPrompt()
+		{
+			string[] text = ViewerSession.AnswerNextMessageBox(DialogResult.No);
+
+			m_Session.Viewer.Kill();
+
+			ViewerSession.Until(() => text[0] != null);
+			Assert.StartsWith("The viewer has closed unexpectedly!", text[0]);
+		}
+
+		[Fact]
+		public void ClosingTheLauncherShutsTheViewerDown()
+		{
+			System.Diagnostics.Process viewer = m_Session.Viewer;
+
+			m_Session.Launcher.Close();
+
+			Assert.True(viewer.WaitForExit(StandInSession.Timeout));
+		}
+	}
+
+	[Collection("Launcher")]
+	public sealed class FireGraphicsBeforeTheViewerTests : System.IDisposable
+	{
+		readonly ViewerSession m_Session;
+
+		public FireGraphicsBeforeTheViewerTests()
+		{
+			ViewerSession.LoadPlugin();
+			m_Session = new ViewerSession(false);
+		}
+
+		public void Dispose()
+		{
+			m_Session.Dispose();
+		}
+
+		[Fact]
+		public void RenderStateListsAreEmptyAndLoadAssetIsNullUntilTheViewerIsUp()
+		{
+			Assert.Null(m_Session.Graphics.AlphaModes);
+			Assert.Equal(-1, m_Session.Graphics.CurrentZMode);
+			Assert.Null(m_Session.Graphics.LoadAsset("unit.gr2"));
+		}
+	}
+}
