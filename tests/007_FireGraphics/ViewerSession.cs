@@ -126,6 +126,13 @@ namespace FireGraphics.Tests
 		{
 			Launcher.Close();
 			Launcher.Dispose();
+			// Lets socket events already on their way to the launcher's thread finish, so no thread is left waiting.
+			Stopwatch watch = Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < 500)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
 			Directory.Delete(AssetPath, true);
 		}
 	}
