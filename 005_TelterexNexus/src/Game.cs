@@ -244,6 +244,7 @@ namespace Telterex.Nexus
                         try
                         {
                             m_Process.Kill();
+                            m_Process.WaitForExit();
                         }
                         catch (Exception e)
                         {
@@ -319,9 +320,10 @@ namespace Telterex.Nexus
         }
 
         /// <summary>
-        /// Runs the delegate synchronously on the target's UI thread. Returns false, without
-        /// running it, when there is no target, the target is disposed, or its handle is not yet
-        /// created.
+        /// Runs the delegate synchronously on the target's UI thread (the overload with arguments,
+        /// which reports a crash from the process's exit thread, posts it instead, so a restart from
+        /// the handler does not wait on that thread). Returns false, without running it, when there
+        /// is no target, the target is disposed, or its handle is not yet created.
         /// </summary>
         protected bool SafeInvoke(Delegate d)
         {
@@ -353,7 +355,7 @@ namespace Telterex.Nexus
             {
                 try
                 {
-                    target.Invoke(d, args);
+                    target.BeginInvoke(d, args);
                     return true;
                 }
                 catch (ObjectDisposedException e)

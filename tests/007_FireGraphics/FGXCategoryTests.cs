@@ -118,14 +118,19 @@ namespace FireGraphics.Tests
 		}
 
 		[Fact]
-		public void AViewerThatEndsBringsTheRestartPrompt()
+		public void ARestartedViewerThatEndsBringsTheRestartPromptAndYesStartsItAgain()
 		{
-			string[] text = ViewerSession.AnswerNextMessageBox(DialogResult.No);
+			int first = m_Session.Viewer.Id;
+			Module<RestartViewer>().OnClickedModule();
+			ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != first);
+			int restarted = m_Session.Viewer.Id;
+			string[] text = ViewerSession.AnswerNextMessageBox(DialogResult.Yes);
 
 			m_Session.Viewer.Kill();
 
 			ViewerSession.Until(() => text[0] != null);
 			Assert.StartsWith("The viewer has closed unexpectedly!", text[0]);
+			ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != restarted);
 		}
 
 		[Fact]
