@@ -140,9 +140,9 @@ namespace WorldBuilder.Tests
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 			timer.Tick += (sender, e) =>
 			{
-				foreach (Form form in Application.OpenForms)
+				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
 				{
-					if (form.GetType().Name == "DialogForm" && form.Visible && SaveAsName != null)
+					if (form.GetType().Name == "DialogForm" && form.Visible && SaveAsName != null && !form.InvokeRequired)
 					{
 						// A save dialog: type the name into its file name box and press Save.
 						List<Control> controls = new List<Control> { form };
@@ -153,7 +153,7 @@ namespace WorldBuilder.Tests
 						controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
 						return;
 					}
-					if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+					if (form.GetType().Name == "MessageBoxForm" && form.Visible && !form.InvokeRequired)
 					{
 						Type type = form.GetType();
 						lock (Boxes)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -94,7 +95,7 @@ namespace Telterex.Nexus.Tests
 				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 				timer.Tick += (sender, e) =>
 				{
-					foreach (Form form in Application.OpenForms)
+					foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
 					{
 						if (form.GetType().Name == "MessageBoxForm" && !form.InvokeRequired)
 						{

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -102,9 +103,9 @@ namespace FireGraphics.Tests
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 			timer.Tick += (sender, e) =>
 			{
-				foreach (Form form in Application.OpenForms)
+				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
 				{
-					if (form.GetType().Name == "MessageBoxForm")
+					if (form.GetType().Name == "MessageBoxForm" && !form.InvokeRequired)
 					{
 						timer.Dispose();
 						text[0] = Field<string>(form, "msgbox_text");
