@@ -15,6 +15,7 @@ namespace FireGraphics.Tests
 	public sealed class FGXCategoryTests : System.IDisposable
 	{
 		readonly ViewerSession m_Session;
+		Timer m_Answerer;
 
 		public FGXCategoryTests()
 		{
@@ -25,6 +26,7 @@ namespace FireGraphics.Tests
 		public void Dispose()
 		{
 			m_Session.Dispose();
+			m_Answerer?.Dispose();
 		}
 
 		INexusModule Module<T>()
@@ -124,12 +126,15 @@ namespace FireGraphics.Tests
 			Module<RestartViewer>().OnClickedModule();
 			ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != first);
 			int restarted = m_Session.Viewer.Id;
-			string[] text = ViewerSession.AnswerNextMessageBox(DialogResult.Yes);
+			System.Collections.Generic.List<string> texts = new System.Collections.Generic.List<string>();
+
+			m_Answerer = ViewerSession.AnswerMessageBoxes(DialogResult.Yes, texts);
 
 			m_Session.Viewer.Kill();
 
-			ViewerSession.Until(() => text[0] != null);
-			Assert.StartsWith("The viewer has closed unexpectedly!", text[0]);
+			ViewerSession.Until(() => texts.Count > 0);
+			// The lost link and the exit race; either prompt offers the restart.
+			Assert.Contains("restart", texts[0]);
 			ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != restarted);
 		}
 

@@ -96,26 +96,23 @@ namespace FireGraphics.Tests
 			}
 		}
 
-		/// <summary>Answers the next message box with answer; the returned box holds its text once answered.</summary>
-		public static string[] AnswerNextMessageBox(DialogResult answer)
+		/// <summary>Answers each message box with answer, keeping its text, until the returned timer is disposed.</summary>
+		public static System.Windows.Forms.Timer AnswerMessageBoxes(DialogResult answer, System.Collections.Generic.List<string> texts)
 		{
-			string[] text = new string[1];
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 			timer.Tick += (sender, e) =>
 			{
 				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
 				{
-					if (form.GetType().Name == "MessageBoxForm" && !form.InvokeRequired)
+					if (form.GetType().Name == "MessageBoxForm" && form.Visible && form.DialogResult == DialogResult.None && !form.InvokeRequired)
 					{
-						timer.Dispose();
-						text[0] = Field<string>(form, "msgbox_text");
+						texts.Add(Field<string>(form, "msgbox_text"));
 						form.DialogResult = answer;
-						return;
 					}
 				}
 			};
 			timer.Start();
-			return text;
+			return timer;
 		}
 
 		public static T Field<T>(object o, string name)
