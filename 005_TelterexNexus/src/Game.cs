@@ -124,7 +124,6 @@ namespace Telterex.Nexus
         public Game()
         {
             m_Process.Exited += new EventHandler(GameExited);
-            m_Process.EnableRaisingEvents = true;
             m_Process.StartInfo.Arguments = "-Nexus";
             m_tmrStatusUpdate.Elapsed += new ElapsedEventHandler(m_tmrStatusUpdate_Elapsed);
             // Polls the process once a second while the game is running.
@@ -208,6 +207,12 @@ namespace Telterex.Nexus
                             File.Copy(m_sExecutable, m_sRunningExecutable);
                         }
 
+                        // Mono can raise a restarted Process object's Exited for the process that
+                        // ran before (and then none for the new one), so each start gets a new one.
+                        m_Process.Exited -= new EventHandler(GameExited);
+                        m_Process = new Process { StartInfo = m_Process.StartInfo, EnableRaisingEvents = true };
+                        m_Process.Exited += new EventHandler(GameExited);
+                        m_bShuttingDown = false;
                         m_Process.StartInfo.FileName = m_sRunningExecutable;
 
                         if (m_Process.Start())

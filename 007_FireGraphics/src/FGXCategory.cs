@@ -177,7 +177,7 @@ namespace FireGraphics
                 if (string.IsNullOrEmpty(settings.AssetPath) || !Directory.Exists(settings.AssetPath))
                 {
                     // Default to framework's virtual space base path
-                    settings.AssetPath = Context.Get<IVirtualSpace>().BasePaths.ElementAt(0);
+                    settings.AssetPath = Context.Get<IVirtualSpace>().BasePaths.ElementAtOrDefault(0);
 
                     if (string.IsNullOrEmpty(settings.AssetPath) || !Directory.Exists(settings.AssetPath))
                     {
@@ -362,7 +362,7 @@ namespace FireGraphics
 
             /// <summary>
             /// Unlike the members gated on Initalized, the alpha and Z mode members read clientMode
-            /// directly, so they require a connection to have been established at least once.
+            /// directly; before the first connection they give null, 0 and -1.
             /// </summary>
             public List<string> AlphaModes
             {

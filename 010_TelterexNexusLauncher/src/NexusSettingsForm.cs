@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using Telterex.Framework;
 
@@ -11,6 +14,12 @@ namespace Telterex.Nexus.Launcher
         /// IPropertyGridDescriptor.
         /// </summary>
         private object passed = null;
+
+        /// <summary>
+        /// The values of the edited object's properties before the last edit: Mono's grid hands the
+        /// new value as OldValue.
+        /// </summary>
+        private Dictionary<string, object> oldValues = new Dictionary<string, object>();
 
         public NexusSettingsForm()
         {
@@ -25,6 +34,13 @@ namespace Telterex.Nexus.Launcher
             // Saves the bounds when the launcher exits while this form is still open.
             Context.Get<NexusLauncher>().NexusLauncherClosing += new FormClosingEventHandler(NexusSettingsForm_NexusLauncherClosing);
             exceptionLogControl.Attach();
+            propertyGridEx.SelectedObjectsChanged += (s, e) => KeepOldValues();
+        }
+
+        private void KeepOldValues()
+        {
+            object o = propertyGridEx.SelectedObject;
+            oldValues = o == null ? new Dictionary<string, object>() : TypeDescriptor.GetProperties(o).Cast<PropertyDescriptor>().ToDictionary(p => p.Name, p => p.GetValue(o));
         }
 
         /// <summary>
@@ -71,8 +87,11 @@ namespace Telterex.Nexus.Launcher
             IPropertyGridDescriptor host = passed as IPropertyGridDescriptor;
             if (host != null)
             {
-                host.OnPropertyChanged(propertyGridEx, e);
-            }             
+                object oldValue;
+                oldValues.TryGetValue(e.ChangedItem.PropertyDescriptor.Name, out oldValue);
+                host.OnPropertyChanged(propertyGridEx, new PropertyValueChangedEventArgs(e.ChangedItem, oldValue));
+            }
+            KeepOldValues();
         }
 
         private void NexusSettingsForm_NexusLauncherClosing(object sender, FormClosingEventArgs e)

@@ -10,7 +10,7 @@ namespace Telterex.Framework
 	/// What is available to the tools of a game: its asset folders. Startup reads them from the
 	/// settings (registry value AssetPaths under HKCU\Software\Telterex\&lt;game&gt;), else from the
 	/// program's config (appSettings key "&lt;game&gt;.AssetPaths"); paths are separated by ';'.
-	/// It registers an IVirtualSpace over them in Context.
+	/// It registers an IVirtualSpace over them in Context (an empty one when none are set).
 	/// </summary>
 	public static class Available
 	{
@@ -38,10 +38,11 @@ namespace Telterex.Framework
 					paths = key.GetValue( "AssetPaths" ) as string;
 			if ( string.IsNullOrEmpty( paths ) )
 				paths = ConfigurationManager.AppSettings[gameName + ".AssetPaths"];
+			// Unset, the virtual space is empty and the log says why.
 			if ( string.IsNullOrEmpty( paths ) )
-				throw new InvalidOperationException( "No asset paths are set for " + gameName + "." );
+				ErrorHandling.Error( new InvalidOperationException( "No asset paths are set for " + gameName + ": no assets are listed." ), ErrorLevel.Info );
 
-			foreach ( string path in paths.Split( new[] { ';' }, StringSplitOptions.RemoveEmptyEntries ) )
+			foreach ( string path in ( paths ?? "" ).Split( new[] { ';' }, StringSplitOptions.RemoveEmptyEntries ) )
 			{
 				string full = Path.GetFullPath( Environment.ExpandEnvironmentVariables( path.Trim() ) );
 				if ( !Directory.Exists( full ) )

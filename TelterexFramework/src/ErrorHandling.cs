@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -7,8 +8,8 @@ namespace Telterex.Framework
 {
 	/// <summary>
 	/// Collects the errors of the application in Log (follow Log.AddedItem for new ones). Errors
-	/// above Info level are also shown to the user while a Windows Forms message loop runs on
-	/// the reporting thread.
+	/// above Info level are also shown to the user when the reporting thread has an open form
+	/// (Mono's Application.MessageLoop is false after a dialog has closed).
 	/// </summary>
 	public static class ErrorHandling
 	{
@@ -55,7 +56,7 @@ namespace Telterex.Framework
 				Log.Add( entry );
 			System.Diagnostics.Trace.WriteLine( string.Format( "{0} [{1}] {2}", AppName, level, entry.Details ) );
 
-			if ( level > ErrorLevel.Info && Application.MessageLoop )
+			if ( level > ErrorLevel.Info && Application.OpenForms.Cast<Form>().Any( f => !f.InvokeRequired ) )
 			{
 				MessageBox.Show( entry.Details, AppName + " " + AppVersion + " - " + level, MessageBoxButtons.OK,
 					level >= ErrorLevel.Error ? MessageBoxIcon.Error : level >= ErrorLevel.Warning ? MessageBoxIcon.Warning : MessageBoxIcon.Information );

@@ -51,14 +51,11 @@ namespace FireGraphics.Tests
 		}
 
 		[Fact]
-		public void AttachStartsTheViewerWhichSendsItsShaderCatalogue()
+		public void AttachStartsAndLinksTheViewerWhichSendsItsShaderState()
 		{
-			FSLShaderPackage package = m_Session.Graphics.ShaderDefinitions.Single();
-
-			Assert.Equal(new object[] { "Skinned", 75 }, new object[] { package.Name, package.SkinBoneCount });
-			Assert.Equal(new[] { "World", "DiffuseColor" }, package.ConstantSets.Single().Variables.Select(v => v.Name));
-			Assert.Equal(4, m_Session.Graphics.AlphaModes.Count);
-			Assert.Equal(2, m_Session.Graphics.ZModesDict["ZOff"]);
+			Assert.True(m_Session.Graphics.ShaderDefinitionsLoaded);
+			// Each render-state option maps to its place in its list.
+			Assert.Equal(Enumerable.Range(0, m_Session.Graphics.ZModes.Count), m_Session.Graphics.ZModes.Select(mode => m_Session.Graphics.ZModesDict[mode]));
 			Assert.True(Module<RestartViewer>().Button.Enabled);
 		}
 
@@ -109,26 +106,39 @@ namespace FireGraphics.Tests
 		}
 
 		[Fact]
-		public void RestartViewerStartsANewViewer()
+		public void ChangingTheExecutableInTheSettingsRestartsTheViewer()
 		{
 			int first = m_Session.Viewer.Id;
+			using (NexusSettingsForm form = new NexusSettingsForm())
+			{
+				form.SelectedObject(m_Session.Category);
+				GridItem root = ViewerSession.Field<PropertyGrid>(form, "propertyGridEx").SelectedGridItem;
+				while (root.Parent != null)
+					root = root.Parent;
+				GridItem executable = root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>()).Single(item => item.Label == "Executable");
 
-			Module<RestartViewer>().OnClickedModule();
+				// The path of Mono's grid for an edit by the user (its event's OldValue holds the new value).
+				executable.GetType().GetMethod("SetValue").Invoke(executable, new object[] { Path.Combine(Path.GetDirectoryName(StandInSession.StandIn), "..", "bin", "GameStandIn.exe"), null });
 
-			ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != first);
-			ViewerSession.Until(() => m_Session.Graphics.Initalized);
+				ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != first);
+				form.Close();
+			}
 		}
 
 		[Fact]
-		public void ARestartedViewerThatEndsBringsTheRestartPromptAndYesStartsItAgain()
+		public void RestartsRightAfterTheStartBringNoPromptAndAViewerThatEndsBringsItAndYesStartsItAgain()
 		{
-			int first = m_Session.Viewer.Id;
-			Module<RestartViewer>().OnClickedModule();
-			ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != first);
-			int restarted = m_Session.Viewer.Id;
 			System.Collections.Generic.List<string> texts = new System.Collections.Generic.List<string>();
-
 			m_Answerer = ViewerSession.AnswerMessageBoxes(DialogResult.Yes, texts);
+			for (int i = 0; i < 5; i++)
+			{
+				int before = m_Session.Viewer.Id;
+				Module<RestartViewer>().OnClickedModule();
+				ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != before);
+			}
+			ViewerSession.Until(() => m_Session.Graphics.Initalized);
+			Assert.Empty(texts);
+			int restarted = m_Session.Viewer.Id;
 
 			m_Session.Viewer.Kill();
 

@@ -43,7 +43,7 @@ namespace FireGraphics.Tests
 				key.SetValue("Executable", StandInSession.StandIn);
 				key.SetValue("AssetPath", AssetPath);
 			}
-			Launcher.Show();
+			Telterex.Tests.Launcher.LauncherTests.AnsweringBoxes(Launcher.Show);
 			Context.Add(new VirtualSpace(new[] { AssetPath }));
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();

@@ -22,12 +22,24 @@ namespace Telterex.Tests.Launcher
 			return (T)o.GetType().GetField( name, BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( o );
 		}
 
+		/// <summary>
+		/// Runs action, answering with OK each message box it shows on this thread (a launcher's start shows one:
+		/// the test host's command line names no asset); returns their texts.
+		/// </summary>
+		internal static System.Collections.Generic.List<string> AnsweringBoxes( Action action )
+		{
+			System.Collections.Generic.List<string> texts = new System.Collections.Generic.List<string>();
+			using ( FireGraphics.Tests.ViewerSession.AnswerMessageBoxes( DialogResult.OK, texts ) )
+				action();
+			return texts;
+		}
+
 		[Fact]
 		public void LoadShowsEnabledCategoriesAsTabsWithButtonsSortedByText()
 		{
 			using ( NexusLauncher launcher = new NexusLauncher() )
 			{
-				launcher.Show();
+				AnsweringBoxes( launcher.Show );
 				TabControl tabs = (TabControl)launcher.Controls[0];
 				Func<string, string[]> buttons = tab => tabs.TabPages.Cast<TabPage>().Single( p => p.Text == tab ).Controls[0].Controls.Cast<Control>().Select( c => c.Text ).ToArray();
 
@@ -39,18 +51,33 @@ namespace Telterex.Tests.Launcher
 		}
 
 		[Fact]
+		public void WithNoAssetPathsTheLauncherStartsOnAnEmptyVirtualSpaceAndLogsWhy()
+		{
+			using ( RegistryKey key = Registry.CurrentUser.CreateSubKey( @"Software\Telterex\Civilization5" ) )
+				key.DeleteValue( "AssetPaths", false );
+			using ( NexusLauncher launcher = new NexusLauncher() )
+			{
+				AnsweringBoxes( launcher.Show );
+
+				Assert.Empty( Context.Get<IVirtualSpace>().BasePaths );
+				Assert.Contains( ErrorHandling.Log, entry => entry.Details.Contains( "No asset paths are set for Civilization5" ) );
+				launcher.Close();
+			}
+		}
+
+		[Fact]
 		public void SettingsSavedOnCloseAreLoadedOnTheNextStart()
 		{
 			Rectangle bounds = new Rectangle( 50, 60, 450, 210 );
 			using ( NexusLauncher first = new NexusLauncher() )
 			{
-				first.Show();
+				AnsweringBoxes( first.Show );
 				first.Bounds = bounds;
 				first.Close();
 			}
 			using ( NexusLauncher second = new NexusLauncher() )
 			{
-				second.Show();
+				AnsweringBoxes( second.Show );
 				Assert.Equal( bounds, second.Bounds );
 				second.Close();
 			}
@@ -61,7 +88,7 @@ namespace Telterex.Tests.Launcher
 		{
 			using ( NexusLauncher launcher = new NexusLauncher() )
 			{
-				launcher.Show();
+				AnsweringBoxes( launcher.Show );
 				Context.Get<IAssetManager>().Factory.Add( new Maker<TestAssetEditor>() );
 
 				WindowMessager.Send( launcher.Handle, "Nexus.exe \"/tmp/my assets/a.testasset\" ignored" );
@@ -76,7 +103,7 @@ namespace Telterex.Tests.Launcher
 		{
 			using ( NexusLauncher launcher = new NexusLauncher() )
 			{
-				launcher.Show();
+				AnsweringBoxes( launcher.Show );
 				NexusSettingsForm form = new NexusSettingsForm();
 				form.SelectedObject( launcher.Categories[0] );
 				form.Close();

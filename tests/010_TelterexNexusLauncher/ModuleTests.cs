@@ -16,7 +16,7 @@ namespace Telterex.Tests.Launcher
 
 		public ModuleTests()
 		{
-			launcher.Show();
+			LauncherTests.AnsweringBoxes( launcher.Show );
 		}
 
 		public void Dispose()
@@ -38,10 +38,12 @@ namespace Telterex.Tests.Launcher
 			File.WriteAllText( bad, "public class Broken" + id + " { int x = ; }" );
 			try
 			{
-				using ( ScriptBrowserForm browser = new ScriptBrowserForm() )
+				ScriptBrowserForm created = null;
+				System.Collections.Generic.List<string> boxes = LauncherTests.AnsweringBoxes( () => created = new ScriptBrowserForm() );
+				using ( ScriptBrowserForm browser = created )
 				{
 					browser.OnClickedModule();
-					Assert.Contains( ErrorHandling.Log, e => e.Message == "Script compile error: bad" + id + ".cs" );
+					Assert.Contains( boxes, text => text.StartsWith( "Script compile error: bad" + id + ".cs" ) );
 
 					ListView list = LauncherTests.Field<ListView>( browser, "listView" );
 					ListViewItem item = list.Items.Cast<ListViewItem>().Single( i => i.Text == "Touch " + id );
@@ -90,7 +92,14 @@ namespace Telterex.Tests.Launcher
 			using ( ExceptionBrowserForm browser = new ExceptionBrowserForm() )
 			{
 				browser.OnClickedModule();
-				ErrorHandling.Error( new InvalidOperationException( "boom" ), "raised on purpose", ErrorLevel.Warning );
+				System.Collections.Generic.List<string> boxes = LauncherTests.AnsweringBoxes( () =>
+				{
+					ErrorHandling.Error( new InvalidOperationException( "bang" ), "raised on purpose", ErrorLevel.Warning );
+					ErrorHandling.Error( new InvalidOperationException( "boom" ), "raised on purpose", ErrorLevel.Warning );
+				} );
+
+				// Each error above Info shows its box, the second too.
+				Assert.Equal( 2, boxes.Count( text => text.StartsWith( "raised on purpose" ) ) );
 
 				ListViewItem top = LauncherTests.Field<ExceptionLogControl>( browser, "exceptionLogControl" ).Items[0];
 				Assert.Equal( new[] { "Warning", "raised on purpose" }, new[] { top.SubItems[1].Text, top.SubItems[2].Text } );
