@@ -138,7 +138,7 @@ namespace WorldBuilder
             if (m_Map != null)
             {
                 SaveFileDialog sd = new SaveFileDialog();
-                sd.Filter = "Civilization V Map|*.Civ5Map";
+                sd.Filter = "Civilization V Map|*.Civ5Map|Civilization IV Map|*.Civ4WorldBuilderSave;*.CivBeyondSwordWBSave";
 
                 if (m_Map.FileName != string.Empty)
                 {

@@ -107,12 +107,12 @@ namespace Telterex.Nexus
             Valid = false;
         }
 
-        private void RegisterMessage(object o, string sMethod, MethodInfo method)
+        private void RegisterMessage(object o, string sMethod)
         {
             try
             {
                 IncomingMessageDescriptor descriptor = new IncomingMessageDescriptor();
-                descriptor.Init(o, sMethod, method);
+                descriptor.Init(o, sMethod);
 
                 // Update the name collision map
                 Type type = o.GetType();
@@ -188,8 +188,9 @@ namespace Telterex.Nexus
                     NexusMessageAttribute att = (NexusMessageAttribute)customAtts[0];
 
                     // An empty attribute name falls back to the method name.
-                    // The message is registered under this name and bound to the marked method.
-                    RegisterMessage(o, string.IsNullOrEmpty(att.MessageName) ? method.Name : att.MessageName, method);
+                    // IncomingMessageDescriptor.Init looks the method up by this name, so a custom
+                    // name must also be a method on the object.
+                    RegisterMessage(o, string.IsNullOrEmpty(att.MessageName) ? method.Name : att.MessageName);
                 }
             }
         }

@@ -179,8 +179,6 @@ namespace Telterex.Nexus
         /// </summary>
         private void OnMessageRecieved(object sender, Connection.MessageRecievedArgs args)
         {
-            if (args.MessageData.Length < sizeof(ushort))
-                return;
             MessageReader reader = new MessageReader(args.MessageData);
             ushort clientID = reader.ReadUInt16();
 

@@ -17,7 +17,7 @@ namespace Telterex.Nexus
         private Type[] m_ParameterTypes;
         private object[] m_Parameters;
 
-        public void Init(object o, string sMethod, MethodInfo method)
+        public void Init(object o, string sMethod)
         {
             if(o == null)
             {
@@ -27,8 +27,8 @@ namespace Telterex.Nexus
             m_Object = o;
 
             Type type = m_Object.GetType();
-            // The marked method itself, so a custom message name or an overload binds correctly.
-            m_Method = method;
+            // Looked up by name only, so an overloaded method name makes GetMethod throw.
+            m_Method = type.GetMethod(sMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
             if (m_Method == null)
             {

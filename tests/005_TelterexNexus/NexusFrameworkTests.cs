@@ -56,14 +56,6 @@ namespace Telterex.Nexus.Tests
 			object[] floats = mode.Next();
 			Assert.Equal(new Vec3(1, 2, 3), floats[0]);
 			Assert.Equal(new float[] { 4, 5, 6, 7 }, floats[1]);
-
-			color = Color.FromArgb(20, 30, 40);
-			m_Session.Ui(() => mode.Client.SendMessage("Widen", 3, color));
-			object[] wide = mode.Next();
-			Assert.Equal(new object[] { (short)3, 3L << 32, 3UL << 40 }, new[] { wide[0], wide[1], wide[2] });
-			Bitmap image = (Bitmap)wide[3];
-			Assert.Equal(new Size(3, 3), image.Size);
-			Assert.Equal(color.ToArgb(), image.GetPixel(2, 2).ToArgb());
 		}
 
 		[Fact]

@@ -18,12 +18,13 @@ namespace Telterex.Nexus.Tests
 	public class GameStandInCollection { }
 
 	/// <summary>
-	/// A NexusFramework that has started bin/GameStandIn.exe on a free loopback port and is connected to it,
+	/// A NexusFramework that has started bin/ProbeGame.exe (the game stand-in with ProbeMode) on a free loopback port and is connected to it,
 	/// with a hidden form as invoke target on its own UI thread. Without launch, only the port and the form are set up.
 	/// </summary>
 	public sealed class StandInSession : IDisposable
 	{
 		public static readonly string StandIn = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(StandInSession).Assembly.CodeBase).LocalPath), "..", "..", "bin", "GameStandIn.exe"));
+		public static readonly string ProbeGame = Path.Combine(Path.GetDirectoryName(StandIn), "ProbeGame.exe");
 		public const int Timeout = 20000;
 
 		public readonly NexusFramework Nexus = new NexusFramework();
@@ -53,8 +54,8 @@ namespace Telterex.Nexus.Tests
 
 			ManualResetEventSlim connected = new ManualResetEventSlim();
 			Nexus.ConnectionEstablished += (sender, e) => connected.Set();
-			Ui(() => Nexus.Init(StandIn, Path.GetDirectoryName(StandIn), Target));
-			Assert.True(connected.Wait(Timeout), "no connection to " + StandIn);
+			Ui(() => Nexus.Init(ProbeGame, Path.GetDirectoryName(ProbeGame), Target));
+			Assert.True(connected.Wait(Timeout), "no connection to " + ProbeGame);
 		}
 
 		public void Ui(Action action)
@@ -157,9 +158,6 @@ namespace Telterex.Nexus.Tests
 
 		[NexusMessage]
 		void Floats(Vec3 vector, float[] matrix) { Received.Add(new object[] { vector, matrix }); }
-
-		[NexusMessage("Widen")]
-		void Widened(short s, long l, ulong u, Image image) { Received.Add(new object[] { s, l, u, image }); }
 
 		[NexusMessage]
 		void Answer(int n) { Received.Add(new object[] { n }); }

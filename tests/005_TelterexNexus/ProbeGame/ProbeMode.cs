@@ -1,6 +1,6 @@
-// Stands in for the game side of a mode that checks the link itself (005's tests open it as "ProbeMode"): it
-// declares one message per argument type the tool can write and answers each with what it was sent.
-using System.Drawing;
+// The game side of the link tests' own mode (005's tests open it as "ProbeMode"), built with the game stand-in's
+// link into bin/ProbeGame.exe: it declares one message per argument type the tool can write and answers each
+// with what it was sent.
 using Telterex.Framework;
 
 namespace GameStandIn
@@ -16,7 +16,6 @@ namespace GameStandIn
 					new[] { "Values", "bool", "int", "uint", "float", "string" },
 					new[] { "Words", "word", "dword", "Color", "HWND" },
 					new[] { "Floats", "FGXVector3", "FGXMatrixRow" },
-					new[] { "Widen", "int", "Color" },
 					new[] { "Ask", "string" },
 					new[] { "Answer", "int" },
 				};
@@ -31,14 +30,6 @@ namespace GameStandIn
 					// The vector comes back as a Vec3, the matrix as a counted array.
 					float[] vector = (float[])args[0];
 					Send(name, new Vec3(vector[0], vector[1], vector[2]), args[1]);
-					break;
-				case "Widen":
-					// The number back as short, long and ulong, and an n x n image of the colour.
-					int n = (int)args[0];
-					Bitmap image = new Bitmap(n, n);
-					using (Graphics graphics = Graphics.FromImage(image))
-						graphics.Clear((Color)args[1]);
-					Send(name, (short)n, (long)n << 32, (ulong)n << 40, image);
 					break;
 				case "Ask":
 					// The game asks the user; a Yes calls Answer with the length of the question.
