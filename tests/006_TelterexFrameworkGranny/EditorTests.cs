@@ -1,5 +1,3 @@
-using System.ComponentModel;
-using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
 using Telerik.WinControls;
@@ -44,15 +42,6 @@ namespace Telterex.Tests.Granny
 			Assert.True(info.IsParameterRequired(GrannyCallbackFunction.Add, 1));
 			Assert.False(info.IsParameterRequired(GrannyCallbackFunction.Add, 2));
 			Assert.Equal("Frequency", info.GetParameterName(GrannyCallbackFunction.Sine, 1));
-		}
-
-		[Fact]
-		public void SoundEventPropertyGetsTheSoundPicker()
-		{
-			var system = Loader.CreateTriggerSystem(null);
-			var sound = system.TriggerFactory.Make("FTimedTriggerSound", system);
-
-			Assert.IsType<SoundEventTypeEditor>(TypeDescriptor.GetProperties(sound)["Event"].GetEditor(typeof(UITypeEditor)));
 		}
 
 		class Transform : IGrannyTransform

@@ -13,7 +13,7 @@ namespace Telterex.Tests.Granny
 		/// through the string database), a mesh with a material, a model and a one-second animation
 		/// moving the hand 3 units along x.
 		/// </summary>
-		public static void WriteModelFile(string file)
+		internal static void WriteModelFile(string file)
 		{
 			var skeleton = new granny_skeleton { Name = "Skel" };
 			skeleton.Bones.Add(new granny_bone { Name = "Bip01" });

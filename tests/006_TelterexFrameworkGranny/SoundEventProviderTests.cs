@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Telterex.Framework;
 using Telterex.Framework.FirePlace;
 using Telterex.Framework.Granny;
@@ -15,7 +18,7 @@ namespace Telterex.Tests.Granny
 	public class SoundEventProviderTests
 	{
 		[Fact]
-		public void SoundTriggersPlayAndStopScriptsThroughTheViewer()
+		public void SoundTriggersPlayAndStopScriptsThroughTheViewerAndTheirEventIsPickedFromTheScripts()
 		{
 			Directory.CreateDirectory(TempFile("Sounds"));
 			System.IO.File.WriteAllText(TempFile("AudioDefines.xml"), "<AudioDefines><SoundDatas><SoundData><SoundID>SND_HIT</SoundID><Filename>Sounds/hit</Filename></SoundData></SoundDatas></AudioDefines>");
@@ -26,7 +29,9 @@ namespace Telterex.Tests.Granny
 			Context.Get<IVirtualSpace>().Refresh();
 			var viewer = new Viewer();
 			Context.Add(viewer);
-			var provider = new SoundEventProvider();
+			var provider = Context.Get<SoundEventProvider>();
+			provider.ScanSounds();
+			provider.ScanSoundVariables();
 			var system = Loader.CreateTriggerSystem(null);
 			var play = (GrannyTriggerSound)system.TriggerFactory.Make("FTimedTriggerSound", system);
 			var stop = (GrannyTriggerSound)system.TriggerFactory.Make("FTimedTriggerStopSound", system);
@@ -46,6 +51,21 @@ namespace Telterex.Tests.Granny
 			Assert.Equal(2, hit.Files.Count);
 			Assert.Equal(0.8f, hit.Gain.Max);
 			Assert.Equal(new[] { "play AS3D_Hit_Big", "stop AS3D_Hit_Big" }, viewer.Calls);
+
+			// The property grid's "..." on Event: the picker lists the scripts; OK returns the chosen one.
+			var picker = (UITypeEditor)TypeDescriptor.GetProperties(play)["Event"].GetEditor(typeof(UITypeEditor));
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += (sender, e) =>
+			{
+				var form = Application.OpenForms.OfType<SoundEventForm>().FirstOrDefault(f => f.Visible);
+				if (form == null)
+					return;
+				timer.Dispose();
+				form.SoundEventName = "AS3D_Hit_Big";
+				form.DialogResult = DialogResult.OK;
+			};
+			timer.Start();
+			Assert.Equal("AS3D_Hit_Big", picker.EditValue(null, null, play.Event));
 		}
 
 		class Viewer : IFireGraphics
