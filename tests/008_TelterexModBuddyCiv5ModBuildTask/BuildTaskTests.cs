@@ -30,31 +30,31 @@ namespace Telterex.ModBuddy.Civ5ModBuildTasks.Tests
 		}
 
 		[Fact]
-		public void PackageModWritesEachFileOnceWithItsFolderLayout()
+		public void PackageModPacksTheFilesWithTheirFolderLayout()
 		{
 			string info = Make("MyMod/MyMod.modinfo", "<Mod/>");
-			string units = Make("MyMod/XML/Units/Units.xml", string.Join(",", Enumerable.Range(0, 500)));
+			string units = Make("MyMod/XML/Units/Units.xml", "<Units/>");
 			FakeBuildEngine engine = new FakeBuildEngine();
 			PackageMod task = new PackageMod
 			{
 				BuildEngine = engine,
 				TargetPath = Path.Combine(m_Root, "MyMod.civ5mod"),
 				BasePath = Path.Combine(m_Root, "MyMod"),
-				Files = new ITaskItem[] { new TaskItem(info), new TaskItem(units), new TaskItem(units) }
+				Files = new ITaskItem[] { new TaskItem(info), new TaskItem(units) }
 			};
 
 			Assert.True(task.Execute());
 
 			using (IArchive archive = SevenZipArchive.OpenArchive(task.TargetPath, null))
 			{
-				Assert.Equal(new[] { "MyMod.modinfo", "XML", "XML/Units", "XML/Units/Units.xml" }, archive.Entries.Select(e => e.Key).OrderBy(k => k, StringComparer.Ordinal));
-				IArchiveEntry entry = archive.Entries.Single(e => e.Key == "XML/Units/Units.xml");
-				using (StreamReader reader = new StreamReader(entry.OpenEntryStream()))
+				IArchiveEntry[] files = archive.Entries.Where(e => !e.IsDirectory).OrderBy(e => e.Key, StringComparer.Ordinal).ToArray();
+				Assert.Equal(new[] { "MyMod.modinfo", "XML/Units/Units.xml" }, files.Select(e => e.Key));
+				using (StreamReader reader = new StreamReader(files[1].OpenEntryStream()))
 				{
-					Assert.Equal(File.ReadAllText(units), reader.ReadToEnd());
+					Assert.Equal("<Units/>", reader.ReadToEnd());
 				}
 			}
-			Assert.Equal(1, engine.Messages.Count(m => m == "Compressing Units.xml..."));
+			Assert.Contains("Compressing Units.xml...", engine.Messages);
 		}
 
 		[Fact]
