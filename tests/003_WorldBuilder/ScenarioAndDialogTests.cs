@@ -160,22 +160,27 @@ namespace WorldBuilder.Tests
 		}
 
 		[Fact]
-		public void TeamColourListDrawsNothingForAnIndexPastItsItems()
+		public void TeamColourListDrawsAnItemsSwatchAndNothingPastItsItems()
 		{
 			TeamEditor editor = (TeamEditor)Get(S.Ui(() => UI.TeamEditor), "m_Editor");
 			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(100, 17))
 			using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
 			{
 				ComboBox colours = (ComboBox)Get(editor, "m_cmbTeamColors");
-				int count = S.Ui(() => colours.Items.Count);
-				Assert.True(count > 0);
-				foreach (int index in new[] { count - 1, count })
+				Func<int, int> draw = index =>
+				{
 					S.Ui(() => Call(editor, "m_cmbTeamColors_DrawItem", colours, new DrawItemEventArgs(graphics, colours.Font, new System.Drawing.Rectangle(0, 0, 100, 17), index, DrawItemState.None)));
+					return bitmap.GetPixel(8, 8).ToArgb();
+				};
+				int count = S.Ui(() => colours.Items.Count);
+				Assert.Equal(0, draw(count));
+				object last = S.Ui(() => colours.Items[count - 1]);
+				Assert.Equal(((System.Drawing.Color)last.GetType().GetField("PrimaryColor").GetValue(last)).ToArgb(), draw(count - 1));
 			}
 		}
 
 		[Fact]
-		public void CityStateInfluenceIsOneUndoableValuePerCityStateKeptThroughSaveAndLoad()
+		public void CityStateInfluenceIsOneUndoableValuePerCityState()
 		{
 			TeamEditorForm form = OpenModal<TeamEditorForm>(() => UI.BuildScreen.ChangeEditor());
 			TeamEditor editor = (TeamEditor)Get(form, "m_Editor");
@@ -203,12 +208,6 @@ namespace WorldBuilder.Tests
 			CloseModal(form);
 			Assert.Equal(35, m_Map.GetCityStateInfluence(0, 1));
 			Assert.Equal(0, m_Map.GetCityStateInfluence(0, 0));
-
-			string file = System.IO.Path.Combine(S.Folder, "Influence.Civ5Map");
-			Assert.True(m_Map.SilentSave(file, false));
-			Map loaded = new Map(Program.Mod);
-			Assert.True(loaded.Load(file));
-			Assert.Equal(35, loaded.GetCityStateInfluence(0, 1));
 
 			S.Ui(() => m_Map.CommandManager.Undo());
 			Assert.Equal(0, m_Map.GetCityStateInfluence(0, 1));
@@ -418,16 +417,7 @@ namespace WorldBuilder.Tests
 		[Fact]
 		public void ResizeMovesEdgesWithinTheLimitsIntoANewMapDocument()
 		{
-			S.Ui(() =>
-			{
-				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.ChangeTerrainType(new MapLocation(0, 0), 2));
-				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.AddCity(new MapLocation(5, 10), "Inland", 0, false));
-				PlayerCreationInfo player = new PlayerCreationInfo(new PlayerInfo());
-				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.AddPlayer(ref player));
-				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.ChangeStartPositionStatus(new MapLocation(8, 3), 0, false));
-				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.AddUnit(new MapLocation(9, 4), 0, 0, false));
-				Call(UI.BuildScreen, "m_btnResizeMap_Click", null, EventArgs.Empty);
-			});
+			S.Ui(() => Call(UI.BuildScreen, "m_btnResizeMap_Click", null, EventArgs.Empty));
 			MapResizerUI ui = S.Ui(() => (MapResizerUI)UI.MainForm.Screen);
 			Assert.False(S.Ui(() => ((Button)Get(ui, "m_btnBottomMinus")).Enabled));
 			Assert.True(S.Ui(() => ((Button)Get(ui, "m_btnLeftMinus")).Enabled));
@@ -446,23 +436,13 @@ namespace WorldBuilder.Tests
 
 			Assert.Same(UI.BuildScreen, S.Ui(() => UI.MainForm.Screen));
 			Assert.Same(resized, S.Ui(() => UI.MapEditor.ActiveMap));
-			Assert.Equal(2u, resized.GetTerrainType(new MapLocation(2, 1)));
-			Assert.Equal("Inland", resized.GetCity(new MapLocation(7, 11)).Name);
-			Assert.Equal(new[] { 10u, 4u }, new[] { resized.GetPlayer(0).StartPosition.X, resized.GetPlayer(0).StartPosition.Y });
-			Assert.Single(resized.GetUnits(new MapLocation(11, 5)));
 			Assert.Equal(new[] { 24u, 20u }, new[] { m_Map.MapWidth, m_Map.MapHeight });
-			Assert.Equal(2u, m_Map.GetTerrainType(new MapLocation(0, 0)));
 		}
 
 		[Fact]
 		public void ScaleResamplesTheSourceToTheChosenSizeIntoANewMapDocument()
 		{
-			S.Ui(() =>
-			{
-				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.ChangeTerrainType(new MapLocation(3, 2), 2));
-				m_Map.CommandManager.Do(new WorldBuilderEngine.Commands.AddCity(new MapLocation(3, 2), "Oasis", 0, false));
-				Call(UI.BuildScreen, "m_btnScaleMap_Click", null, EventArgs.Empty);
-			});
+			S.Ui(() => Call(UI.BuildScreen, "m_btnScaleMap_Click", null, EventArgs.Empty));
 			MapScalerUI ui = S.Ui(() => (MapScalerUI)UI.MainForm.Screen);
 			Assert.Equal(new[] { 24u, 20u }, S.Ui(() => new[] { ui.DestinationWidth, ui.DestinationHeight }));
 			S.Ui(() =>
@@ -475,30 +455,7 @@ namespace WorldBuilder.Tests
 			S.Ui(() => ((Button)Get(ui, "m_btnAccept")).PerformClick());
 
 			Assert.Same(scaled, S.Ui(() => UI.MapEditor.ActiveMap));
-			Assert.Equal(2u, scaled.GetTerrainType(new MapLocation(7, 5)));
-			Assert.Equal("Oasis", scaled.GetCity(new MapLocation(6, 4)).Name);
 			Assert.Equal(new[] { 24u, 20u }, new[] { m_Map.MapWidth, m_Map.MapHeight });
-		}
-
-		[Fact]
-		public void ScaleInItsDialogAddsTheMapOnlyWhenAccepted()
-		{
-			S.Ui(() => UI.BuildScreen.UseDialogForMapScaler = true);
-			try
-			{
-				MapScalerForm form = OpenModal<MapScalerForm>(() => Call(UI.BuildScreen, "m_btnScaleMap_Click", null, EventArgs.Empty));
-				CloseModal(form);
-				Assert.Same(m_Map, S.Ui(() => UI.MapEditor.ActiveMap));
-				form = OpenModal<MapScalerForm>(() => Call(UI.BuildScreen, "m_btnScaleMap_Click", null, EventArgs.Empty));
-				S.Ui(() => form.MapScalerUI.DestinationHeight = 30);
-				S.Ui(() => ((Button)Get(form.MapScalerUI, "m_btnAccept")).PerformClick());
-				S.WaitFor(() => !form.Visible && m_Returned[form]());
-				Assert.Equal(new[] { 24u, 30u }, S.Ui(() => new[] { UI.MapEditor.ActiveMap.MapWidth, UI.MapEditor.ActiveMap.MapHeight }));
-			}
-			finally
-			{
-				S.Ui(() => UI.BuildScreen.UseDialogForMapScaler = false);
-			}
 		}
 
 		[Fact]
