@@ -99,6 +99,8 @@ namespace Telterex.Nexus.Launcher
 			Context.Add( new XmlObjectCreator() );
 			Context.Add( new ValidatorSource() );
 			Context.Add( new ValidatorRegistry() );
+			Context.Add( new ProjectConfig() );
+			Context.Add( new SourceControl() );
 
 			try
 			{

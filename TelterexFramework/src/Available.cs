@@ -24,6 +24,20 @@ namespace Telterex.Framework
 		/// <summary>The Enterprise build runs the viewer from its own folder; this build is not one.</summary>
 		public static bool Enterprise { get; set; }
 
+		/// <summary>A Perforce client (p4) is installed and reaches its server (p4 info), checked once.</summary>
+		public static bool SourceControl
+		{
+			get
+			{
+				string output;
+				if ( sourceControl == null )
+					sourceControl = Framework.SourceControl.RunP4( "info", out output );
+				return sourceControl.Value;
+			}
+		}
+
+		static bool? sourceControl;
+
 		/// <summary>The existing asset folders found by Startup.</summary>
 		public static List<string> AssetPaths { get; private set; }
 

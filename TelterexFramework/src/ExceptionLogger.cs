@@ -12,6 +12,11 @@ namespace Telterex.Framework
 				ErrorHandling.Log.Add( new ErrorEntry( null, title + ": " + message, errorLevel ) );
 		}
 
+		public static void Log( Exception e )
+		{
+			Log( e, e.Message );
+		}
+
 		public static void Log( Exception e, string message )
 		{
 			lock ( ErrorHandling.Log )

@@ -18,6 +18,9 @@ namespace Telterex.Framework
 		void Save();
 		void SaveAs( string file );
 
+		/// <summary>Brings the asset's window forward.</summary>
+		void ShowIt();
+
 		event EventHandler ModifiedChanged;
 		event EventHandler AssetChanged;
 		event EventHandler EnableEditChanged;

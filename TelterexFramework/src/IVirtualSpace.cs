@@ -15,6 +15,9 @@ namespace Telterex.Framework
 		/// <summary>The full path of that file, or null when it is not in the space.</summary>
 		string FindFullPath( string name );
 
+		/// <summary>The file of that name or relative path is in the space.</summary>
+		bool FileExists( string name );
+
 		void Refresh();
 	}
 }

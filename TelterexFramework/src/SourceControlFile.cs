@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 
@@ -13,11 +12,11 @@ namespace Telterex.Framework
 	{
 		public SourceControlFile( string file )
 		{
-			File = file;
+			File = new FileInfo( file );
 			Refresh();
 		}
 
-		public string File { get; private set; }
+		public FileInfo File { get; private set; }
 
 		/// <summary>The file is in the depot.</summary>
 		public bool Controlled { get; private set; }
@@ -39,6 +38,7 @@ namespace Telterex.Framework
 		/// <summary>Reads the state again from p4 fstat.</summary>
 		public void Refresh()
 		{
+			File.Refresh();
 			string output;
 			Controlled = RunP4( "fstat", out output ) && output.Contains( "... depotFile " );
 			Owner = Controlled && output.Contains( "... action " );
@@ -51,33 +51,13 @@ namespace Telterex.Framework
 				return;
 			string output;
 			if ( !RunP4( "edit", out output ) )
-				throw new IOException( "p4 edit failed for " + File + ": " + output );
+				throw new IOException( "p4 edit failed for " + File.FullName + ": " + output );
 			Refresh();
 		}
 
 		bool RunP4( string command, out string output )
 		{
-			output = string.Empty;
-			try
-			{
-				ProcessStartInfo info = new ProcessStartInfo( "p4", command + " \"" + Path.GetFullPath( File ) + "\"" );
-				info.UseShellExecute = false;
-				info.CreateNoWindow = true;
-				info.RedirectStandardOutput = true;
-				info.RedirectStandardError = true;
-				using ( Process p4 = Process.Start( info ) )
-				{
-					var error = p4.StandardError.ReadToEndAsync();
-					output = p4.StandardOutput.ReadToEnd() + error.Result;
-					p4.WaitForExit();
-					return p4.ExitCode == 0;
-				}
-			}
-			catch ( Exception )
-			{
-				// No p4 client installed.
-				return false;
-			}
+			return SourceControl.RunP4( command + " \"" + File.FullName + "\"", out output );
 		}
 	}
 }

@@ -59,6 +59,11 @@ namespace Telterex.Framework
 			return null;
 		}
 
+		public bool FileExists( string name )
+		{
+			return FindItem( name ) != null;
+		}
+
 		public string FindFullPath( string name )
 		{
 			IVirtualFile file = FindItem( name );

@@ -83,6 +83,7 @@ namespace Telterex.Tests.Granny
 			public object AssetContents { get { return this; } }
 			public string TargetName { get { return "test"; } }
 			public SourceControlFile FileAsset { get { return null; } }
+			public void ShowIt() { }
 			public bool Modified { get; set; }
 			public bool EnableEdit { get; set; }
 			public string Asset { get { return null; } }

@@ -53,6 +53,7 @@ namespace Telterex.Tests.Launcher
 		public string Asset { get; private set; }
 		public string TargetName { get { return Asset; } }
 		public SourceControlFile FileAsset { get { return null; } }
+		public void ShowIt() { }
 		public object AssetContents { get { return null; } }
 		public bool Modified { get; set; }
 		public bool EnableEdit { get; set; }

@@ -1,0 +1,22 @@
+using System;
+using System.Windows.Forms;
+
+namespace Telterex.Framework
+{
+	public static class KeyHelper
+	{
+		/// <summary>Runs the handler of the accelerator matching keyData with sender and e; false when none matches.</summary>
+		public static bool ProcessCmdKeys( Control sender, EventArgs e, Keys keyData, AccelKey[] accelKeys )
+		{
+			foreach ( AccelKey accelKey in accelKeys )
+			{
+				if ( accelKey.Keys == keyData )
+				{
+					accelKey.Handler( sender, e );
+					return true;
+				}
+			}
+			return false;
+		}
+	}
+}
