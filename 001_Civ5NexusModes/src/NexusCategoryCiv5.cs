@@ -3,11 +3,8 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using Civ5NexusModes.EffectsViewer;
 using Civ5NexusModes.LandmarksEditor;
 using Civ5NexusModes.Properties;
-using Civ5NexusModes.Terrain_Editor;
-using Civ5NexusModes.UnitViewer;
 using Telterex.Framework;
 using Telterex.Nexus;
 using Telterex.Nexus.Launcher;
@@ -26,13 +23,10 @@ namespace Civ5NexusModes
             Settings = new Civ5Settings();
             // Settings are read from the registry once, here, and written back only when the
             // launcher closes.
-            RegistryObject.Load(Settings, Resources.SettingsRegistryPath);
+            RegistryObject.Load(Settings, Properties.Resources.SettingsRegistryPath);
 
             ModuleFactory = new ModuleFactory();
-            ModuleFactory.Add(new NexusModuleMaker<EffectsViewerModule>(this));
             ModuleFactory.Add(new NexusModuleMaker<NexusLandmarkEditor>(this));
-            ModuleFactory.Add(new NexusModuleMaker<TerrainEditorModule>(this));
-            ModuleFactory.Add(new NexusModuleMaker<UnitViewerModule>(this));
             ModuleFactory.Add(new NexusModuleMaker<Civ5RestartGame>(this));
             ModuleFactory.Add(new NexusModuleMaker<Civ5Options>(this));
 
@@ -60,7 +54,7 @@ namespace Civ5NexusModes
 
                 // If the embedded XML is malformed, LoadXml throws inside the static constructor.
                 // That surfaces as a TypeInitializationException on first use of this class.
-                string configFileText = Resources.TelterexProjectConfig_Civ5;
+                string configFileText = Properties.Resources.TelterexProjectConfig_Civ5;
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.LoadXml(configFileText);
 
@@ -70,7 +64,7 @@ namespace Civ5NexusModes
 
         void launcher_NexusLauncherClosed(object sender, FormClosedEventArgs e)
         {
-            RegistryObject.Save(Settings, Resources.SettingsRegistryPath);
+            RegistryObject.Save(Settings, Properties.Resources.SettingsRegistryPath);
         }
 
         public ModuleFactory ModuleFactory { get; private set; }

@@ -99,6 +99,7 @@ namespace Civ5NexusModes.LandmarksEditor
 
                 // This subscription to the launcher is removed in NexusLandmarkEditor_FormClosed.
                 Context.Get<INexusLauncher>().NexusLauncherClosing += new FormClosingEventHandler(NexusLandmarkEditor_FormClosing);
+                Context.Get<IAssetManager>().Assets.Add(this);
             }
 
             /// <summary>
@@ -569,6 +570,7 @@ namespace Civ5NexusModes.LandmarksEditor
                 ClearAsset();
                 // This needs to be done since the launcher may be persistent
                 Context.Get<INexusLauncher>().NexusLauncherClosing -= new FormClosingEventHandler(NexusLandmarkEditor_FormClosing);
+                Context.Get<IAssetManager>().Assets.Remove(this);
             }
 
             private void buttonSave_Click(object sender, EventArgs e)
@@ -712,7 +714,7 @@ namespace Civ5NexusModes.LandmarksEditor
                     // sorted differently. For example, with 10 landmarks, 9 highlights the last
                     // entry. Numbers outside the checked range do nothing.
                     int index = form.Index;
-                    if(index > 0 && 
+                    if(index >= 0 && 
                        index < this.document.Landmarks.Count)
                     {
                          HighlightItem(this.document.Landmarks[index]);

@@ -1,0 +1,101 @@
+namespace Civ5NexusModes.Properties {
+    /// <summary>
+    ///   A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Resources() {
+        }
+        
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("Civ5NexusModes.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+        
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        /// <summary>
+        ///   The registry key (under HKEY_CURRENT_USER) of the game category's settings.
+        /// </summary>
+        internal static string SettingsRegistryPath {
+            get {
+                return ResourceManager.GetString("SettingsRegistryPath", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   The project configuration XML handed to ProjectConfig.Init.
+        /// </summary>
+        internal static string TelterexProjectConfig_Civ5 {
+            get {
+                return ResourceManager.GetString("TelterexProjectConfig_Civ5", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap GotoShortcuts {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("GotoShortcuts", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap imageset_add_24 {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("imageset_add_24", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap imageset_remove_24 {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("imageset_remove_24", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap InsertPhotos1 {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("InsertPhotos1", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap OK {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("OK", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap redo_edit {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("redo_edit", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Save {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Save", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap undo_edit {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("undo_edit", resourceCulture)));
+            }
+        }
+    }
+}
