@@ -42,7 +42,7 @@ namespace Civ5NexusModes.Tests
 				else
 					key.DeleteValue("GameBuild", false);
 			}
-			Launcher.Show();
+			Telterex.Tests.Launcher.LauncherTests.AnsweringBoxes(Launcher.Show);
 			Context.Add(new VirtualSpace(AssetPath));
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
