@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Windows.Forms;
 
 namespace Telterex.Framework
 {
@@ -50,13 +49,7 @@ namespace Telterex.Framework
 				provider.SetAsset( asset, null );
 			}
 
-			Form form = provider as Form;
-			if ( form != null )
-			{
-				form.Show();
-				form.WindowState = FormWindowState.Normal;
-				form.Activate();
-			}
+			provider.ShowIt();
 			return provider;
 		}
 	}

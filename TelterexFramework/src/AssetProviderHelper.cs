@@ -27,6 +27,14 @@ namespace Telterex.Framework
 			return result == DialogResult.No || !provider.Modified;
 		}
 
+		/// <summary>Saves every open asset that is modified (see Save).</summary>
+		public static void SaveAll( object sender, string caption )
+		{
+			foreach ( IAssetProvider provider in Context.Get<IAssetManager>().Assets.ToArray() )
+				if ( provider.Modified )
+					Save( provider, caption, SaveMethod.Save );
+		}
+
 		/// <summary>Saves to the asset's file; SaveAs, or an asset without a file, asks for a path first (filter from the provider's [Filter]).</summary>
 		public static void Save( IAssetProvider provider, string caption, SaveMethod method )
 		{

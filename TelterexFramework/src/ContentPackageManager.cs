@@ -30,7 +30,7 @@ namespace Telterex.Framework
 		{
 			foreach ( XmlDoc package in packages )
 			{
-				foreach ( XmlNode node in package.Document.GetElementsByTagName( kind ) )
+				foreach ( XmlNode node in package.Source.GetElementsByTagName( kind ) )
 				{
 					string file = node.InnerText.Trim();
 					if ( file.Length > 0 && !( unique && files.Contains( file ) ) )

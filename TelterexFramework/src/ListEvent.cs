@@ -26,6 +26,8 @@ namespace Telterex.Framework
 
 		public event EventHandler<ListEventArgs> AddedItem;
 		public event EventHandler<ListEventArgs> RemovedItem;
+		/// <summary>Raised after any add or remove.</summary>
+		public event EventHandler ItemCountChanged;
 
 		public ListEvent() { }
 
@@ -120,6 +122,7 @@ namespace Telterex.Framework
 			var handler = AddedItem;
 			if ( handler != null )
 				handler( this, new ListEventArgs( item, collection ) );
+			ItemCountChanged?.Invoke( this, EventArgs.Empty );
 		}
 
 		protected virtual void OnRemoved( T item, IList<T> collection )
@@ -127,6 +130,7 @@ namespace Telterex.Framework
 			var handler = RemovedItem;
 			if ( handler != null )
 				handler( this, new ListEventArgs( item, collection ) );
+			ItemCountChanged?.Invoke( this, EventArgs.Empty );
 		}
 
 		#region IList

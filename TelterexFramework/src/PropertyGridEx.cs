@@ -7,13 +7,41 @@ namespace Telterex.Framework
 {
 	/// <summary>
 	/// A PropertyGrid that shows only the properties whose name, display name or category holds
-	/// Filter (ignoring case), and lets none be edited while ReadOnly is set.
+	/// Filter (ignoring case), and lets none be edited while ReadOnly is set. ServiceProvider
+	/// answers the services its editors ask for.
 	/// </summary>
 	public class PropertyGridEx : PropertyGrid
 	{
 		string filter = "";
 		bool readOnly;
 		bool wrapping;
+		List<object> pushed;
+
+		[Browsable( false ), DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
+		public IServiceProvider ServiceProvider { get; set; }
+
+		/// <summary>Starts a selection built with PushSelected and shown by EndSelected.</summary>
+		public void BeginSelected()
+		{
+			pushed = new List<object>();
+		}
+
+		public void PushSelected( object selected )
+		{
+			pushed.Add( selected );
+		}
+
+		public void EndSelected()
+		{
+			SelectedObjects = pushed.ToArray();
+			pushed = null;
+		}
+
+		protected override object GetService( Type service )
+		{
+			object answer = ServiceProvider != null ? ServiceProvider.GetService( service ) : null;
+			return answer ?? base.GetService( service );
+		}
 
 		[DefaultValue( "" )]
 		public string Filter
@@ -38,12 +66,15 @@ namespace Telterex.Framework
 
 		void Wrap()
 		{
-			View view = SelectedObject as View;
-			object target = view != null ? view.Target : SelectedObject;
-			if ( target == null )
+			object[] selected = SelectedObjects;
+			if ( selected == null || selected.Length == 0 || selected[0] == null )
 				return;
 			wrapping = true;
-			SelectedObject = filter.Length == 0 && !readOnly ? target : new View( target, filter, readOnly );
+			SelectedObjects = Array.ConvertAll( selected, item =>
+			{
+				object target = item is View ? ( (View)item ).Target : item;
+				return filter.Length == 0 && !readOnly ? target : new View( target, filter, readOnly );
+			} );
 			wrapping = false;
 		}
 

@@ -37,6 +37,13 @@ namespace Telterex.Framework
 			return attrs.Length > 0 ? (T)attrs[0] : null;
 		}
 
+		/// <summary>[ColorProvider] colour of the object, else gray.</summary>
+		public static System.Drawing.Color GetColor( object obj )
+		{
+			ColorProviderAttribute attr = GetAttribute<ColorProviderAttribute>( obj );
+			return attr != null ? attr.Color : System.Drawing.Color.Gray;
+		}
+
 		/// <summary>True when type is, derives from or implements T.</summary>
 		public static bool IsType<T>( Type type )
 		{

@@ -13,26 +13,26 @@ namespace Telterex.Framework
 	{
 		public XmlDoc()
 		{
-			Document = new XmlDocument();
+			Source = new XmlDocument();
 		}
 
 		public XmlDoc( string path ) : this()
 		{
-			Document.Load( path );
+			Source.Load( path );
 		}
 
 		public XmlDoc( Stream stream ) : this()
 		{
 			using ( stream )
-				Document.Load( stream );
+				Source.Load( stream );
 		}
 
 		public XmlDoc( XmlDocument document )
 		{
-			Document = document;
+			Source = document;
 		}
 
-		public XmlDocument Document { get; private set; }
+		public XmlDocument Source { get; private set; }
 
 		/// <summary>Loads a file found in the registered virtual space, else from disk.</summary>
 		public static XmlDoc LoadFromVirtualSpace( string file )
@@ -44,14 +44,14 @@ namespace Telterex.Framework
 
 		public XmlNode AddRoot( string name )
 		{
-			XmlNode root = Document.CreateElement( name );
-			Document.AppendChild( root );
+			XmlNode root = Source.CreateElement( name );
+			Source.AppendChild( root );
 			return root;
 		}
 
 		public XmlNode AddNode( XmlNode parent, string name )
 		{
-			return parent.AppendChild( Document.CreateElement( name ) );
+			return parent.AppendChild( Source.CreateElement( name ) );
 		}
 
 		public void SetAttrib( XmlNode node, string name, string value )
@@ -97,7 +97,7 @@ namespace Telterex.Framework
 		/// <summary>The first element of that name in the whole document.</summary>
 		public XmlNode Find( string name )
 		{
-			return Document.GetElementsByTagName( name ).Item( 0 );
+			return Source.GetElementsByTagName( name ).Item( 0 );
 		}
 
 		/// <summary>The first element of that name below node.</summary>
@@ -145,7 +145,7 @@ namespace Telterex.Framework
 
 		public void Save( string file )
 		{
-			Document.Save( file );
+			Source.Save( file );
 		}
 	}
 }

@@ -1,11 +1,7 @@
 namespace Telterex.Framework.Trigger
 {
-	public class TriggerCollection : ListEvent<ITrigger>
+	/// <summary>Triggers by ID: Add gives a trigger without an ID, or with one in use, a new one.</summary>
+	public class TriggerCollection : ListEventID<ITrigger>
 	{
-		/// <summary>The trigger with that ID, or null.</summary>
-		public ITrigger Find( int id )
-		{
-			return Find( t => t.ID == id );
-		}
 	}
 }

@@ -10,6 +10,11 @@ namespace Telterex.Framework.Trigger
 			SubTracks = new SubTrackCollection();
 		}
 
+		public TriggerTrack( int id ) : this()
+		{
+			ID = id;
+		}
+
 		public int ID { get; set; }
 		public SubTrackCollection SubTracks { get; private set; }
 
