@@ -19,5 +19,10 @@ namespace Telterex.Framework
 			DataNameAttribute attr = ReflectionHelper.GetAttribute<DataNameAttribute>( obj );
 			return attr != null ? attr.Name : null;
 		}
+
+		public static string GetDataName<T>( T value )
+		{
+			return GetDataName( (object)value );
+		}
 	}
 }

@@ -127,6 +127,28 @@ namespace Telterex.Framework
 			return null;
 		}
 
+		/// <summary>The first child element of node, whatever its name.</summary>
+		public XmlNode Child( XmlNode node )
+		{
+			if ( node == null )
+				return null;
+			for ( XmlNode child = node.FirstChild; child != null; child = child.NextSibling )
+				if ( child.NodeType == XmlNodeType.Element )
+					return child;
+			return null;
+		}
+
+		/// <summary>The next sibling element of node, whatever its name.</summary>
+		public XmlNode Sibling( XmlNode node )
+		{
+			if ( node == null )
+				return null;
+			for ( XmlNode next = node.NextSibling; next != null; next = next.NextSibling )
+				if ( next.NodeType == XmlNodeType.Element )
+					return next;
+			return null;
+		}
+
 		public string GetText( XmlNode node )
 		{
 			return node != null ? node.InnerText : null;
