@@ -115,7 +115,7 @@ namespace Civ5NexusModes.AssetViewer
         {
             // Returns the first animation whose event codes include eventCode, or null when none
             // match.
-            return Animations.Find((IGrannyAnimation a) => { return a.EventCodes.Find((int b) => { return b == eventCode; }) == eventCode; });
+            return Animations.Find((IGrannyAnimation a) => { return a.EventCodes.Contains(eventCode); });
         }
 
         public void Dispose()
