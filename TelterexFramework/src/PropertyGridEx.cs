@@ -16,6 +16,7 @@ namespace Telterex.Framework
 		bool readOnly;
 		bool wrapping;
 		List<object> pushed;
+		readonly Dictionary<string, object> oldValues = new Dictionary<string, object>();
 
 		[Browsable( false ), DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public IServiceProvider ServiceProvider { get; set; }
@@ -61,7 +62,38 @@ namespace Telterex.Framework
 		{
 			if ( !wrapping )
 				Wrap();
+			RememberValues();
 			base.OnSelectedObjectsChanged( e );
+		}
+
+		/// <summary>
+		/// Reports as OldValue the value the property had when the selection was made or last
+		/// changed or refreshed (Mono's grid reports the new value).
+		/// </summary>
+		protected override void OnPropertyValueChanged( PropertyValueChangedEventArgs e )
+		{
+			object old;
+			if ( e.ChangedItem?.PropertyDescriptor != null && oldValues.TryGetValue( e.ChangedItem.PropertyDescriptor.Name, out old ) )
+				e = new PropertyValueChangedEventArgs( e.ChangedItem, old );
+			RememberValues();
+			base.OnPropertyValueChanged( e );
+		}
+
+		public override void Refresh()
+		{
+			RememberValues();
+			base.Refresh();
+		}
+
+		void RememberValues()
+		{
+			oldValues.Clear();
+			object[] selected = SelectedObjects;
+			if ( selected == null || selected.Length == 0 || selected[0] == null )
+				return;
+			object target = selected[0] is View ? ( (View)selected[0] ).Target : selected[0];
+			foreach ( PropertyDescriptor property in TypeDescriptor.GetProperties( target ) )
+				oldValues[property.Name] = property.GetValue( target );
 		}
 
 		void Wrap()

@@ -411,6 +411,7 @@ namespace Civ5NexusModes.AssetViewer
 
 			foreach ( ScrollableItemTriggerTrack.TriggerKey key in timeLineControl.TimeTrack.SelectedKeys )
 			{
+				if ( key.Track.Animation.Animation == null ) continue;
 				durations.Add( key.Trigger.Duration );
 				key.Trigger.Duration = key.Track.Animation.Animation.Duration;
 
@@ -767,7 +768,7 @@ namespace Civ5NexusModes.AssetViewer
 					stream.Flush();
 
 					// write xml to string
-					data = System.Text.Encoding.UTF8.GetString( stream.GetBuffer() );
+					data = System.Text.Encoding.UTF8.GetString( stream.ToArray() );
 				}
 
 				// insert text into clipboard
@@ -841,6 +842,7 @@ namespace Civ5NexusModes.AssetViewer
 
 							// add new trigger
 							document.Triggers.Add( trigger );
+							undoStack.Add( new UndoTriggerCreate( trigger ) );
 
 							// create scrollable track
 							IKey key = AddTriggerToTrack( trigger );
@@ -879,7 +881,7 @@ namespace Civ5NexusModes.AssetViewer
 			{
 				Modified = true;
 
-				foreach( ScrollableItemTriggerTrack.TriggerKey key in timeLineControl.TimeTrack.SelectedKeys )
+				foreach( ScrollableItemTriggerTrack.TriggerKey key in timeLineControl.TimeTrack.SelectedKeys.ToArray() )
 				{
 					Delete( key );
 				}

@@ -407,6 +407,7 @@ namespace Civ5NexusModes.AssetViewer
 				track.SubTracks.Add( new TriggerTrack.SubTrack( @"Sound", 1 ) );
 				track.SubTracks.Add( new TriggerTrack.SubTrack( @"Effect", 2 ) );
 				track.SubTracks.Add( new TriggerTrack.SubTrack( @"Transfer", 3 ) );
+				track.SubTracks.Add( new TriggerTrack.SubTrack( @"Action", 4 ) );
 							
 				ScrollableTree tree = timeLineControl.ScrollableTree;
 				tree.BeginUpdate();
@@ -1245,7 +1246,7 @@ namespace Civ5NexusModes.AssetViewer
 
 			if ( null == subTrack )
 			{
-				subTrack = new TriggerTrack.SubTrack( name, 0 );
+				subTrack = new TriggerTrack.SubTrack( name, track.SubTracks.Select( s => s.ID ).DefaultIfEmpty( 0 ).Max() + 1 );
 				track.SubTracks.Add( subTrack );
 			}
 

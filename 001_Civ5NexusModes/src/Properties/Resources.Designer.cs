@@ -97,5 +97,125 @@ namespace Civ5NexusModes.Properties {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("undo_edit", resourceCulture)));
             }
         }
+        
+        internal static System.Drawing.Bitmap Control_ImageList {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Control_ImageList", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Copy {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Copy", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Cut {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Cut", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Hyperlink {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Hyperlink", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Paste {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Paste", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap finger_point {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("finger_point", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap good {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("good", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap new_trigger {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("new_trigger", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap properties {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("properties", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap time_key0 {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("time_key0", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap tool_delete {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("tool_delete", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap trig_slist {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("trig_slist", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap trigger {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("trigger", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_begin {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_begin", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_end {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_end", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_pause {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_pause", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_play {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_play", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_region {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_region", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_restart {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_restart", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_stop {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_stop", resourceCulture)));
+            }
+        }
     }
 }
