@@ -37,13 +37,17 @@ namespace Telterex.Framework
 				if ( scrolling )
 					return;
 				int tenths = (int)( TimeRuler.StartTime * 10 );
+				scrolling = true;
 				timeScroll.Maximum = Math.Max( timeScroll.Maximum, tenths + (int)( TimeRuler.VisibleDuration * 10 ) + 100 );
 				timeScroll.LargeChange = Math.Max( 1, (int)( TimeRuler.VisibleDuration * 10 ) );
 				timeScroll.Value = Math.Min( tenths, timeScroll.Maximum );
+				scrolling = false;
 			};
 			timeScroll.Maximum = 100;
 			timeScroll.ValueChanged += delegate
 			{
+				if ( scrolling )
+					return;
 				scrolling = true;
 				TimeRuler.StartTime = timeScroll.Value / 10f;
 				scrolling = false;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -72,30 +71,22 @@ namespace Civ5NexusModes.Tests
 				track.SubTracks.AddRange(new[] { new TriggerTrack.SubTrack("Sound", 1), new TriggerTrack.SubTrack("Effect", 2), new TriggerTrack.SubTrack("Transfer", 3), new TriggerTrack.SubTrack("Action", 4) });
 				triggers.Tracks.Add(track);
 			}
-			AddTrigger(triggers, "FTimedTriggerSound", 12, 1, 0.25f).Event = "SND_SWING";
+			GrannyTestContext.Set(AddTrigger(triggers, "FTimedTriggerSound", 12, 1, 0.25f), "Event", "SND_SWING");
 			AddTrigger(triggers, "FTimedTriggerEffect", 12, 2, 0.5f);
 			AddTrigger(triggers, "FTimedTriggerAction", 1000, 4, 0.1f);
-			AddTrigger(triggers, "FTimedTriggerSound", 7, 1, 0.2f).Event = "SND_OLD";
+			GrannyTestContext.Set(AddTrigger(triggers, "FTimedTriggerSound", 7, 1, 0.2f), "Event", "SND_OLD");
 			loader.SaveTriggerSystem(triggers, Asset(name), null);
 			return Asset(name);
 		}
 
-		static dynamic AddTrigger(ITriggerSystem triggers, string type, int code, int subTrack, float time)
+		static ITrigger AddTrigger(ITriggerSystem triggers, string type, int code, int subTrack, float time)
 		{
 			ITrigger trigger = triggers.TriggerFactory.Make(type, triggers);
 			((ITriggerTrackInfo)trigger).TrackID = code;
 			((ITriggerTrackInfo)trigger).SubTrackID = subTrack;
 			trigger.Time = time;
 			triggers.Triggers.Add(trigger);
-			return new TriggerEvent(trigger);
-		}
-
-		/// <summary>Sets a trigger's Event (the trigger classes of 006 are not all public).</summary>
-		sealed class TriggerEvent
-		{
-			readonly object m_Trigger;
-			public TriggerEvent(object trigger) { m_Trigger = trigger; }
-			public string Event { set { GrannyTestContext.Set(m_Trigger, "Event", value); } }
+			return trigger;
 		}
 
 		/// <summary>The Trigger View as its module opens it, with file (when given) opened in it.</summary>
