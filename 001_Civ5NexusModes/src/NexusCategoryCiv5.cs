@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using Civ5NexusModes.LandmarksEditor;
 using Civ5NexusModes.Properties;
+using Civ5NexusModes.UnitViewer;
 using Telterex.Framework;
 using Telterex.Nexus;
 using Telterex.Nexus.Launcher;
@@ -27,6 +28,7 @@ namespace Civ5NexusModes
 
             ModuleFactory = new ModuleFactory();
             ModuleFactory.Add(new NexusModuleMaker<NexusLandmarkEditor>(this));
+            ModuleFactory.Add(new NexusModuleMaker<UnitViewerModule>(this));
             ModuleFactory.Add(new NexusModuleMaker<Civ5RestartGame>(this));
             ModuleFactory.Add(new NexusModuleMaker<Civ5Options>(this));
 

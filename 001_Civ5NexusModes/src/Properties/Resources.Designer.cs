@@ -97,5 +97,71 @@ namespace Civ5NexusModes.Properties {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("undo_edit", resourceCulture)));
             }
         }
+        
+        internal static System.Drawing.Bitmap Webcontrol_Webpartzone {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Webcontrol_Webpartzone", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap dir_refresh {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("dir_refresh", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap macroevents {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("macroevents", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_play {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_play", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_restart {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_restart", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_stop {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_stop", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap newformation {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("newformation", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap file_document {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("file_document", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap enable_edit {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("enable_edit", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap file_refresh {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("file_refresh", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap formationedit {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("formationedit", resourceCulture)));
+            }
+        }
     }
 }

@@ -15,7 +15,7 @@ using Telterex.Framework.Granny.State;
 namespace Civ5NexusModes.UnitViewer {
 	[DisplayName("Unit Viewer")]
 	[ImageProvider(typeof(Civ5NexusModes.Resources.ResourceTag), "unitviewer_icon.png")]
-	[NexusRequirement(NexusLaunch.Client)]
+	[NexusRequirement(NexusLaunch.GameExclusive)]
 	public partial class NexusUnitViewer : Form, INexusMode {
 		#region nested settings object
 		/// <summary>
@@ -664,7 +664,7 @@ namespace Civ5NexusModes.UnitViewer {
 		}
 
 		private void m_btnBackgroundColor_Click(object sender, EventArgs e) {
-			m_BackgroundColorPicker.Color = m_btnBackgroundColor.BackColor;
+			m_BackgroundColorPicker.Color = viewerBackColor;
 			if(m_BackgroundColorPicker.ShowDialog() == DialogResult.OK) {
 				ViewerBackColor = m_BackgroundColorPicker.Color;
 			}

@@ -96,8 +96,8 @@ namespace Civ5NexusModes.UnitViewer
 			}
 			
 			private UnitFormationPanel panel;
-			static readonly string FormationDataFile = "Units\\\\UnitFormations.xml"; //path must be relative from Assets folder to work with both virtual & real file systems
-			static readonly string UnitFormationFile = "Units\\\\Civ5ArtDefines_Units.xml"; //path must be relative from Assets folder to work with both virtual & real file systems
+			static readonly string FormationDataFile = "Units\\UnitFormations.xml"; //path must be relative from Assets folder to work with both virtual & real file systems
+			static readonly string UnitFormationFile = "Units\\Civ5ArtDefines_Units.xml"; //path must be relative from Assets folder to work with both virtual & real file systems
 			public string FormationFileName { get; private set; }
 			public string UnitFormationFileName { get; private set; }
 			public SourceControlFile FormationFile;
@@ -159,7 +159,7 @@ namespace Civ5NexusModes.UnitViewer
 				{
 					m_bModified = value;
 					m_btnSave.Enabled = m_bModified;
-					m_unitAssets.UpdateStatus();
+					if (m_unitAssets != null) m_unitAssets.UpdateStatus();
 				}
 			}
 		}
@@ -367,6 +367,7 @@ namespace Civ5NexusModes.UnitViewer
 					string sFormation = m_cmbFormation.SelectedItem.ToString();
 					Client.SendMessage("SetUnitFormation", m_cmbFormation.SelectedItem.ToString());
 					m_ChangedUnitFormations[Viewer.SelectedUnit] = sFormation;
+					Modified = true;
 				}
 			}
 		}
