@@ -38,7 +38,7 @@ namespace Civ5NexusModes.Tests
 		public void AttachStartsTheGameBuildOnItsPortAndTheTabOffersItsModules()
 		{
 			Assert.Equal(" -Nexus " + m_Session.Nexus.Port, m_Session.Game.StartInfo.Arguments);
-			Assert.Equal(new[] { "Landmark Editor", "Restart Game", "Options" }, m_Session.Category.ModuleFactory.Select(maker => ((INexusModule)maker.Make()).Button.Text));
+			Assert.Equal(new[] { "Landmark Editor", "Unit Viewer", "Restart Game", "Options" }, m_Session.Category.ModuleFactory.Select(maker => ((INexusModule)maker.Make()).Button.Text));
 			Assert.True(m_Session.Module(typeof(Civ5RestartGame)).Button.Enabled);
 		}
 
