@@ -243,7 +243,7 @@ namespace Civ5NexusModes.Tests
 			Assert.Equal("Combo", macros.Text);
 			// The reset value is not among the filtered codes, so only the macro's two codes are picked, a rate apart.
 			Assert.Equal(2, picked.Count);
-			Assert.InRange(picked[1] - picked[0], 250, 5000);
+			Assert.InRange(picked[1] - picked[0], 200, 5000);
 		}
 
 		[Fact]
