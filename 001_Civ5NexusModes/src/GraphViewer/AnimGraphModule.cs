@@ -1,11 +1,9 @@
 using System.Windows.Forms;
 
-using Telterex.Framework.Nexus;
 using Telterex.Framework;
 using Telterex.Nexus.Launcher;
 
 using Civ5NexusModes.Resources;
-using Telterex.Framework.AnimGraph;
 using System.ComponentModel;
 
 
