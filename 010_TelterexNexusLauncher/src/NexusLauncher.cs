@@ -242,6 +242,7 @@ namespace Telterex.Nexus.Launcher
 			}
 
 			RegistryObject.Save( Context.Get<NexusSettings>(), Properties.Resources.SettingsRegistryPath );
+			Context.Get<Telterex.Framework.Layout.LayoutManager>().Save( Properties.Resources.SettingsRegistryPath + @"\Layout" );
 		}
 
 		/// <summary>
@@ -404,6 +405,8 @@ namespace Telterex.Nexus.Launcher
 			Messager.MessageRecieved += new WindowMessager.MessageRecievedListener( OnWindowMessage );
 			IntPtr hwnd = NativeMethods.FindWindow( IntPtr.Zero, "MuyTelterex - Hidden Window" );
 			Messager.SendMessage( hwnd, "Nexus" );
+
+			Context.Get<Telterex.Framework.Layout.LayoutManager>().Restore( Properties.Resources.SettingsRegistryPath + @"\Layout" );
 
 			// The static listener is hooked before the command-line asset is launched.
 			WindowMessager.RecievedMessage += new WindowMessager.MessageRecievedListener( WindowMessager_RecievedMessage );
