@@ -51,7 +51,7 @@ namespace Telterex.Framework.Layout
 						ILayoutWindow window = (ILayoutWindow)LayoutFactory.First( m => Name( m.Type ) == entry[0] ).Make();
 						if ( entry[2].Length > 0 )
 							( (IAssetProvider)window ).SetAsset( entry[2], null );
-						IAssetTarget target = window as IAssetTarget;
+						IAssetProvider target = window as IAssetProvider;
 						if ( target != null )
 							target.ShowIt();
 						else
