@@ -49,11 +49,11 @@ namespace Telterex.Framework.Layout
 					try
 					{
 						ILayoutWindow window = (ILayoutWindow)LayoutFactory.First( m => Name( m.Type ) == entry[0] ).Make();
-						if ( entry[2].Length > 0 )
-							( (IAssetProvider)window ).SetAsset( entry[2], null );
-						IAssetProvider target = window as IAssetProvider;
-						if ( target != null )
-							target.ShowIt();
+						IAssetProvider provider = window as IAssetProvider;
+						if ( provider != null && entry[2].Length > 0 )
+							provider.SetAsset( entry[2], null );
+						if ( provider != null )
+							provider.ShowIt();
 						else
 							window.LayoutForm.Show();
 						window.LayoutForm.Bounds = (Rectangle)TypeDescriptor.GetConverter( typeof( Rectangle ) ).ConvertFromInvariantString( entry[1] );
