@@ -122,6 +122,7 @@ namespace FireGraphics.Tests
 
 				ViewerSession.Until(() => m_Session.Nexus.GameConnected && m_Session.Viewer.Id != first);
 				form.Close();
+				Context.Remove(form);
 			}
 		}
 
