@@ -6,9 +6,10 @@ namespace Telterex.Framework
 {
 	/// <summary>
 	/// A list that raises AddedItem and RemovedItem. Single changes report Item; bulk changes
-	/// (AddRange, Clear, RemoveAll) report Collection.
+	/// (AddRange, Clear, RemoveAll) report Collection. It is a List&lt;T&gt;, so callers may read it
+	/// as one; changes made through a List&lt;T&gt; reference raise no event.
 	/// </summary>
-	public class ListEvent<T> : IList<T>, IList
+	public class ListEvent<T> : List<T>, IList<T>, IList
 	{
 		public class ListEventArgs : EventArgs
 		{
@@ -22,98 +23,75 @@ namespace Telterex.Framework
 			public IList<T> Collection { get; private set; }
 		}
 
-		readonly List<T> items = new List<T>();
-
 		public event EventHandler<ListEventArgs> AddedItem;
 		public event EventHandler<ListEventArgs> RemovedItem;
 
 		public ListEvent() { }
 
-		public ListEvent( IEnumerable<T> collection )
-		{
-			items.AddRange( collection );
-		}
+		public ListEvent( IEnumerable<T> collection ) : base( collection ) { }
 
-		public T this[int index]
+		public new T this[int index]
 		{
-			get { return items[index]; }
+			get { return base[index]; }
 			set
 			{
-				T old = items[index];
-				items[index] = value;
+				T old = base[index];
+				base[index] = value;
 				OnRemoved( old, null );
 				OnAdded( value, null );
 			}
 		}
 
-		public int Count { get { return items.Count; } }
-		public bool IsReadOnly { get { return false; } }
-
-		public virtual void Add( T item )
+		public new virtual void Add( T item )
 		{
-			items.Add( item );
+			base.Add( item );
 			OnAdded( item, null );
 		}
 
-		public void AddRange( IEnumerable<T> collection )
+		public new void AddRange( IEnumerable<T> collection )
 		{
 			foreach ( T item in collection )
 				Add( item );
 		}
 
-		public void Insert( int index, T item )
+		public new void Insert( int index, T item )
 		{
-			items.Insert( index, item );
+			base.Insert( index, item );
 			OnAdded( item, null );
 		}
 
-		public bool Remove( T item )
+		public new bool Remove( T item )
 		{
-			if ( !items.Remove( item ) )
+			if ( !base.Remove( item ) )
 				return false;
 			OnRemoved( item, null );
 			return true;
 		}
 
-		public void RemoveAt( int index )
+		public new void RemoveAt( int index )
 		{
-			T item = items[index];
-			items.RemoveAt( index );
+			T item = base[index];
+			base.RemoveAt( index );
 			OnRemoved( item, null );
 		}
 
-		public int RemoveAll( Predicate<T> match )
+		public new int RemoveAll( Predicate<T> match )
 		{
-			List<T> removed = items.FindAll( match );
-			items.RemoveAll( match );
+			List<T> removed = FindAll( match );
+			base.RemoveAll( match );
 			if ( removed.Count > 0 )
 				OnRemoved( default( T ), removed );
 			return removed.Count;
 		}
 
-		public virtual void Clear()
+		public new virtual void Clear()
 		{
-			if ( items.Count == 0 )
+			if ( Count == 0 )
 				return;
-			List<T> removed = new List<T>( items );
-			items.Clear();
+			List<T> removed = new List<T>( this );
+			base.Clear();
 			OnRemoved( default( T ), removed );
 		}
-
-		public bool Contains( T item ) { return items.Contains( item ); }
-		public int IndexOf( T item ) { return items.IndexOf( item ); }
-		public void CopyTo( T[] array, int arrayIndex ) { items.CopyTo( array, arrayIndex ); }
-		public T Find( Predicate<T> match ) { return items.Find( match ); }
-		public List<T> FindAll( Predicate<T> match ) { return items.FindAll( match ); }
-		public int FindIndex( Predicate<T> match ) { return items.FindIndex( match ); }
-		public bool Exists( Predicate<T> match ) { return items.Exists( match ); }
-		public void ForEach( Action<T> action ) { items.ForEach( action ); }
-		public void Sort( Comparison<T> comparison ) { items.Sort( comparison ); }
-		public void Sort() { items.Sort(); }
-		public T[] ToArray() { return items.ToArray(); }
-
-		public IEnumerator<T> GetEnumerator() { return items.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return items.GetEnumerator(); }
 
 		protected virtual void OnAdded( T item, IList<T> collection )
 		{
@@ -131,15 +109,9 @@ namespace Telterex.Framework
 
 		#region IList
 		object IList.this[int index] { get { return this[index]; } set { this[index] = (T)value; } }
-		bool IList.IsFixedSize { get { return false; } }
-		bool ICollection.IsSynchronized { get { return false; } }
-		object ICollection.SyncRoot { get { return ( (ICollection)items ).SyncRoot; } }
-		int IList.Add( object value ) { Add( (T)value ); return items.Count - 1; }
-		bool IList.Contains( object value ) { return value is T && Contains( (T)value ); }
-		int IList.IndexOf( object value ) { return value is T ? IndexOf( (T)value ) : -1; }
+		int IList.Add( object value ) { Add( (T)value ); return Count - 1; }
 		void IList.Insert( int index, object value ) { Insert( index, (T)value ); }
 		void IList.Remove( object value ) { if ( value is T ) Remove( (T)value ); }
-		void ICollection.CopyTo( Array array, int index ) { ( (ICollection)items ).CopyTo( array, index ); }
 		#endregion
 	}
 }

@@ -29,6 +29,25 @@ namespace Telterex.Framework
 			set { readOnly = value; Wrap(); }
 		}
 
+		readonly List<object> pushed = new List<object>();
+
+		/// <summary>Starts a new selection: PushSelected adds each object, EndSelected shows them all.</summary>
+		public void BeginSelected()
+		{
+			pushed.Clear();
+		}
+
+		public void PushSelected( object selected )
+		{
+			pushed.Add( selected );
+		}
+
+		public void EndSelected()
+		{
+			SelectedObjects = pushed.ToArray();
+			pushed.Clear();
+		}
+
 		protected override void OnSelectedObjectsChanged( EventArgs e )
 		{
 			if ( !wrapping )
