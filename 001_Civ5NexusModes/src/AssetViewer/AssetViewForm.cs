@@ -208,7 +208,7 @@ namespace Civ5NexusModes.AssetViewer
 		public void SelectAssetItem( object item )
 		{
 			XmlNode node = item as XmlNode;
-			string name = node != null ? node.Attributes["file"]?.Value : item as string;
+			string name = node != null ? document.Document.GetAttrib( node, "file" ) : item as string;
 			foreach ( TreeNode typeNode in treeView.Nodes )
 			{
 				foreach ( TreeNode entryNode in typeNode.Nodes )
