@@ -194,11 +194,10 @@ namespace Civ5NexusModes.AssetImporter
 			XmlNode kAssetElement = kDoc.CreateNode(XmlNodeType.Element, "Asset", "");
 			kDoc.AppendChild(kAssetElement);
 
-			XmlElement FXSElement = kDoc.CreateNode(XmlNodeType.Element, ReflectionHelper.GetAttribute<DataNameAttribute>(AssetResourceType.FXS).Name, "") as XmlElement;
+			XmlElement FXSElement = kDoc.CreateNode(XmlNodeType.Element, ReflectionHelper.GetAttribute<DataNameAttribute>(AssetResourceType.Animation).Name, "") as XmlElement;
 			FXSElement.SetAttribute("file", szTempFilename);
 			FXSElement.SetAttribute("source", "Tool");
 			FXSElement.SetAttribute("ec", "1000");
-			FXSElement.SetAttribute("name", "temp");
 			kAssetElement.AppendChild(FXSElement);
 
 			// The viewer loads this fxsxml through IAssetProvider.Asset.
@@ -355,7 +354,9 @@ namespace Civ5NexusModes.AssetImporter
 				GrannyExporterFBX.ExportFBXFile(ImportFilename, szAnimationFilename, szXMLFilename);
 				GrannyExporterFBX.ProgressUpdate = null;
 
+				string szPreviewFilename = TempFXSXMLFilename;
 				AssetDocument kAssetDocument = new AssetDocument(CreateTempXML(szAnimationFilename));
+				TempFXSXMLFilename = szPreviewFilename;
 				// Advances past the re-filter share in one step. During the export, progress was
 				// reported as an offset and CurrentStep was not moved.
 				TempProgress.CurrentStep += AnimationSteps;
@@ -364,7 +365,7 @@ namespace Civ5NexusModes.AssetImporter
 				foreach (AnimationEntry kAnimEntry in AnimationManagerInterface.AnimationList)
 				{
 					
-					string szFullAnimationFilename = Path.Combine(szOutputFolder, kAnimEntry.AnimationName + ".gr2");
+					string szFullAnimationFilename = Path.Combine(szOutputFolder, kAnimEntry.AnimationFilename);
 
 					IGrannyFile kGrannyFile = kContext.CreateEmptyGrannyFile(szFullAnimationFilename);
 					// find our animation

@@ -5,10 +5,7 @@ using System.IO;
 using Telterex.Framework.Granny;
 using Telterex.Framework;
 using Civ5NexusModes.AssetViewer;
-using Telterex.Framework.Helpers;
-using RenderTextures.Direct3DApplication;
 using System.Windows.Forms;
-using Civ5NexusModes.Common.AssetManager;
 
 
 namespace Civ5NexusModes.AssetImporter

@@ -4,17 +4,9 @@ using Telterex.Framework.Export;
 using Telterex.Framework.FirePlace;
 using Telterex.Framework.Granny;
 using System.Windows.Forms;
-using Telterex.Framework.Helpers;
-using RenderTextures.Direct3DApplication;
-using Telterex.Framework.Rendering;
 using Civ5NexusModes.AssetViewer;
 using System.Drawing.Imaging;
-using Civ5NexusModes.Serialization;
 using Civ5NexusModes.AssetImporter;
-using Civ5NexusModes.Common.AssetManager;
-using RenderTextures;
-using RenderTextures.Stages;
-using RenderTextures.StateManagement;
 
 namespace Civ5NexusModes.AssetImporter
 {

@@ -2,10 +2,6 @@ using System;
 using Telterex.Framework.FirePlace;
 using Telterex.Framework;
 using System.Drawing;
-using Telterex.Framework.Win32;
-using Telterex.Framework.Helpers;
-using Telterex.Framework.Rendering;
-using RenderTextures.Application;
 using Telterex.Framework.Export;
 
 namespace Civ5NexusModes.AssetImporter

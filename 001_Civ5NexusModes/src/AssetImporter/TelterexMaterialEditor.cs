@@ -365,7 +365,7 @@ namespace Civ5NexusModes.AssetImporter
             }
 
             MaterialTypeProperty.BeginSelected();
-            MaterialTypeProperty.PushSelected(list);
+            list.ForEach(MaterialTypeProperty.PushSelected);
             MaterialTypeProperty.EndSelected();
 
             // The property grid gets every selected entry, but parameter editors are only built

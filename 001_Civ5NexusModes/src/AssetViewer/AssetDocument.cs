@@ -291,9 +291,10 @@ namespace Civ5NexusModes.AssetViewer
                     });
                     foreach (IGrannyAnimation animationobj in gFile.Animations)
                     {
-                        // Every animation in the file gets this node's name, so a file holding
-                        // several animations gives them all the same name.
-                        animationobj.Name = Document.GetAttrib(animationNode, "name");
+                        // A node's name goes to every animation in the file; without one they keep
+                        // their own.
+                        string name = Document.GetAttrib(animationNode, "name");
+                        if (!string.IsNullOrEmpty(name)) animationobj.Name = name;
                         animationobj.EventCodes.AddRange(ecs);
                     }
                 }

@@ -163,5 +163,17 @@ namespace Civ5NexusModes.Properties {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("formationedit", resourceCulture)));
             }
         }
+        
+        internal static System.Drawing.Bitmap tool_delete {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("tool_delete", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap import_asset2 {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("import_asset2", resourceCulture)));
+            }
+        }
     }
 }
