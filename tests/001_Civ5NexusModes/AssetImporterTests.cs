@@ -53,7 +53,10 @@ namespace Civ5NexusModes.Tests
 		public void Dispose()
 		{
 			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Namespace.StartsWith("Civ5NexusModes")).ToArray())
+			{
+				form.Close();
 				form.Dispose();
+			}
 			m_Answerer.Dispose();
 			m_Viewer.Dispose();
 			Environment.SetEnvironmentVariable("GAMESTANDIN_LOG", null);

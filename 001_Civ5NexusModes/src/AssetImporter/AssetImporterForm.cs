@@ -63,7 +63,7 @@ namespace Civ5NexusModes.AssetImporter
             animationBox.Controls.Add(sceneAnimations);
             lists.Controls.Add(animationBox);
 
-            SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 520 };
+            SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Size = new Size(880, 500), SplitterDistance = 560 };
             split.Panel1.Controls.Add(lists);
             split.Panel2.Controls.Add(properties);
 
