@@ -70,7 +70,8 @@ namespace Civ5NexusModes.Tests
 
 		public void Dispose()
 		{
-			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Namespace.StartsWith("Civ5NexusModes") || f is ValidateForm).ToArray())
+			// The editors, the validation forms and a 3D view left by a viewer test.
+			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != Launcher).ToArray())
 				form.Dispose();
 			m_Answerer.Dispose();
 			using (ViewerSession.AnswerMessageBoxes(DialogResult.No, new List<string>()))
