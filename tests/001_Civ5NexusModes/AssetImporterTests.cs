@@ -52,7 +52,8 @@ namespace Civ5NexusModes.Tests
 
 		public void Dispose()
 		{
-			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Namespace.StartsWith("Civ5NexusModes")).ToArray())
+			// The importer, the material editor and the 3D view it opened.
+			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Namespace.StartsWith("Civ5NexusModes") || f.GetType().Namespace.StartsWith("FireGraphics")).ToArray())
 			{
 				form.Close();
 				form.Dispose();

@@ -176,10 +176,14 @@ namespace Civ5NexusModes.AssetImporter
             UpdateButtons();
         }
 
-        /// <summary>Fills the lists from the document's interfaces, keeping the selections.</summary>
+        /// <summary>
+        /// Fills the lists from the document's interfaces, keeping the selections and what the
+        /// grid shows while it is still listed (else the grid shows the selected group).
+        /// </summary>
         private void RefreshLists()
         {
             updating = true;
+            object shown = properties.SelectedObject;
             int group = groups.SelectedIndex, animation = animations.SelectedIndex;
             groups.Items.Clear();
             groups.Items.AddRange(context.ModelManagerInterface.ModelGroupList.ToArray());
@@ -187,9 +191,26 @@ namespace Civ5NexusModes.AssetImporter
             meshes.Items.AddRange(context.ModelManagerInterface.MeshList.ToArray());
             animations.Items.Clear();
             animations.Items.AddRange(context.AnimationManagerInterface.AnimationList.ToArray());
-            updating = false;
             groups.SelectedIndex = Math.Min(Math.Max(group, 0), groups.Items.Count - 1);
             animations.SelectedIndex = Math.Min(animation, animations.Items.Count - 1);
+            updating = false;
+            if (shown == null || (!groups.Items.Contains(shown) && !animations.Items.Contains(shown)))
+            {
+                properties.SelectedObject = groups.SelectedItem;
+            }
+            ShowMeshes();
+        }
+
+        /// <summary>Checks the meshes of the selected group.</summary>
+        private void ShowMeshes()
+        {
+            ModelGroupEntry group = groups.SelectedItem as ModelGroupEntry;
+            updating = true;
+            for (int i = 0; i < meshes.Items.Count; i++)
+            {
+                meshes.SetItemChecked(i, group != null && group.Meshes.Contains((string)meshes.Items[i]));
+            }
+            updating = false;
         }
 
         private void Groups_SelectedIndexChanged(object sender, EventArgs e)
@@ -199,12 +220,7 @@ namespace Civ5NexusModes.AssetImporter
             {
                 return;
             }
-            updating = true;
-            for (int i = 0; i < meshes.Items.Count; i++)
-            {
-                meshes.SetItemChecked(i, group.Meshes.Contains((string)meshes.Items[i]));
-            }
-            updating = false;
+            ShowMeshes();
             properties.SelectedObject = group;
             context.ModelManagerInterface.StartSelect();
             context.ModelManagerInterface.SelectGroup(group);
@@ -356,11 +372,14 @@ namespace Civ5NexusModes.AssetImporter
             }
         }
 
+        /// <summary>Drops the document (so the viewer's return loads no preview for it) and the temporary files.</summary>
         private void AssetImporterForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (context.Document != null)
+            AssetDocument document = context.Document;
+            context.Document = null;
+            if (document != null)
             {
-                context.Document.Dispose();
+                document.Dispose();
             }
             if (Directory.Exists(tempFolder))
             {
