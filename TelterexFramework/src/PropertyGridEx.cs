@@ -15,28 +15,10 @@ namespace Telterex.Framework
 		string filter = "";
 		bool readOnly;
 		bool wrapping;
-		List<object> pushed;
 		readonly Dictionary<string, object> oldValues = new Dictionary<string, object>();
 
 		[Browsable( false ), DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public IServiceProvider ServiceProvider { get; set; }
-
-		/// <summary>Starts a selection built with PushSelected and shown by EndSelected.</summary>
-		public void BeginSelected()
-		{
-			pushed = new List<object>();
-		}
-
-		public void PushSelected( object selected )
-		{
-			pushed.Add( selected );
-		}
-
-		public void EndSelected()
-		{
-			SelectedObjects = pushed.ToArray();
-			pushed = null;
-		}
 
 		protected override object GetService( Type service )
 		{
@@ -56,6 +38,25 @@ namespace Telterex.Framework
 		{
 			get { return readOnly; }
 			set { readOnly = value; Wrap(); }
+		}
+
+		readonly List<object> pushed = new List<object>();
+
+		/// <summary>Starts a new selection: PushSelected adds each object, EndSelected shows them all.</summary>
+		public void BeginSelected()
+		{
+			pushed.Clear();
+		}
+
+		public void PushSelected( object selected )
+		{
+			pushed.Add( selected );
+		}
+
+		public void EndSelected()
+		{
+			SelectedObjects = pushed.ToArray();
+			pushed.Clear();
 		}
 
 		protected override void OnSelectedObjectsChanged( EventArgs e )

@@ -98,6 +98,84 @@ namespace Civ5NexusModes.Properties {
             }
         }
         
+        internal static System.Drawing.Bitmap Webcontrol_Webpartzone {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Webcontrol_Webpartzone", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap dir_refresh {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("dir_refresh", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap macroevents {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("macroevents", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_play {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_play", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_restart {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_restart", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap vcr_stop {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_stop", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap newformation {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("newformation", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap file_document {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("file_document", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap enable_edit {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("enable_edit", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap file_refresh {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("file_refresh", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap formationedit {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("formationedit", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap tool_delete {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("tool_delete", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap import_asset2 {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("import_asset2", resourceCulture)));
+            }
+        }
+        
         internal static System.Drawing.Bitmap Control_ImageList {
             get {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("Control_ImageList", resourceCulture)));
@@ -158,12 +236,6 @@ namespace Civ5NexusModes.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap tool_delete {
-            get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("tool_delete", resourceCulture)));
-            }
-        }
-        
         internal static System.Drawing.Bitmap trig_slist {
             get {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("trig_slist", resourceCulture)));
@@ -194,27 +266,9 @@ namespace Civ5NexusModes.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap vcr_play {
-            get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_play", resourceCulture)));
-            }
-        }
-        
         internal static System.Drawing.Bitmap vcr_region {
             get {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_region", resourceCulture)));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap vcr_restart {
-            get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_restart", resourceCulture)));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap vcr_stop {
-            get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("vcr_stop", resourceCulture)));
             }
         }
     }
