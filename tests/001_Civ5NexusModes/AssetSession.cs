@@ -71,7 +71,7 @@ namespace Civ5NexusModes.Tests
 		public void Dispose()
 		{
 			// The editors, the validation forms and a 3D view left by a viewer test.
-			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != Launcher).ToArray())
+			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Namespace.StartsWith("Civ5NexusModes") || f.GetType().Namespace.StartsWith("FireGraphics") || f is ValidateForm).ToArray())
 				form.Dispose();
 			m_Answerer.Dispose();
 			using (ViewerSession.AnswerMessageBoxes(DialogResult.No, new List<string>()))
@@ -111,7 +111,7 @@ namespace Civ5NexusModes.Tests
 	/// <summary>
 	/// The test asset folder. knight: a model file, two animation files (Idle 1000, Attack 1010), an anim graph
 	/// playing both, a state machine (Idle -> Attack tests the action and clears it; Attack -> Idle when 1010
-	/// completes), a trigger file and a texture. Broken: missing (a mesh that is not there, a texture naming no
+	/// completes), a trigger file, a texture and the bone usage of its triggers. Broken: missing (a mesh that is not there, a texture naming no
 	/// file), stray (its state plays an unlisted graph, another plays none; it lists a graph no state plays), idle
 	/// (Attack played by no graph), badgraph (a node plays 1050), badcondition (waits for 1020), badmethod (compare
 	/// method 9), noclear (tests the action without clearing it).
@@ -167,7 +167,7 @@ namespace Civ5NexusModes.Tests
 			const string idleAnimation = "<Animation file='knight_idle.gr2' name='Idle' ec='1000' source='Tool' />";
 			const string attackAnimation = "<Animation file='knight_attack.gr2' name='Attack' ec='1010' source='Tool' />";
 			Asset(file("knight.fxsxml"), "<Mesh file='knight.gr2' source='Tool' />", idleAnimation, attackAnimation, "<AnimGraph file='knight.dge' />",
-				"<StateMachine file='knight.fsmxml' />", "<TimedTrigger file='knight.ftsxml' />", "<Texture file='knight.dds' />");
+				"<StateMachine file='knight.fsmxml' />", "<TimedTrigger file='knight.ftsxml' />", "<Texture file='knight.dds' />", "<BoneUsage><Bone name='Bip01' /></BoneUsage>");
 			Asset(file("missing.fxsxml"), "<Mesh file='nothere.gr2' />", "<Texture />");
 			Asset(file("stray.fxsxml"), idleAnimation, "<AnimGraph file='stray_unused.dge' />", "<StateMachine file='stray.fsmxml' />");
 			Asset(file("idle.fxsxml"), idleAnimation, attackAnimation, "<AnimGraph file='idle.dge' />");

@@ -61,8 +61,25 @@ namespace Civ5NexusModes.Tests
 		}
 
 
-		/// <summary>Runs a script the way the Script Browser lists and runs it, over the plug-ins in bin/.</summary>
+		/// <summary>
+		/// Runs a script the way the Script Browser lists and runs it, over the plug-ins in bin/, with the
+		/// launcher thread's Windows Forms context (which the scripts' progress posts go to) in place of the test's.
+		/// </summary>
 		static void RunScript(string name)
+		{
+			System.Threading.SynchronizationContext test = System.Threading.SynchronizationContext.Current;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+			try
+			{
+				RunScriptFromTheBrowser(name);
+			}
+			finally
+			{
+				System.Threading.SynchronizationContext.SetSynchronizationContext(test);
+			}
+		}
+
+		static void RunScriptFromTheBrowser(string name)
 		{
 			ScriptBrowserForm browser = null;
 			Telterex.Tests.Launcher.LauncherTests.AnsweringBoxes(() => browser = new ScriptBrowserForm());
@@ -127,12 +144,13 @@ namespace Civ5NexusModes.Tests
 			Assert.Equal("extra.ftsxml", Selected(view));
 			Select(view, "knight.dds");
 			Click(view, "buttonRemove");
+			Assert.Null(Field<PropertyGrid>(view, "propertyGrid").SelectedObject);
 			Assert.Equal("knight.fxsxml - Asset View (Modified)", view.Text);
 			Field<ToolStripSaveButton>(view, "buttonSave").PerformButtonClick();
 
 			Assert.Contains("Remove knight.dds from the asset?", m_Session.Boxes);
 			Assert.True(File.Exists(m_Session.File("extra.ftsxml")));
-			Assert.Equal(new[] { "Mesh knight.gr2", "Animation knight_idle.gr2", "Animation knight_attack.gr2", "AnimGraph knight.dge", "StateMachine knight.fsmxml", "TimedTrigger knight.ftsxml", "TimedTrigger extra.ftsxml" },
+			Assert.Equal(new[] { "Mesh knight.gr2", "Animation knight_idle.gr2", "Animation knight_attack.gr2", "AnimGraph knight.dge", "StateMachine knight.fsmxml", "TimedTrigger knight.ftsxml", "BoneUsage ", "TimedTrigger extra.ftsxml" },
 				XDocument.Load(m_Session.File("knight.fxsxml")).Root.Elements().Select(e => e.Name + " " + (string)e.Attribute("file")));
 			Assert.False(((IAssetProvider)view).Modified);
 		}

@@ -188,6 +188,7 @@ namespace Civ5NexusModes.AssetViewer
 			file = new SourceControlFile( asset );
 			Save();
 			UpdateTitle();
+			UpdateButtons();
 		}
 
 		public void ShowIt()
@@ -352,6 +353,7 @@ namespace Civ5NexusModes.AssetViewer
 			XmlNode selected = selectedEntry != null ? selectedEntry.Node : null;
 			XmlDoc xml = document.Document;
 			XmlNode asset = xml.Find( "Asset" );
+			TreeNode reselect = null;
 
 			treeView.BeginUpdate();
 			treeView.Nodes.Clear();
@@ -367,13 +369,13 @@ namespace Civ5NexusModes.AssetViewer
 					TreeNode entryNode = typeNode.Nodes.Add( entry.ToString() );
 					entryNode.Tag = entry;
 					if ( node == selected )
-						treeView.SelectedNode = entryNode;
+						reselect = entryNode;
 				}
 			}
 			treeView.ExpandAll();
 			treeView.EndUpdate();
-			if ( treeView.SelectedNode == null )
-				SelectEntry( null );
+			treeView.SelectedNode = reselect;
+			SelectEntry( reselect != null ? (AssetEntry)reselect.Tag : null );
 		}
 
 		void SelectEntry( AssetEntry entry )
@@ -600,7 +602,6 @@ namespace Civ5NexusModes.AssetViewer
 			propertyGrid.Dock = DockStyle.Fill;
 			propertyGrid.ToolbarVisible = false;
 			splitter.Dock = DockStyle.Fill;
-			splitter.SplitterDistance = 260;
 			splitter.Panel1.Controls.Add( treeView );
 			splitter.Panel2.Controls.Add( propertyGrid );
 
@@ -613,6 +614,7 @@ namespace Civ5NexusModes.AssetViewer
 			Controls.Add( splitter );
 			Controls.Add( toolStrip );
 			Controls.Add( statusStrip );
+			splitter.SplitterDistance = 300;
 			FormClosing += AssetViewForm_FormClosing;
 			FormClosed += AssetViewForm_FormClosed;
 		}

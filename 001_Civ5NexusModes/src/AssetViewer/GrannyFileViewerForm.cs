@@ -43,11 +43,11 @@ namespace Civ5NexusModes.AssetViewer
 			propertyGrid.ToolbarVisible = false;
 			propertyGrid.ReadOnly = true;
 			splitter.Dock = DockStyle.Fill;
-			splitter.SplitterDistance = 260;
 			splitter.Panel1.Controls.Add( treeView );
 			splitter.Panel2.Controls.Add( propertyGrid );
 			ClientSize = new System.Drawing.Size( 600, 420 );
 			Controls.Add( splitter );
+			splitter.SplitterDistance = 300;
 			Text = TargetName;
 
 			// Registered while open.
