@@ -12,9 +12,9 @@ namespace Civ5NexusModes.AssetViewer.Validation
 	/// What the asset validators check: one asset description (.fxsxml) and the state machine and anim graphs it
 	/// lists, read from the sender of a run. 007's "Validate Everything" hands a PropertyBag ("fxsxml": path,
 	/// document, event codes, anim graph names; "fsmxml": name, state graph; each graph file name: name, graph). An
-	/// open Asset View hands itself: its document, with the files it lists loaded here. An open graph editor hands
-	/// itself: its graph, with the asset of its parent Asset View. Event codes and graph names are read from the
-	/// document in both cases; a file that is not there or does not load stays out of StateGraph and Graphs.
+	/// open Asset View hands itself: its document, with the files it lists loaded here. Event codes and graph names
+	/// are read from the document in both cases; a file that is not there or does not load stays out of StateGraph
+	/// and Graphs.
 	/// </summary>
 	public class AssetValidation
 	{
@@ -67,22 +67,6 @@ namespace Civ5NexusModes.AssetViewer.Validation
 			{
 				asset.Read( provider.Asset, ( (AssetDocument)provider.AssetContents ).Document );
 				asset.Load();
-			}
-			else if ( provider != null && provider.AssetContents is IGraph )
-			{
-				if ( provider.ParentAsset != null && provider.ParentAsset.AssetContents is AssetDocument )
-				{
-					asset.Read( provider.ParentAsset.Asset, ( (AssetDocument)provider.ParentAsset.AssetContents ).Document );
-					asset.Load();
-				}
-				IGraph graph = (IGraph)provider.AssetContents;
-				if ( graph is IStateGraph )
-				{
-					asset.StateMachine = Path.GetFileName( provider.Asset );
-					asset.StateGraph = graph;
-				}
-				else
-					asset.Graphs[Path.GetFileName( provider.Asset )] = graph;
 			}
 			return asset;
 		}
