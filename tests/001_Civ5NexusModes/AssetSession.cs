@@ -14,14 +14,12 @@ using Telterex.Framework.Granny.State.Nubs;
 using Telterex.Nexus.Launcher;
 using Telterex.Nexus.Tests;
 using Civ5NexusModes.AssetViewer;
-using Civ5NexusModes.AssetViewer.Validation;
-using Civ5NexusModes.GraphViewer.Validation;
 
 namespace Civ5NexusModes.Tests
 {
 	/// <summary>
-	/// A launcher shown on the test thread, with what the Assets category (AssetCategory) registers: the animation
-	/// library, the Asset View and model-file viewer as openers, a ValidatorProvider with the seven asset validators;
+	/// A launcher shown on the test thread with the Assets category (AssetCategory) as its tab, which registers the
+	/// animation library, its editors as openers by file type and its eight validators;
 	/// and a new asset folder (the virtual space) written through 006 and the animation SDK stand-in:
 	/// knight.fxsxml, a whole asset with nothing wrong, and one asset broken for each validator. Message boxes are
 	/// answered Yes and their texts kept. Civ5NexusModes.dll is loaded from bin/ (see GameSession).
@@ -33,29 +31,38 @@ namespace Civ5NexusModes.Tests
 		public readonly List<string> Boxes = new List<string>();
 		readonly Timer m_Answerer;
 
-		public AssetSession()
+		/// <summary>graphItems: GraphItemEditor opens state machines and anim graphs in place of the graph editors.</summary>
+		public AssetSession(bool graphItems = true)
 		{
 			AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => new AssemblyName(e.Name).Name == "Civ5NexusModes"
 				? Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(StandInSession.StandIn), "Civ5NexusModes.dll")) : null;
 			Directory.CreateDirectory(AssetPath);
-			Telterex.Tests.Launcher.LauncherTests.AnsweringBoxes(Launcher.Show);
-			Register();
+			Show(Launcher);
+			Context.Add(new VirtualSpace(AssetPath));
+			if (graphItems)
+				Context.Get<IAssetManager>().Factory.Insert(0, new Maker<GraphItemEditor>());
 			AssetFolder.Write(AssetPath);
 			Context.Get<IVirtualSpace>().Refresh();
 			m_Answerer = ViewerSession.AnswerMessageBoxes(DialogResult.Yes, Boxes);
 		}
 
-		/// <summary>Registers the asset folder and the Assets category's pieces with the launcher shown last.</summary>
-		public void Register()
+		/// <summary>Shows a launcher that finds the Assets category of bin/Civ5NexusModes.dll as its "Assets" tab.</summary>
+		public static void Show(NexusLauncher launcher)
 		{
-			Context.Add(new VirtualSpace(AssetPath));
-			if (Context.GetService<GrannyContext>() == null)
+			AssetsTab.Create = () =>
 			{
-				Context.Add(new ActionValueProvider());
-				Context.Add(new GrannyContext());
+				PluginFactory plugins = new PluginFactory(typeof(INexusCategory));
+				plugins.ScanDirectory(Path.GetDirectoryName(StandInSession.StandIn), "Civ5NexusModes.dll");
+				return (INexusCategory)Activator.CreateInstance(plugins.Plugins.Single(type => type.GetDisplayName() == "Assets"));
+			};
+			try
+			{
+				Telterex.Tests.Launcher.LauncherTests.AnsweringBoxes(launcher.Show);
 			}
-			AssetPlugins.Register();
-			Context.Get<IAssetManager>().Factory.Add(new Maker<GraphItemEditor>());
+			finally
+			{
+				AssetsTab.Create = null;
+			}
 		}
 
 		public string File(string name)
@@ -81,7 +88,7 @@ namespace Civ5NexusModes.Tests
 		}
 	}
 
-	/// <summary>An editor for state machines and anim graphs that keeps the items it is asked to select (the graph editors are not built yet).</summary>
+	/// <summary>An editor for state machines and anim graphs that keeps the items it is asked to select (the graph editors select none).</summary>
 	[AssetType(".fsmxml"), AssetType(".dge")]
 	public class GraphItemEditor : IAssetProvider, ISelectAssetItem
 	{
@@ -226,24 +233,19 @@ namespace Civ5NexusModes.Tests
 		}
 	}
 
-	/// <summary>The place that names Civ5NexusModes types, JIT-compiled only after AssetSession has hooked the loading of Civ5NexusModes.dll.</summary>
-	static class AssetPlugins
+	/// <summary>
+	/// A plug-in the launcher finds beside it in tests/bin: while Create is set (AssetSession.Show), the tab of the
+	/// category Create makes, attached by the launcher before it restores its layout; otherwise an empty tab.
+	/// </summary>
+	[System.ComponentModel.DisplayName("Assets")]
+	public class AssetsTab : INexusCategory
 	{
-		/// <summary>The openers and validators, registered the way AssetCategory registers them.</summary>
-		public static void Register()
-		{
-			IAssetManager manager = Context.Get<IAssetManager>();
-			manager.Factory.Add(new Maker<AssetViewForm>());
-			manager.Factory.Add(new Maker<GrannyFileViewerForm>());
-			ValidatorProvider provider = new ValidatorProvider();
-			provider.Add(new ValidateStateAnimations());
-			provider.Add(new ValidateInUseAnimation());
-			provider.Add(new ValidateStateConditions());
-			provider.Add(new ValidateUnknownMethod());
-			provider.Add(new ValidateActionClearedAfterTest());
-			provider.Add(new ValidateExistAsset());
-			provider.Add(new ValidateAnimGraph());
-			Context.Get<IValidatorRegistry>().Providers.Add(provider);
-		}
+		public static Func<INexusCategory> Create;
+		readonly INexusCategory m_Category = Create != null ? Create() : null;
+		readonly ModuleFactory m_None = new ModuleFactory();
+
+		public void OnNexusAttach(NexusContextEventArgs e) { if (m_Category != null) m_Category.OnNexusAttach(e); }
+		public void OnNexusDetach() { if (m_Category != null) m_Category.OnNexusDetach(); }
+		public ModuleFactory ModuleFactory { get { return m_Category != null ? m_Category.ModuleFactory : m_None; } }
 	}
 }

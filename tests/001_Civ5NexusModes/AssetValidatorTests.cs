@@ -22,12 +22,12 @@ namespace Civ5NexusModes.Tests
 			m_Session.Dispose();
 		}
 
-		/// <summary>Opens the asset, validates it and returns "level validator: message" per result.</summary>
+		/// <summary>Opens the asset, validates it and returns "level validator: message" per result that is not a success (Info).</summary>
 		List<string> Validate(string asset)
 		{
 			m_View = (Form)m_Session.Open(asset);
 			AssetViewTests.Field<ToolStripItem>(m_View, "buttonValidate").PerformClick();
-			m_Results = AssetViewTests.Field<ValidateForm>(m_View, "validateForm").ValidatorProvider.Results;
+			m_Results = AssetViewTests.Field<ValidateForm>(m_View, "validateForm").ValidatorProvider.Results.Where(r => r.Level != ValidationResultLevel.Info).ToList();
 			return m_Results.Select(r => r.Level + " " + r.Validator.GetDisplayName() + ": " + r.Message).ToList();
 		}
 

@@ -175,12 +175,17 @@ namespace Civ5NexusModes.Tests
 			Click(view, "buttonOpenAsset");
 			Select(view, "knight.fsmxml");
 			Click(view, "buttonOpenAsset");
+			Select(view, "knight.ftsxml");
+			Click(view, "buttonOpenAsset");
 
 			IAssetProvider model = Context.Get<IAssetManager>().Assets.FindByAsset(m_Session.File("knight.gr2"));
 			Assert.Equal("GrannyFileViewerForm", model.GetType().Name);
 			Assert.Same(view, model.ParentAsset);
 			Assert.Equal(m_Session.File("knight.fsmxml"), GraphItemEditor.Opened.Last().Asset);
 			Assert.Same(view, GraphItemEditor.Opened.Last().ParentAsset);
+			IAssetProvider triggers = Context.Get<IAssetManager>().Assets.FindByAsset(m_Session.File("knight.ftsxml"));
+			Assert.Equal("TriggerViewForm", triggers.GetType().Name);
+			Assert.Same(view, triggers.ParentAsset);
 		}
 
 		[Fact]
@@ -234,7 +239,9 @@ namespace Civ5NexusModes.Tests
 			Assert.Empty(m_Session.Boxes);
 
 			ValidateForm report = Application.OpenForms.OfType<ValidateForm>().Single(form => form.ReportMode && form.Visible);
-			List<ValidationResult> results = report.ValidatorProvider.Results;
+			Assert.Equal(new[] { "Action Cleared After Test", "Anim Graph", "Exist Asset", "In Use Animation", "State Animations", "State Conditions", "Triggers", "Unknown Method" },
+				report.ValidatorProvider.Validators.Select(validator => validator.GetDisplayName()).OrderBy(name => name, StringComparer.Ordinal));
+			List<ValidationResult> results = report.ValidatorProvider.Results.Where(r => r.Level != ValidationResultLevel.Info).ToList();
 			Assert.Equal(new[] {
 				"Error Anim Graph: badgraph.fxsxml: badgraph.dge: node 'Attack' plays event code 1050, which no animation of the asset has",
 				"Error Exist Asset: missing.fxsxml: Mesh file nothere.gr2 is missing",
