@@ -15,7 +15,7 @@ namespace Telterex.Framework
 		public DontShowAgainPopup()
 		{
 			Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
-			Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 28, Padding = new Padding( 4 ) };
+			Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 31, Padding = new Padding( 4 ) };
 			buttons.Controls.Add( dontShowAgain );
 			buttons.Controls.Add( ok );
 			Controls.Add( message );
