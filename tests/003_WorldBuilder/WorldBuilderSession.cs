@@ -34,6 +34,7 @@ namespace WorldBuilder.Tests
 		public Control StartupScreen;
 		public string StartupMap;
 		Form m_Thread;
+		readonly Thread m_UiThread;
 
 		public WorldBuilderSession()
 		{
@@ -43,18 +44,19 @@ namespace WorldBuilder.Tests
 			map.GenerateBlankMap(24, 20);
 			map.Save(CommandLineMap, false);
 
+			Telterex.Nexus.Tests.UiThreads.BeforeStart();
 			ManualResetEventSlim ready = new ManualResetEventSlim();
-			Thread thread = new Thread(() =>
+			m_UiThread = new Thread(() =>
 			{
 				m_Thread = new Form();
 				m_Thread.Handle.ToInt32();
 				AnswerMessageBoxes();
 				ready.Set();
-				Application.Run();
+				Telterex.Nexus.Tests.UiThreads.Run(m_Thread);
 			});
-			thread.IsBackground = true;
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
+			m_UiThread.IsBackground = true;
+			m_UiThread.SetApartmentState(ApartmentState.STA);
+			m_UiThread.Start();
 			ready.Wait();
 
 			try
@@ -174,8 +176,9 @@ namespace WorldBuilder.Tests
 				if (Program.NexusFramework != null)
 					Program.NexusFramework.Shutdown();
 				UI.MainForm?.Dispose();
-				Application.ExitThread();
+				m_Thread.Dispose();
 			});
+			m_UiThread.Join();
 			Directory.Delete(Folder, true);
 		}
 	}

@@ -30,19 +30,22 @@ namespace Telterex.Nexus.Tests
 		public readonly NexusFramework Nexus = new NexusFramework();
 		public Form Target;
 
+		readonly Thread m_Thread;
+
 		public StandInSession(bool launch = true)
 		{
+			UiThreads.BeforeStart();
 			ManualResetEventSlim ready = new ManualResetEventSlim();
-			Thread thread = new Thread(() =>
+			m_Thread = new Thread(() =>
 			{
 				Target = new Form();
 				Target.Handle.ToInt32();
 				ready.Set();
-				Application.Run();
+				UiThreads.Run(Target);
 			});
-			thread.IsBackground = true;
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
+			m_Thread.IsBackground = true;
+			m_Thread.SetApartmentState(ApartmentState.STA);
+			m_Thread.Start();
 			ready.Wait();
 
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -118,8 +121,34 @@ namespace Telterex.Nexus.Tests
 			{
 				Nexus.Shutdown();
 				Target.Dispose();
-				Application.ExitThread();
 			});
+			m_Thread.Join();
+		}
+	}
+
+	/// <summary>
+	/// What a test's own UI thread needs under Mono's Windows Forms. Application.ExitThread cannot end a loop that
+	/// has no main form (its quit message goes to the thread that first used Windows Forms, ending that thread's
+	/// next dialog early), and a thread left pumping races the test thread inside Xlib (SIGSEGV in XFilterEvent).
+	/// The Windows Forms synchronization context posts to the thread that created the first control, and the
+	/// scripts post their progress through it to the test thread.
+	/// </summary>
+	public static class UiThreads
+	{
+		/// <summary>Called on the test thread before it starts another UI thread: makes the first control here.</summary>
+		public static void BeforeStart()
+		{
+			new Control().Dispose();
+		}
+
+		/// <summary>Pumps this thread's messages until target is disposed.</summary>
+		public static void Run(Control target)
+		{
+			while (!target.IsDisposed)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
 		}
 	}
 
