@@ -32,6 +32,7 @@ namespace Civ5NexusModes.Tests
 		public readonly NexusLauncher Launcher = new NexusLauncher();
 		public readonly List<string> Boxes = new List<string>();
 		readonly Timer m_Answerer;
+		VirtualSpace m_Space;
 
 		public AssetSession()
 		{
@@ -48,7 +49,7 @@ namespace Civ5NexusModes.Tests
 		/// <summary>Registers the asset folder and the Assets category's pieces with the launcher shown last.</summary>
 		public void Register()
 		{
-			Context.Add(new VirtualSpace(AssetPath));
+			Context.Add(m_Space = new VirtualSpace(AssetPath));
 			if (Context.GetService<GrannyContext>() == null)
 			{
 				Context.Add(new ActionValueProvider());
@@ -77,6 +78,7 @@ namespace Civ5NexusModes.Tests
 			using (ViewerSession.AnswerMessageBoxes(DialogResult.No, new List<string>()))
 				Launcher.Close();
 			Launcher.Dispose();
+			Context.Remove(m_Space);
 			Directory.Delete(AssetPath, true);
 		}
 	}

@@ -26,6 +26,8 @@ namespace Civ5NexusModes.Tests
 		public readonly string AssetPath = Path.Combine(Path.GetTempPath(), "civ5-assets-" + Guid.NewGuid().ToString("N"));
 		public readonly NexusLauncher Launcher = new NexusLauncher();
 		public readonly INexusCategory Category;
+		readonly Form[] m_Forms = Application.OpenForms.Cast<Form>().ToArray();
+		readonly VirtualSpace m_Space;
 
 		public GameSession(bool attach = true, bool gameBuild = true)
 		{
@@ -43,7 +45,7 @@ namespace Civ5NexusModes.Tests
 					key.DeleteValue("GameBuild", false);
 			}
 			Telterex.Tests.Launcher.LauncherTests.AnsweringBoxes(Launcher.Show);
-			Context.Add(new VirtualSpace(AssetPath));
+			Context.Add(m_Space = new VirtualSpace(AssetPath));
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			Category = Plugins.Create(((IPEndPoint)probe.LocalEndpoint).Port);
@@ -89,8 +91,8 @@ namespace Civ5NexusModes.Tests
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
-			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Namespace.StartsWith("Civ5NexusModes")).ToArray())
-				form.Dispose();
+			ViewerSession.DisposeFormsOpenedSince(m_Forms);
+			Context.Remove(m_Space);
 			Directory.Delete(AssetPath, true);
 		}
 	}

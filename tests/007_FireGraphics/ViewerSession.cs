@@ -28,6 +28,8 @@ namespace FireGraphics.Tests
 		public readonly string AssetPath = Path.Combine(Path.GetTempPath(), "viewer-assets-" + Guid.NewGuid().ToString("N"));
 		public readonly NexusLauncher Launcher = new NexusLauncher();
 		public readonly INexusCategory Category;
+		readonly Form[] m_Forms = Application.OpenForms.Cast<Form>().ToArray();
+		readonly VirtualSpace m_Space;
 
 		public static void LoadPlugin()
 		{
@@ -44,7 +46,7 @@ namespace FireGraphics.Tests
 				key.SetValue("AssetPath", AssetPath);
 			}
 			Telterex.Tests.Launcher.LauncherTests.AnsweringBoxes(Launcher.Show);
-			Context.Add(new VirtualSpace(new[] { AssetPath }));
+			Context.Add(m_Space = new VirtualSpace(new[] { AssetPath }));
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			Category = Plugins.Create(((IPEndPoint)probe.LocalEndpoint).Port);
@@ -115,6 +117,19 @@ namespace FireGraphics.Tests
 			return timer;
 		}
 
+		/// <summary>
+		/// Disposes the forms of this thread opened since before and left open (a 3D view, a module's splash screen),
+		/// and takes them out of the Context (the settings form registers itself there and is reused from there).
+		/// </summary>
+		public static void DisposeFormsOpenedSince(Form[] before)
+		{
+			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).Except(before).ToArray())
+			{
+				form.Dispose();
+				Context.Remove(form);
+			}
+		}
+
 		public static T Field<T>(object o, string name)
 		{
 			return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
@@ -131,6 +146,8 @@ namespace FireGraphics.Tests
 				Application.DoEvents();
 				Thread.Sleep(20);
 			}
+			DisposeFormsOpenedSince(m_Forms);
+			Context.Remove(m_Space);
 			Directory.Delete(AssetPath, true);
 		}
 	}

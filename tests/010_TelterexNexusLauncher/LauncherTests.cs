@@ -104,15 +104,18 @@ namespace Telterex.Tests.Launcher
 			using ( NexusLauncher launcher = new NexusLauncher() )
 			{
 				AnsweringBoxes( launcher.Show );
-				NexusSettingsForm form = new NexusSettingsForm();
-				form.SelectedObject( launcher.Categories[0] );
-				form.Close();
-				form.SelectedObject( launcher.Categories[0] );
+				using ( NexusSettingsForm form = new NexusSettingsForm() )
+				{
+					form.SelectedObject( launcher.Categories[0] );
+					form.Close();
+					form.SelectedObject( launcher.Categories[0] );
 
-				ErrorHandling.Error( new Exception( "x" ), "raised after reopening", ErrorLevel.Info );
+					ErrorHandling.Error( new Exception( "x" ), "raised after reopening", ErrorLevel.Info );
 
-				ExceptionLogControl log = Field<ExceptionLogControl>( form, "exceptionLogControl" );
-				Assert.Equal( "raised after reopening", log.Items[0].SubItems[2].Text );
+					ExceptionLogControl log = Field<ExceptionLogControl>( form, "exceptionLogControl" );
+					Assert.Equal( "raised after reopening", log.Items[0].SubItems[2].Text );
+					Context.Remove( form );
+				}
 				launcher.Close();
 			}
 		}
