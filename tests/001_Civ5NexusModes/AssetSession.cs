@@ -30,6 +30,7 @@ namespace Civ5NexusModes.Tests
 		public readonly NexusLauncher Launcher = new NexusLauncher();
 		public readonly List<string> Boxes = new List<string>();
 		readonly Timer m_Answerer;
+		VirtualSpace m_Space;
 
 		/// <summary>graphItems: GraphItemEditor opens state machines and anim graphs in place of the graph editors.</summary>
 		public AssetSession(bool graphItems = true)
@@ -38,7 +39,7 @@ namespace Civ5NexusModes.Tests
 				? Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(StandInSession.StandIn), "Civ5NexusModes.dll")) : null;
 			Directory.CreateDirectory(AssetPath);
 			Show(Launcher);
-			Context.Add(new VirtualSpace(AssetPath));
+			Context.Add(m_Space = new VirtualSpace(AssetPath));
 			if (graphItems)
 				Context.Get<IAssetManager>().Factory.Insert(0, new Maker<GraphItemEditor>());
 			AssetFolder.Write(AssetPath);
@@ -84,6 +85,7 @@ namespace Civ5NexusModes.Tests
 			using (ViewerSession.AnswerMessageBoxes(DialogResult.No, new List<string>()))
 				Launcher.Close();
 			Launcher.Dispose();
+			Context.Remove(m_Space);
 			Directory.Delete(AssetPath, true);
 		}
 	}
