@@ -166,10 +166,14 @@ namespace Civ5NexusModes.Tests
 		{
 			Form viewer = Open();
 			ToolStripComboBox codes = Field<ToolStripComboBox>(viewer, "cmbEventCodes");
+			ViewerSession.Until(() => codes.Items.Count > 0);
 
 			Assert.Equal(new[] { "WARRIOR", "ARCHER", "GREAT_GENERAL" }, Field<ToolStripComboBox>(viewer, "cmbUnitTypes").Items.Cast<object>().Select(i => i.ToString()));
 			// Filtered (the start), the list holds the action values; unfiltered, the game's presets and "Custom...".
 			Assert.Equal(m_Actions.ActionValues.Select(a => a.Name), codes.Items.Cast<object>().Select(i => i.ToString()));
+			// A right-click on the list shows its filter menu, the list not left dropped (Mono drops it on any button).
+			typeof(Control).GetMethod("OnMouseDown", Hidden).Invoke(codes.ComboBox, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+			Assert.True(Field<ContextMenuStrip>(viewer, "menuEventCodeFilter").Visible && !codes.ComboBox.DroppedDown);
 			Field<ToolStripMenuItem>(viewer, "menufilterEventCodes").PerformClick();
 			Assert.Equal(new[] { "None (0)", "Attack 1 (1)", "Attack 2 (2)", "Attack 3 (3)", "Attack 4 (4)", "Run (1001)", "Death (1002)", "Reset (1000)", "Custom..." },
 				codes.Items.Cast<object>().Select(i => i.ToString()));
@@ -444,7 +448,9 @@ namespace Civ5NexusModes.Tests
 			ChooseFormation(viewer, "Ranged");
 
 			WaitFor("SetUnitFormation(Ranged)");
-			Assert.True(Field<ToolStripButton>(Formations(viewer), "m_btnSave").Enabled);
+			Assert.False(Field<ToolStripButton>(Formations(viewer), "m_btnSave").Enabled);
+			viewer.Close();
+			Assert.True(viewer.IsDisposed);
 			Assert.Single(m_Texts);
 		}
 	}

@@ -173,7 +173,9 @@ namespace Civ5NexusModes.UnitViewer {
 			this.cmbEventCodes.Name = "cmbEventCodes";
 			this.cmbEventCodes.Size = new System.Drawing.Size(160, 25);
 			this.cmbEventCodes.SelectedIndexChanged += new System.EventHandler(this.cmbEventCodes_SelectedIndexChanged);
-			this.cmbEventCodes.MouseDown += new System.Windows.Forms.MouseEventHandler(this.cmbEventCodes_MouseDown);
+			// Mono raises MouseDown on the hosted ComboBox only, which has dropped its list on any button.
+			this.cmbEventCodes.ComboBox.MouseDown += (s, e) => { if (e.Button == System.Windows.Forms.MouseButtons.Right) this.cmbEventCodes.ComboBox.DroppedDown = false; };
+			this.cmbEventCodes.ComboBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.cmbEventCodes_MouseDown);
 			// 
 			// btnMacroEvents
 			// 

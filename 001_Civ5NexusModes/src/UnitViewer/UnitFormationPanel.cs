@@ -367,7 +367,7 @@ namespace Civ5NexusModes.UnitViewer
 					string sFormation = m_cmbFormation.SelectedItem.ToString();
 					Client.SendMessage("SetUnitFormation", m_cmbFormation.SelectedItem.ToString());
 					m_ChangedUnitFormations[Viewer.SelectedUnit] = sFormation;
-					Modified = true;
+					if (m_unitAssets != null) Modified = true;
 				}
 			}
 		}
