@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Linq;
 using System.Windows.Forms;
 using Telterex.Framework;
 
@@ -14,12 +11,6 @@ namespace Telterex.Nexus.Launcher
         /// IPropertyGridDescriptor.
         /// </summary>
         private object passed = null;
-
-        /// <summary>
-        /// The values of the edited object's properties before the last edit: Mono's grid hands the
-        /// new value as OldValue.
-        /// </summary>
-        private Dictionary<string, object> oldValues = new Dictionary<string, object>();
 
         public NexusSettingsForm()
         {
@@ -34,13 +25,6 @@ namespace Telterex.Nexus.Launcher
             // Saves the bounds when the launcher exits while this form is still open.
             Context.Get<NexusLauncher>().NexusLauncherClosing += new FormClosingEventHandler(NexusSettingsForm_NexusLauncherClosing);
             exceptionLogControl.Attach();
-            propertyGridEx.SelectedObjectsChanged += (s, e) => KeepOldValues();
-        }
-
-        private void KeepOldValues()
-        {
-            object o = propertyGridEx.SelectedObject;
-            oldValues = o == null ? new Dictionary<string, object>() : TypeDescriptor.GetProperties(o).Cast<PropertyDescriptor>().ToDictionary(p => p.Name, p => p.GetValue(o));
         }
 
         /// <summary>
@@ -87,11 +71,8 @@ namespace Telterex.Nexus.Launcher
             IPropertyGridDescriptor host = passed as IPropertyGridDescriptor;
             if (host != null)
             {
-                object oldValue;
-                oldValues.TryGetValue(e.ChangedItem.PropertyDescriptor.Name, out oldValue);
-                host.OnPropertyChanged(propertyGridEx, new PropertyValueChangedEventArgs(e.ChangedItem, oldValue));
-            }
-            KeepOldValues();
+                host.OnPropertyChanged(propertyGridEx, e);
+            }             
         }
 
         private void NexusSettingsForm_NexusLauncherClosing(object sender, FormClosingEventArgs e)
