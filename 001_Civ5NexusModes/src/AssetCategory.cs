@@ -45,6 +45,7 @@ namespace Civ5NexusModes
 
             // Layouts
             ILayoutManager layoutManager = Context.Get<ILayoutManager>();
+            layoutManager.LayoutFactory.Add(new Maker<TriggerViewForm>());
             layoutManager.LayoutFactory.Add(new Maker<StateGraphForm>());
             layoutManager.LayoutFactory.Add(new Maker<AssetViewForm>());
             layoutManager.LayoutFactory.Add(new Maker<AnimGraphForm>());
