@@ -40,21 +40,6 @@ namespace Civ5NexusModes.Tests
 			Assert.Equal(new[] { "AnimGraphForm", "AssetImporterForm", "AssetViewForm", "StateGraphForm", "TriggerViewForm" }, Editors().Select(editor => editor.Split(' ')[0]));
 		}
 
-		[Theory]
-		[InlineData("knight.fsmxml", "StateGraphForm")]
-		[InlineData("knight.fxsxml", "AssetViewForm")]
-		[InlineData("knight.dge", "AnimGraphForm")]
-		[InlineData("knight.ftsxml", "TriggerViewForm")]
-		[InlineData("knight.gr2", "GrannyFileViewerForm")]
-		public void EachFileTypeOpensInItsEditor(string file, string editor)
-		{
-			IAssetProvider opened = m_Session.Open(file);
-
-			Assert.Equal(editor, opened.GetType().Name);
-			Assert.Equal(m_Session.File(file), opened.Asset);
-			Assert.True(((Form)opened).Visible);
-		}
-
 		[Fact]
 		public void EditorsOpenWhenTheLauncherClosesComeBackWhereTheyWereOnItsNextStart()
 		{

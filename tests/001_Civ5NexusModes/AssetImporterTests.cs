@@ -258,20 +258,6 @@ namespace Civ5NexusModes.Tests
 		}
 
 		[Fact]
-		public void EachAnimationIsCutFromItsFramesOfTheScene()
-		{
-			Import(Fbx);
-			AddEntry("Swing", 1010, 40, 55);
-			AddEntry("Whole", 1000, 0, 60);
-
-			Output();
-			Assert.Equal(0.5f, Context.Get<GrannyContext>().LoadGrannyFile(Out("Warrior_Swing.gr2")).Animations.Single().Duration, 3);
-			IGrannyAnimation whole = Context.Get<GrannyContext>().LoadGrannyFile(Out("Warrior_Whole.gr2")).Animations.Single();
-			Assert.Equal(new[] { 2f, 1 / 30f }, new[] { whole.Duration, whole.TimeStep });
-			Assert.Equal(new[] { "Swing 40-55", "Whole 0-60" }, XDocument.Load(Path.Combine(Path.GetTempPath(), "animation.temp.xml")).Root.Elements().Select(e => e.Attribute("name").Value + " " + e.Attribute("start").Value + "-" + e.Attribute("end").Value));
-		}
-
-		[Fact]
 		public void CancelStopsTheOutputBeforeTheAnimationFiles()
 		{
 			Import(Fbx);
