@@ -1,16 +1,11 @@
 // Stands in for the viewer's side of 001's material editor preview (TelterexMaterialEditor.MaterialEditorPreviewMode,
-// on the "Viewer" category's link, port 4320): it keeps the materials it is told of (added, deleted, renamed, their
-// shader), logs each change with the materials it then has and answers a new window or shader with the shader build's progress
-// (ShaderCallback "stage,file,value,max") and ShaderComplete. It renders nothing.
-using System.Collections.Generic;
-using System.Linq;
-
+// on the "Viewer" category's link, port 4320): its message log shows each message it gets; it answers a new window
+// (SetWindow) or shader (ShaderNameChange) with the shader build's progress (ShaderCallback "stage,file,value,max")
+// and ShaderComplete. It renders nothing.
 namespace GameStandIn
 {
 	class MaterialEditorPreviewMode : GameMode
 	{
-		readonly Dictionary<string, string> m_Shaders = new Dictionary<string, string>();
-
 		public override string[][] Table
 		{
 			get
@@ -32,26 +27,10 @@ namespace GameStandIn
 				case "SetWindow":
 					Build("Shaders/Preview.fsl");
 					break;
-				case "ShaderAdd":
-					m_Shaders[(string)args[0]] = "";
-					break;
-				case "ShaderDelete":
-					m_Shaders.Remove((string)args[0]);
-					break;
-				case "ShaderRename":
-					string shader;
-					if (m_Shaders.TryGetValue((string)args[0], out shader))
-					{
-						m_Shaders.Remove((string)args[0]);
-						m_Shaders[(string)args[1]] = shader;
-					}
-					break;
 				case "ShaderNameChange":
-					m_Shaders[(string)args[0]] = (string)args[1];
 					Build("Shaders/" + args[1] + ".fsl");
 					break;
 			}
-			Program.Log("client " + ID + ": materials " + string.Join(", ", m_Shaders.Select(m => m.Key + " (" + m.Value + ")")));
 		}
 
 		void Build(string file)
