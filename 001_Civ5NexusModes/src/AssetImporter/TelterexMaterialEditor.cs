@@ -203,7 +203,11 @@ namespace Civ5NexusModes.AssetImporter
             foreach (ListViewItem lvItem in MaterialList.SelectedItems)
             {
                 MaterialEntry entry = (lvItem.Tag as MaterialEntry);
-                this.m_kDocument.Files[0].RemoveMaterial(entry.MaterialInstance);
+                IGrannyFile owner = this.m_kDocument.Files[0];
+                foreach (IGrannyFile iFile in this.m_kDocument.Files)
+                    foreach (IGrannyMaterial iMaterial in iFile.Materials)
+                        if (iMaterial == entry.MaterialInstance) owner = iFile;
+                owner.RemoveMaterial(entry.MaterialInstance);
                 MaterialList.Items.Remove(lvItem);
                 PreviewMode.Client.SendMessage("ShaderDelete", entry.Name);
             }
@@ -277,7 +281,7 @@ namespace Civ5NexusModes.AssetImporter
                 // by container name. The editor's Name is the variable name used as the parameter
                 // key.
                 kEditor.Tag = kContainer;
-                kEditor.Value = kInstance.GetParameterValue(kVar.Name);
+                if (kInstance != null) kEditor.Value = kInstance.GetParameterValue(kVar.Name);
                 kEditor.ValueChanged += Editor_ValueChanged;
             }
         }
@@ -568,8 +572,8 @@ namespace Civ5NexusModes.AssetImporter
             string[] mes = message.Split(',');
 
             statusLabel.Text = string.Format("{0}: {1}", mes[0], System.IO.Path.GetFileName(mes[1]));
-            statusProgress.Value = Transpose.FromString<int>(mes[2]);
             statusProgress.Maximum = Transpose.FromString<int>(mes[3]);
+            statusProgress.Value = Transpose.FromString<int>(mes[2]);
             statusProgress.Visible = true;
         }
         #region Form Initialization Junk
