@@ -465,11 +465,17 @@ namespace Civ5NexusModes.Tests
 		[Fact]
 		public void AFileThatIsNotATriggerSystemIsReportedInTheErrorLog()
 		{
+			Form view = Open(WriteTriggers("good.ftsxml"));
 			File.WriteAllText(Asset("unit.ftsxml"), "<Asset />");
-			Open(Asset("unit.ftsxml"));
+			((IAssetProvider)view).SetAsset(Asset("unit.ftsxml"), null);
 
 			Assert.Contains(ErrorHandling.Log, entry => entry.Details.Contains("Failed to load trigger file: unit.ftsxml"));
 			Assert.Contains("Error loading animation trigger file file check error log", m_Texts);
+			// The file open before stays, and can still be edited.
+			EnableEdit(view);
+			Select(view, Row(view, 12));
+			Key(view, System.Windows.Forms.Keys.A);
+			Assert.Equal("12: Action, Effect 0.5, Sound 0.25 0, Transfer", Rows(view)[1]);
 		}
 
 		[Fact]

@@ -738,15 +738,17 @@ namespace Civ5NexusModes.AssetViewer
 		bool LoadAsset( string pending_asset )
 		{
 			// load the triggers file
-			document = Context.Get<Granny.IGrannyLoader>().LoadTriggerSystem( pending_asset , this );
+			ITriggerSystem loaded = Context.Get<Granny.IGrannyLoader>().LoadTriggerSystem( pending_asset , this );
 
 			// check for problems loading
-			if ( null == document )
+			if ( null == loaded )
 			{
 				MessageBox.Show( "Error loading animation trigger file file check error log", openFileDialog.Title, MessageBoxButtons.OK, MessageBoxIcon.Error );
 				return false;
 			}
 
+			BindDocument( false );
+			document = loaded;
 			BindDocument( true );
 
 			// reset asset
@@ -1338,6 +1340,7 @@ namespace Civ5NexusModes.AssetViewer
 
 					if ( file != null )
 					{
+						ParentAsset = null;
 						Asset = file.FullPath;
 						break;
 					}
