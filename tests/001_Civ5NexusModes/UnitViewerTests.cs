@@ -355,6 +355,13 @@ namespace Civ5NexusModes.Tests
 			Control rows = Field<FlowLayoutPanel>(panel, "m_FormationPropertiesPanel").Controls[1];
 			Field<TextBox>(rows, "m_txtValue").Text = "3";
 			WaitFor("SetUnitFormationProperty(1, 3)");
+			// Typed a character at a time, a decimal stays in the box of the float property.
+			TextBox spacing = Field<TextBox>(Field<FlowLayoutPanel>(panel, "m_FormationPropertiesPanel").Controls[0], "m_txtValue");
+			spacing.Text = "";
+			foreach (char c in "2.0")
+				spacing.Text += c;
+			Assert.Equal("2.0", spacing.Text);
+			Assert.Equal(SystemColors.WindowText, spacing.ForeColor);
 			PickUnit(viewer, "GREAT_GENERAL", "Single");
 			ChooseFormation(viewer, "Ranged");
 			Save(viewer);

@@ -47,6 +47,7 @@ namespace Civ5NexusModes.UnitViewer
 		void UpdateTextBox()
 		{
 			// Stops TextChanged from treating this programmatic text as a user edit.
+			if (m_bUpdatingTextBox) return;
 			m_bUpdatingTextBox = true;
 			if (Integral)
 			{
@@ -84,7 +85,9 @@ namespace Civ5NexusModes.UnitViewer
 				float fValue;
 				if (Single.TryParse(m_txtValue.Text, out fValue) && fValue >= MinValue && fValue <= MaxValue)
 				{
+					m_bUpdatingTextBox = true;
 					Value = fValue;
+					m_bUpdatingTextBox = false;
 					m_txtValue.ForeColor = SystemColors.WindowText;
 					UpdateValue();
 				}
