@@ -40,7 +40,8 @@ namespace WorldBuilder
         }
 
         /// <summary>
-        /// SavePrompt returns true only when the user picked Cancel, and that keeps the tab open.
+        /// SavePrompt returns true when the user picked Cancel, or Yes and the save did not
+        /// happen, and that keeps the tab open.
         /// </summary>
         void MapDocument_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -66,7 +67,7 @@ namespace WorldBuilder
         }
 
         // If the map has unsaved modifications, we'll ask the user if they want to save
-        // When cancelling is allowed, returns true if the user cancelled.
+        // When cancelling is allowed, returns true if the user cancelled or the save did not happen.
         public bool SavePrompt(bool bAllowCancel)
         {
             bool bCancel = false;
@@ -103,7 +104,7 @@ namespace WorldBuilder
 
                 if (result == DialogResult.Yes)
                 {
-                    Save();
+                    bCancel = !Save() && bAllowCancel;
                 }
                 else if (result == DialogResult.Cancel)
                 {

@@ -107,6 +107,24 @@ namespace WorldBuilder.Tests
 		}
 
 		[Fact]
+		public void ClosingAChangedMapKeepsItsTabWhenYesIsAnsweredButNoFileChosen()
+		{
+			m_Session.Ui(() =>
+			{
+				UI.MapEditor.AddMap(NewMap());
+				UI.MapEditor.ActiveMap.CommandManager.Do(new SetWorldWrap(true));
+				MapDocument doc = UI.MapEditor.ActiveDocument;
+				m_Session.NextAnswer = DialogResult.Yes;
+				m_Session.SaveAsName = "";
+				doc.Close();
+				Assert.Same(doc, UI.MapEditor.ActiveDocument);
+				Assert.Equal("New Map*", doc.Text);
+				doc.Close();
+			});
+			Assert.Contains("You have not yet saved this map.\nWould you like to save before closing?", m_Session.Boxes);
+		}
+
+		[Fact]
 		public void OpeningAFileThatIsNoMapReportsItAndOpensNothing()
 		{
 			string file = Path.Combine(m_Session.Folder, "Broken.Civ5Map");

@@ -19,7 +19,7 @@ namespace WorldBuilder.Tests
 	/// WorldBuilder started as MainForm_Shown starts it, on its own UI thread, with the game path
 	/// pointing at bin/GameStandIn.exe (port 4320) and one map on the command line. Only the WPF main
 	/// menu (it cannot be built under Mono: UI.MainMenuScreen stays null) and MainForm_Load's caption
-	/// are left out. Message boxes are answered No where offered, else OK; their texts are kept in Boxes.
+	/// are left out. Message boxes are answered No where offered (or NextAnswer), else OK; their texts are kept in Boxes.
 	/// </summary>
 	public sealed class WorldBuilderSession : IDisposable
 	{
@@ -29,8 +29,10 @@ namespace WorldBuilder.Tests
 		public readonly string Folder = Path.Combine(Path.GetTempPath(), "WorldBuilderTests_" + Guid.NewGuid().ToString("N"));
 		public readonly string CommandLineMap;
 		public readonly List<string> Boxes = new List<string>();
-		/// <summary>When set, the next file dialog shown saves under this path.</summary>
+		/// <summary>When set, the next file dialog shown saves under this path (empty: it is cancelled).</summary>
 		public string SaveAsName;
+		/// <summary>When set, the answer to the next box that offers No.</summary>
+		public DialogResult? NextAnswer;
 		public Control StartupScreen;
 		public string StartupMap;
 		Form m_Thread;
@@ -151,8 +153,8 @@ namespace WorldBuilder.Tests
 						for (int i = 0; i < controls.Count; i++)
 							controls.AddRange(controls[i].Controls.Cast<Control>());
 						controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = SaveAsName;
+						controls.OfType<Button>().First(b => b.Text == (SaveAsName.Length > 0 ? "Save" : "Cancel")).PerformClick();
 						SaveAsName = null;
-						controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
 						return;
 					}
 					if (form.GetType().Name == "MessageBoxForm" && form.Visible && !form.InvokeRequired)
@@ -161,7 +163,9 @@ namespace WorldBuilder.Tests
 						lock (Boxes)
 							Boxes.Add((string)type.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
 						MessageBoxButtons buttons = (MessageBoxButtons)type.GetField("msgbox_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-						form.DialogResult = buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel ? DialogResult.No : DialogResult.OK;
+						form.DialogResult = buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel ? NextAnswer ?? DialogResult.No : DialogResult.OK;
+						if (form.DialogResult != DialogResult.OK)
+							NextAnswer = null;
 						return;
 					}
 				}
