@@ -24,8 +24,15 @@ namespace Telterex.ModBuddy.Updater
                 psi.FileName = Environment.CommandLine.Trim('"', ' ');
                 psi.UseShellExecute = true;
                 psi.Verb = "runas";
-                Process updaterProcess = Process.Start(psi);
-                updaterProcess.WaitForExit();
+                try
+                {
+                    Process updaterProcess = Process.Start(psi);
+                    updaterProcess.WaitForExit();
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // The elevation prompt was declined; exit quietly.
+                }
             }
             else if (wizard.Tasks.Count > 0)
             {
