@@ -141,9 +141,15 @@ namespace Telterex.Nexus
             {
                 if (String.IsNullOrEmpty(Url) == false)
                 {
-                    m_Process = System.Diagnostics.Process.Start(Url);
-                    m_bRunning = true;
-                    m_tmrStatusUpdate.Enabled = true;
+                    Process linkProcess = System.Diagnostics.Process.Start(Url);
+                    if (linkProcess != null)
+                    {
+                        linkProcess.EnableRaisingEvents = true;
+                        linkProcess.Exited += new EventHandler(GameExited);
+                        m_Process = linkProcess;
+                        m_bRunning = true;
+                        m_tmrStatusUpdate.Enabled = true;
+                    }
                     return true;
                 }
                 else if (String.IsNullOrEmpty(Executable) == false && String.IsNullOrEmpty(WorkingDirectory) == false)
@@ -224,7 +230,10 @@ namespace Telterex.Nexus
                         else
                         {
                             // The copy is removed when no process was started.
-                            File.Delete(m_sRunningExecutable);
+                            if (String.IsNullOrEmpty(BackgroundProcessName) == false)
+                            {
+                                File.Delete(m_sRunningExecutable);
+                            }
                         }
                     }
                     catch (Exception e)
