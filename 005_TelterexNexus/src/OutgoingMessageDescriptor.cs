@@ -10,7 +10,7 @@ namespace Telterex.Nexus
     public class OutgoingMessageDescriptor
     {
         /// <summary>
-        /// Holds at most five argument types. A sixth makes Init throw IndexOutOfRangeException.
+        /// Holds the argument types; Init sizes it to the count read from the description.
         /// </summary>
         private System.Type[] m_aArgDescriptors = new Type[5];
 
@@ -52,6 +52,7 @@ namespace Telterex.Nexus
             m_uiID = uiID;
             m_sName = sName;
             m_uiArgCount = description.ReadByte();
+            m_aArgDescriptors = new Type[m_uiArgCount];
             
             for (ushort i = 0; i < m_uiArgCount; ++i)
             {
