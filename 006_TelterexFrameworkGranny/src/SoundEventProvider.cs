@@ -33,6 +33,8 @@ namespace Telterex.Framework.Granny {
 
         FileSystemWatcher xmlWatcher;
 
+        private readonly object scanLock = new object();
+
         public event EventHandler XmlScriptsChanged;
 
         protected virtual void OnXmlScriptsChanged(EventArgs e) {
@@ -46,8 +48,10 @@ namespace Telterex.Framework.Granny {
         /// off the UI thread.
         /// </summary>
         private void xmlWatcher_Changed(object sender, FileSystemEventArgs e) {
-            this.ScanSounds();
-            this.ScanSoundVariables();
+            lock(this.scanLock) {
+                this.ScanSounds();
+                this.ScanSoundVariables();
+            }
             this.OnXmlScriptsChanged(e);
         }
 
@@ -96,8 +100,8 @@ namespace Telterex.Framework.Granny {
                 }
 
                 System.Collections.Generic.ICollection<string> packageFiles = new System.Collections.Generic.List<string>();
-                // Package defines are added after the base files. A SoundID already present makes
-                // Dictionary.Add throw, and the catch below then ends the whole scan.
+                // Package defines are added after the base files. A SoundID already present takes
+                // the file given by the later define.
                 ContentPackageManager.GetAllPackageFiles("AudioDefines", ref packageFiles, true);
 
                 foreach(string file in packageFiles) {
@@ -198,7 +202,7 @@ namespace Telterex.Framework.Granny {
             while(datas != null) {
                 string id = xml.GetText(datas, "SoundID");
                 string filename = xml.GetText(datas, "Filename");
-                this.SoundDefines.Add(id, filename);
+                this.SoundDefines[id] = filename;
                 datas = xml.Sibling(datas, "SoundData");
             }
 

@@ -52,6 +52,14 @@ namespace Telterex.Tests.Granny
 			Assert.Equal(0.8f, hit.Gain.Max);
 			Assert.Equal(new[] { "play AS3D_Hit_Big", "stop AS3D_Hit_Big" }, viewer.Calls);
 
+			// A content package that defines SND_HIT again still brings in its own scripts.
+			System.IO.File.WriteAllText(TempFile("Expansion.Civ5Pkg"), "<Package><AudioDefines>ExpansionAudioDefines.xml</AudioDefines><AudioScripts2D>ExpansionAudio2DScripts.xml</AudioScripts2D></Package>");
+			System.IO.File.WriteAllText(TempFile("ExpansionAudioDefines.xml"), "<AudioDefines><SoundDatas><SoundData><SoundID>SND_HIT</SoundID><Filename>Sounds/hit</Filename></SoundData></SoundDatas></AudioDefines>");
+			System.IO.File.WriteAllText(TempFile("ExpansionAudio2DScripts.xml"), "<Script2DSounds><Script2DSound><ScriptID>AS2D_Hit</ScriptID><SoundID>SND_HIT</SoundID></Script2DSound></Script2DSounds>");
+			Context.Get<IVirtualSpace>().Refresh();
+			provider.ScanSounds();
+			Assert.Equal(new[] { "AS2D_Hit", "AS3D_Hit_Big" }, provider.SoundEvents.Select(e => e.Name));
+
 			// The property grid's "..." on Event: the picker lists the scripts; OK returns the chosen one.
 			var picker = (UITypeEditor)TypeDescriptor.GetProperties(play)["Event"].GetEditor(typeof(UITypeEditor));
 			var timer = new Timer { Interval = 50 };
