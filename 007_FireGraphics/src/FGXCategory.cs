@@ -623,7 +623,10 @@ namespace FireGraphics
 
             public void RequestShaderState()
             {
-                client.SendMessage("RequestShaderState");
+                if (client != null)
+                {
+                    client.SendMessage("RequestShaderState");
+                }
             }
 
 
