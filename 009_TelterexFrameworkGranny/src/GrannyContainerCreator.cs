@@ -32,17 +32,15 @@ namespace Telterex.Framework.Granny
             FileStream fs = null;
 
             vs = Context.Get<IVirtualSpace>();
-            // Without a registered virtual space nothing is loaded, not even from disk.
-            if (vs == null)
-                return null;
-
-            item = vs.FindItem(file);
+            // Without a registered virtual space the file is loaded from disk.
+            if (vs != null)
+                item = vs.FindItem(file);
 
             if (item != null)
                 return LoadAnimGraph(item.Stream);
 
-            // The disk is used only when the virtual space has no such item; a missing file makes
-            // FileStream throw.
+            // The disk is used only when no virtual space is registered or it has no such item; a
+            // missing file makes FileStream throw.
             fs = new FileStream(file, FileMode.Open, FileAccess.Read);
 
             return LoadAnimGraph(fs);
