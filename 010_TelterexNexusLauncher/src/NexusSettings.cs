@@ -70,7 +70,7 @@ namespace Telterex.Nexus.Launcher
             // Undock before restoring the floating bounds.
             settings.Remove(form);
 
-            System.Drawing.Size desktop = System.Windows.Forms.SystemInformation.VirtualScreen.Size;
+            System.Drawing.Rectangle desktop = System.Windows.Forms.SystemInformation.VirtualScreen;
             // The desktop is the virtual screen, spanning all monitors. Example: with a desktop
             // width of 1920, X 1800 and width 335, X becomes 1585.
             System.Drawing.Rectangle formRect = LauncherLocation;
@@ -85,11 +85,11 @@ namespace Telterex.Nexus.Launcher
             else if (formRect.Height > form.MaximumSize.Height) formRect.Height = form.MaximumSize.Height;
 
             // If we are off the desktop, move back onto the desktop
-            if (formRect.X < 0)                                 formRect.X = 0;
-            else if ((formRect.X + formRect.Width) > desktop.Width) formRect.X = desktop.Width - formRect.Width;
+            if (formRect.X < desktop.Left)                      formRect.X = desktop.Left;
+            else if ((formRect.X + formRect.Width) > desktop.Right) formRect.X = desktop.Right - formRect.Width;
            
-            if (formRect.Y < 0)                                 formRect.Y = 0;
-            else if ((formRect.Y + formRect.Height) > desktop.Height) formRect.Y = desktop.Height - formRect.Height;
+            if (formRect.Y < desktop.Top)                       formRect.Y = desktop.Top;
+            else if ((formRect.Y + formRect.Height) > desktop.Bottom) formRect.Y = desktop.Bottom - formRect.Height;
 
             // The bounds are assigned once, after all clamping.
             form.Bounds = formRect;
