@@ -219,9 +219,9 @@ namespace Civ5NexusModes.AssetImporter
 				// Scales the exporter's own progress into the AnimationSteps share reserved for
 				// re-filtering. With 4 animations and the exporter at step 5 of 10, this adds 2 to
 				// the current step. The TotalSteps check avoids dividing by zero.
-				int iPercentComplete = Convert.ToInt32((float)AnimationSteps * ((float)Progress.CurrentStep / (float)Progress.TotalSteps));
+				int iStepOffset = Convert.ToInt32((float)AnimationSteps * ((float)Progress.CurrentStep / (float)Progress.TotalSteps));
 				TempProgress.TaskName = "Re-filtering Animation";
-				OutputCallback(TempProgress.CurrentStep + iPercentComplete, TempProgress);
+				OutputCallback(TempProgress.CurrentStep + iStepOffset, TempProgress);
 			}
 		}
 
@@ -271,9 +271,9 @@ namespace Civ5NexusModes.AssetImporter
 				kModelFile.AddArtToolAndExporterReference((Document.Files as List<IGrannyFile>)[0]);
 
 				// add the mesh references
-				var meshes = ((Document.Files as ListEvent<IGrannyFile>).SelectMany(f => (from m in f.Meshes where kModelGroup.Meshes.Find(name => name == m.Name) != null select m)));
+				var meshes = (Document.Files.SelectMany(f => (from m in f.Meshes where kModelGroup.Meshes.Find(name => name == m.Name) != null select m)));
 
-				var models = (Document.Files as ListEvent<IGrannyFile>).SelectMany((f => (from m in f.Models select m )));
+				var models = Document.Files.SelectMany((f => (from m in f.Models select m )));
 				List<IGrannyModel> kRefModelList = new List<IGrannyModel>();
 				List<IGrannyMaterial> kRefMaterialList = new List<IGrannyMaterial>();
 
@@ -369,7 +369,7 @@ namespace Civ5NexusModes.AssetImporter
 
 					IGrannyFile kGrannyFile = kContext.CreateEmptyGrannyFile(szFullAnimationFilename);
 					// find our animation
-					var animations = (kAssetDocument.Animations as ListEvent<IGrannyAnimation>).Where(a => a.Name==kAnimEntry.AnimationName);
+					var animations = kAssetDocument.Animations.Where(a => a.Name==kAnimEntry.AnimationName);
 					foreach (IGrannyAnimation kAnimation in animations)
 					{
 						kGrannyFile.AddAnimationReference(kAnimation);

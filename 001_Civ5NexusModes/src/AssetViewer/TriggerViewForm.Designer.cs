@@ -200,7 +200,7 @@ namespace Civ5NexusModes.AssetViewer
 			this.btnSimSettings.Name = "btnSimSettings";
 			this.btnSimSettings.Size = new System.Drawing.Size( 92, 22 );
 			this.btnSimSettings.Text = "Sim Settings";
-			this.btnSimSettings.Click += new System.EventHandler( this.btnMacros_Click );
+			this.btnSimSettings.Click += new System.EventHandler( this.btnSimSettings_Click );
 			// 
 			// toolStripSeparator6
 			// 

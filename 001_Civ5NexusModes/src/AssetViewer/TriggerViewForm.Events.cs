@@ -299,8 +299,7 @@ namespace Civ5NexusModes.AssetViewer
 
 			if ( null != player )
 			{
-				long ticks = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
-				lastTicks = ticks;
+				lastTicks = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 
 				player.SetLocalClock( e.Time );
 				player.SetTrackingMode( TrackingMode.TimeOnly );
@@ -738,7 +737,7 @@ namespace Civ5NexusModes.AssetViewer
 					if ( null == triggers )
 						triggers = new List<ITrigger>();
 
-					triggers.Add( (ITrigger)key.Trigger );
+					triggers.Add( key.Trigger );
 				}
 			}
 
@@ -907,8 +906,8 @@ namespace Civ5NexusModes.AssetViewer
 
 		#endregion
 
-		#region Macro
-		private void btnMacros_Click( object sender, EventArgs e )
+		#region Sim Settings
+		private void btnSimSettings_Click( object sender, EventArgs e )
 		{
 			if ( !simSettingForm.Visible )
 			{
@@ -998,30 +997,30 @@ namespace Civ5NexusModes.AssetViewer
                         }
                         else
                         {
-                            var ets = (Granny.Trigger.GrannyTriggerSound)t;
+                            var sound = (Granny.Trigger.GrannyTriggerSound)t;
 
-                            AddTriggerList(t, "<Sound Event not Defined>", ets.Event);
+                            AddTriggerList(t, "<Sound Event not Defined>", sound.Event);
                         }
                     }
 
                     if( t is Granny.ITriggerEffect )
                     {
-                        var ets = (Granny.ITriggerEffect)t;
+                        var effect = (Granny.ITriggerEffect)t;
 
-                        AddTriggerList(t, "<Effect Event not Defined>", ets.Event);
+                        AddTriggerList(t, "<Effect Event not Defined>", effect.Event);
                     }
 
                     if( t is Granny.ITransferTrigger )
                     {
-                        var ets = (Granny.ITransferTrigger)t;
+                        var transfer = (Granny.ITransferTrigger)t;
 
                         // A transfer shows the event of the effect it references through RefID, or
                         // the placeholder when that effect is missing.
-                        var effect = document.Triggers.Find(ets.RefID) as Granny.ITriggerEffect;
+                        var effect = document.Triggers.Find(transfer.RefID) as Granny.ITriggerEffect;
 
-                        var etsName = effect != null ? effect.Event : null;
+                        var effectEvent = effect != null ? effect.Event : null;
 
-                        AddTriggerList(t, "<Transfer Effect Event not Defined>", etsName);
+                        AddTriggerList(t, "<Transfer Effect Event not Defined>", effectEvent);
                     }
 
                     if (t is Granny.Trigger.GrannyTriggerAction)
@@ -1054,15 +1053,15 @@ namespace Civ5NexusModes.AssetViewer
 				Image image = Properties.Resources.time_key0;
 
 				// create a new image
-				Image image2 = new Bitmap( image.Width, image.Height, image.PixelFormat );
+				Image tintedImage = new Bitmap( image.Width, image.Height, image.PixelFormat );
 
 				// create new image
-				using ( Graphics g = Graphics.FromImage( image2 ) )
+				using ( Graphics g = Graphics.FromImage( tintedImage ) )
 				{
 					DrawingHelper.DrawImage( g, image, 0, 0, attr.Color );
 				}
 
-				ti.Image = image2;
+				ti.Image = tintedImage;
 			}
 
 			// add to the sound list
@@ -1083,9 +1082,7 @@ namespace Civ5NexusModes.AssetViewer
 
 			if ( node != null )
 			{
-				int ec = ( (ScrollableItemTriggerAnimation)node.Item ).EventCode;
-
-				UpdateSoundList( node.Item.ToString(), ec );
+				UpdateSoundList( node.Item.ToString(), ( (ScrollableItemTriggerAnimation)node.Item ).EventCode );
 			}
 			else
 			{

@@ -333,9 +333,7 @@ namespace Civ5NexusModes.AssetViewer
 				if ( node == null )
 					node = parentNode.Children[0];
 
-				float time = timeLineControl.TimeRuler.CurrentTime;
-				
-				AddNewKey( node, maker, time );
+				AddNewKey( node, maker, timeLineControl.TimeRuler.CurrentTime );
 			}
 		}
 
@@ -618,13 +616,10 @@ namespace Civ5NexusModes.AssetViewer
 			// unchanged. Reload calls LoadAsset directly instead of going through here.
 			private set
 			{
-				string asset = value;
-				string pending_asset = asset;
-
-				if ( pending_asset != null && pending_asset.Length > 0 )
+				if ( value != null && value.Length > 0 )
 				{
 					// look to see if this asset is already loaded
-					IAssetProvider provider = Context.Get<IAssetManager>().Assets.FindByAsset( asset );
+					IAssetProvider provider = Context.Get<IAssetManager>().Assets.FindByAsset( value );
 
 					// show this window
 					if ( provider != null )
@@ -634,7 +629,7 @@ namespace Civ5NexusModes.AssetViewer
 					else
 					{
 						// asset is not already loaded
-						LoadAsset( pending_asset );
+						LoadAsset( value );
 					}
 				}
 				else
@@ -708,9 +703,7 @@ namespace Civ5NexusModes.AssetViewer
 
                         if ( t.Time <= offset )
                         {
-                            int frameAt = playCurrentTrigger;
-
-                            for( int i = frameAt; i < count; i++ )
+                            for( int i = playCurrentTrigger; i < count; i++ )
                             {
                                 t = triggers[i];
 
@@ -897,15 +890,15 @@ namespace Civ5NexusModes.AssetViewer
 
 				ScrollableTree.TreeNode node = timeLineControl.ScrollableTree.FindNode( delegate( ScrollableTree.TreeNode a )
 				{
-					ScrollableItemTriggerTrack name = a.Item as ScrollableItemTriggerTrack;
+					ScrollableItemTriggerTrack subTrack = a.Item as ScrollableItemTriggerTrack;
 
-					if ( name != null )
+					if ( subTrack != null )
 					{
 						// Trigger track nodes are assumed to always sit directly under an
 						// animation node.
 						ScrollableItemTriggerAnimation anim = (ScrollableItemTriggerAnimation)a.Parent.Item;
 
-						if ( name.ID == ti.SubTrackID &&
+						if ( subTrack.ID == ti.SubTrackID &&
 							anim.EventCode == ti.TrackID )
 							return true;
 					}
@@ -1087,7 +1080,7 @@ namespace Civ5NexusModes.AssetViewer
 			AssetDocument		asset	= (AssetDocument)parentAsset.AssetContents;
 
 			List<string>		bones = null;
-			bool				hasbones = false;
+			bool				hasNewBones = false;
 
 			foreach( ITrigger t in document.Triggers )
 			{
@@ -1100,11 +1093,11 @@ namespace Civ5NexusModes.AssetViewer
 
 					bones.Add( bone.Bone );
 
-					hasbones |= !asset.HasBoneUsage( bone.Bone );
+					hasNewBones |= !asset.HasBoneUsage( bone.Bone );
 				}
 			}
 
-			if ( hasbones )
+			if ( hasNewBones )
 			{
 				// Failing to make the parent editable throws. Save catches it before the trigger
 				// file is written, so neither file changes.
@@ -1283,9 +1276,9 @@ namespace Civ5NexusModes.AssetViewer
                 if ( null != parentAsset && false == ShowEmptyAnimations )
 					return;
 
-				ScrollableItemTriggerAnimation anim0 = new ScrollableItemTriggerAnimation( this, Font, track.ID );
-				anim0.Image = Properties.Resources.trigger;
-				trackNode = tree.Add( anim0 );
+				ScrollableItemTriggerAnimation animationItem = new ScrollableItemTriggerAnimation( this, Font, track.ID );
+				animationItem.Image = Properties.Resources.trigger;
+				trackNode = tree.Add( animationItem );
 			}
 
 			// add child tracks
@@ -1293,11 +1286,11 @@ namespace Civ5NexusModes.AssetViewer
 			{
 				ScrollableItemTriggerAnimation info = (ScrollableItemTriggerAnimation)trackNode.Item;
 
-				ScrollableItemTriggerTrack subTrack0 = new ScrollableItemTriggerTrack( Font, subTrack, info, document );
-				tree.Add( trackNode, subTrack0 );
+				ScrollableItemTriggerTrack subTrackItem = new ScrollableItemTriggerTrack( Font, subTrack, info, document );
+				tree.Add( trackNode, subTrackItem );
 
 				// show child tracks with content only if there is an animation
-				if ( ((IList)subTrack0.Keys).Count > 0 && info.Animation != null )
+				if ( ((IList)subTrackItem.Keys).Count > 0 && info.Animation != null )
 				{
 					info.Visible = true;
 				}

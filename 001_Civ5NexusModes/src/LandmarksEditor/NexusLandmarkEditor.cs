@@ -233,17 +233,16 @@ namespace Civ5NexusModes.LandmarksEditor
                 get { return (this.file != null) ? this.file.File.FullName : ""; }
                 private set
                 {
-                    string @asset = value;
-                    if (!string.IsNullOrEmpty(@asset))
+                    if (!string.IsNullOrEmpty(value))
                     {
-                        IAssetProvider provider = Context.Get<IAssetManager>().Assets.FindByAsset(@asset);
+                        IAssetProvider provider = Context.Get<IAssetManager>().Assets.FindByAsset(value);
                         if (provider != null)
                         {
                             provider.ShowIt();
                         }
                         else
                         {
-                            LoadAsset(@asset);
+                            LoadAsset(value);
                         }
                     }
                     else
@@ -312,8 +311,7 @@ namespace Civ5NexusModes.LandmarksEditor
                 if (!this.firstRun || this.file == null)
                 {
                     this.firstRun = true;
-                    string fullPath = Context.Get<IVirtualSpace>().FindFullPath(landmarkResource);
-                    this.Asset = fullPath;
+                    this.Asset = Context.Get<IVirtualSpace>().FindFullPath(landmarkResource);
                 }
             }
 
@@ -480,12 +478,12 @@ namespace Civ5NexusModes.LandmarksEditor
             /// </summary>
             private void UpdateAssetTitles()
             {
-                string path = Path.GetFileNameWithoutExtension(this.Asset);
+                string caption = Path.GetFileNameWithoutExtension(this.Asset);
                 if (this.Modified)
                 {
-                    path += " (Modified)";
+                    caption += " (Modified)";
                 }
-                this.captionControl.Caption = path;
+                this.captionControl.Caption = caption;
                 this.Text = StringHelper.GetAssetTitle(this.Asset, 
                     "Landmark Editor");
 
@@ -681,7 +679,7 @@ namespace Civ5NexusModes.LandmarksEditor
             private void AddValidators()
             {
                 this.validateForm.ValidatorProvider.Name = ReflectionHelper.GetDisplayName(this);
-                this.validateForm.ValidatorProvider.Add(new ValidateFahshizzle());
+                this.validateForm.ValidatorProvider.Add(new ValidateFxsxml());
                 this.validateForm.ValidatorProvider.Add(new ValidateResourceType());
                 this.validateForm.ValidatorProvider.Add(new ValidateAnimatedEntry());
             }

@@ -384,8 +384,7 @@ namespace Civ5NexusModes.UnitViewer {
 
 		[NexusMessage]
 		void PathValueUpdate(uint uiID, uint index, float value) {
-			PathOption path = (PathOption)index;
-			stateWatcherPanel.UpdatePathOption(path, value, uiID);
+			stateWatcherPanel.UpdatePathOption((PathOption)index, value, uiID);
 		}
 
 		[NexusMessage]
@@ -716,9 +715,9 @@ namespace Civ5NexusModes.UnitViewer {
 					if(root != null) {
 						root = doc.Child(root, "macroevent");
 						while(root != null) {
-							MacroEventCode macroNode = new MacroEventCode();
-							macroNode.Load(doc, root);
-							macroEventCodes.Add(macroNode);
+							MacroEventCode macro = new MacroEventCode();
+							macro.Load(doc, root);
+							macroEventCodes.Add(macro);
 							root = doc.Sibling(root, "macroevent");
 						}
 					}

@@ -7,9 +7,9 @@ namespace Civ5NexusModes.LandmarksEditor
 {
     [Description("Checks if a referenced .fxsxml file exists")]
     [DisplayName("Asset")]
-    class ValidateFahshizzle : IValidator
+    class ValidateFxsxml : IValidator
     {
-        public ValidateFahshizzle()
+        public ValidateFxsxml()
         {
             Enabled = true;
         }
