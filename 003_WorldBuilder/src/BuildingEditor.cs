@@ -21,7 +21,7 @@ namespace WorldBuilder
 
 		private ColumnHeader m_ListColumn = new ColumnHeader();
         private System.ComponentModel.IContainer components;
-        private ListView m_CityList;
+        private ListView m_BuildingList;
 
         private Map m_Map;
         private MapLocation m_Plot;
@@ -37,9 +37,9 @@ namespace WorldBuilder
 			InitializeComponent();
             // Leaves room for the vertical scroll bar, so the single column never forces a
             // horizontal one.
-            m_ListColumn.Width = m_CityList.ClientSize.Width -
+            m_ListColumn.Width = m_BuildingList.ClientSize.Width -
 SystemInformation.VerticalScrollBarWidth;
-			m_CityList.Columns.Add(m_ListColumn);
+			m_BuildingList.Columns.Add(m_ListColumn);
 		}
 
         protected override void Dispose(bool disposing)
@@ -53,30 +53,30 @@ SystemInformation.VerticalScrollBarWidth;
 
         private void InitializeComponent()
         {
-            this.m_CityList = new System.Windows.Forms.ListView();
+            this.m_BuildingList = new System.Windows.Forms.ListView();
             this.SuspendLayout();
             // 
-            // m_CityList
+            // m_BuildingList
             // 
-            this.m_CityList.CheckBoxes = true;
-            this.m_CityList.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.m_CityList.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
-            this.m_CityList.Location = new System.Drawing.Point(0, 0);
-            this.m_CityList.Name = "m_CityList";
-            this.m_CityList.Size = new System.Drawing.Size(258, 372);
-            this.m_CityList.Sorting = System.Windows.Forms.SortOrder.Ascending;
-            this.m_CityList.TabIndex = 0;
-            this.m_CityList.UseCompatibleStateImageBehavior = false;
-            this.m_CityList.View = System.Windows.Forms.View.Details;
-            this.m_CityList.Resize += new System.EventHandler(this.m_BuildingList_Resize);
-            this.m_CityList.ItemChecked += new System.Windows.Forms.ItemCheckedEventHandler(this.m_BuildingList_ItemChecked);
+            this.m_BuildingList.CheckBoxes = true;
+            this.m_BuildingList.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_BuildingList.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
+            this.m_BuildingList.Location = new System.Drawing.Point(0, 0);
+            this.m_BuildingList.Name = "m_BuildingList";
+            this.m_BuildingList.Size = new System.Drawing.Size(258, 372);
+            this.m_BuildingList.Sorting = System.Windows.Forms.SortOrder.Ascending;
+            this.m_BuildingList.TabIndex = 0;
+            this.m_BuildingList.UseCompatibleStateImageBehavior = false;
+            this.m_BuildingList.View = System.Windows.Forms.View.Details;
+            this.m_BuildingList.Resize += new System.EventHandler(this.m_BuildingList_Resize);
+            this.m_BuildingList.ItemChecked += new System.Windows.Forms.ItemCheckedEventHandler(this.m_BuildingList_ItemChecked);
             // 
             // BuildingEditor
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(258, 372);
-            this.Controls.Add(this.m_CityList);
+            this.Controls.Add(this.m_BuildingList);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "BuildingEditor";
@@ -95,8 +95,8 @@ SystemInformation.VerticalScrollBarWidth;
             if (m_Map != null)
             {
                 CityInfo cityInfo = m_Map.GetCity(m_Plot);
-                m_CityList.BeginUpdate();
-                m_CityList.Items.Clear();
+                m_BuildingList.BeginUpdate();
+                m_BuildingList.Items.Clear();
                 BuildingType[] buildingTypes = Program.Mod.BuildingTypes;
                 for (int i = 0; i < buildingTypes.Length; ++i)
                 {
@@ -106,19 +106,19 @@ SystemInformation.VerticalScrollBarWidth;
                     // HasBuilding and SetCityBuilding both take this index.
                     lvi.ID = (uint)i;
                     lvi.Checked = cityInfo.HasBuilding(lvi.ID);
-                    m_CityList.Items.Add(lvi);
+                    m_BuildingList.Items.Add(lvi);
                 }
-                m_CityList.EndUpdate();
+                m_BuildingList.EndUpdate();
             }
             else
             {
-                m_CityList.Items.Clear();
+                m_BuildingList.Items.Clear();
             }
         }
 
 		private void m_BuildingList_Resize(object sender, EventArgs e)
 		{
-			m_ListColumn.Width = m_CityList.ClientSize.Width -
+			m_ListColumn.Width = m_BuildingList.ClientSize.Width -
 SystemInformation.VerticalScrollBarWidth;
 		}
 
@@ -128,9 +128,8 @@ SystemInformation.VerticalScrollBarWidth;
 			// The item must be a BuildingEntry, since only those carry a building index.
 			if (m_Map != null && entry != null && m_bActive)
 			{
-				SetCityBuilding setCityBuilding = new SetCityBuilding(m_Plot,
-entry.ID, entry.Checked);
-				m_Map.CommandManager.Do(setCityBuilding);
+				m_Map.CommandManager.Do(new SetCityBuilding(m_Plot,
+entry.ID, entry.Checked));
 			}
 		}
 

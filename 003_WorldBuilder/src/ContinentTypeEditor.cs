@@ -192,9 +192,8 @@ namespace WorldBuilder
 			if (m_MapView.Selection.Size > 0 && m_cmbContinentType.SelectedIndex >= 0 &&
                 args.Button == MouseButtons.Left)
 			{
-                ChangeContinentType command = new ChangeContinentType(
-                    m_MapView.Selection, (byte)(m_cmbContinentType.SelectedIndex + 1));
-				m_Map.CommandManager.Do(command);
+                m_Map.CommandManager.Do(new ChangeContinentType(
+                    m_MapView.Selection, (byte)(m_cmbContinentType.SelectedIndex + 1)));
 			}
 		}
 

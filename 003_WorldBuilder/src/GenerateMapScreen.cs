@@ -315,12 +315,9 @@ namespace WorldBuilder
         {
             // generate new map
             // get values from slider
-            var x = m_WidthSlider.Value;
             // Reads the sliders, not the text boxes, so the size is always within bounds even when
             // the text is red.
-            var y = m_HeightSlider.Value;
-
-            m_MapView.Map.GenerateBlankMap((uint)x, (uint)y);
+            m_MapView.Map.GenerateBlankMap(MapWidth, MapHeight);
             m_MapView.ResetView();
         }
 

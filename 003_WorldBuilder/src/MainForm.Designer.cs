@@ -32,13 +32,13 @@ namespace WorldBuilder
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-            this.tmrFPSDislpay = new System.Windows.Forms.Timer(this.components);
+            this.tmrTitleStatus = new System.Windows.Forms.Timer(this.components);
             this.m_Screen = new Telterex.Framework.SwapPanel();
             this.SuspendLayout();
             // 
-            // tmrFPSDislpay
+            // tmrTitleStatus
             // 
-            this.tmrFPSDislpay.Tick += new System.EventHandler(this.tmrFPSDislpay_Tick);
+            this.tmrTitleStatus.Tick += new System.EventHandler(this.tmrTitleStatus_Tick);
             // 
             // m_Screen
             // 
@@ -76,7 +76,7 @@ namespace WorldBuilder
         #endregion
 
         private Telterex.Framework.SwapPanel m_Screen;
-        private System.Windows.Forms.Timer tmrFPSDislpay;
+        private System.Windows.Forms.Timer tmrTitleStatus;
 
 
     }

@@ -91,8 +91,7 @@ namespace WorldBuilder
             DateTime buildDate =
                 new DateTime(2000, 1, 1).Add(new TimeSpan(TimeSpan.TicksPerDay * nVersion.Build + TimeSpan.TicksPerSecond * 2 * nVersion.Revision));
 
-            String strCaption = String.Format("Sid Meier's Civilization V World Builder (Built {0})", buildDate.ToString());
-            Text = strCaption;
+            Text = String.Format("Sid Meier's Civilization V World Builder (Built {0})", buildDate.ToString());
         }
 
         private void MainForm_Shown(Object sender, EventArgs e)
@@ -147,7 +146,7 @@ namespace WorldBuilder
                 // title-bar timer.
                 IntPtr hiddenWindowHandle = NativeMethods.FindWindow(IntPtr.Zero, "MuyTelterex - Hidden Window");
                 Messager.SendMessage(hiddenWindowHandle, "WorldBuilder");
-                tmrFPSDislpay.Enabled = true;
+                tmrTitleStatus.Enabled = true;
             }
         }
         
@@ -184,11 +183,11 @@ namespace WorldBuilder
             // Notice of update?
             else if (UserInfo.InHouse)
             {
-                String szLatestVersion = ApplicationHelper.GetApplicationVersion("WorldBuilder");
-                if (args.Message != szLatestVersion)
+                String szCurrentVersion = ApplicationHelper.GetApplicationVersion("WorldBuilder");
+                if (args.Message != szCurrentVersion)
                 {
                     String strMessage = "You are not running the latest stable version of the World Builder.\n\n" +
-                        String.Format("Your Version: {0}\nLatest Stable Version: {1}", szLatestVersion, args.Message);
+                        String.Format("Your Version: {0}\nLatest Stable Version: {1}", szCurrentVersion, args.Message);
                     MessageBox.Show(strMessage, "Warning");
                 }
             }
@@ -265,7 +264,7 @@ namespace WorldBuilder
         /// <summary>
         /// The timer is enabled only for in-house builds.
         /// </summary>
-        private void tmrFPSDislpay_Tick(object sender, EventArgs e)
+        private void tmrTitleStatus_Tick(object sender, EventArgs e)
         {
             if (Screen == UI.BuildScreen)
             {
@@ -398,17 +397,17 @@ namespace WorldBuilder
             // editor if at least one file opened.
             if (Screen == UI.MainMenuScreen || Screen == UI.BuildScreen)
             {
-                bool overriden = false;
+                bool bMapOpened = false;
                 List<string> mapFiles = ExtractMapFiles(e.Data);
                 foreach (string path in mapFiles)
                 {
                     if (UI.MapEditor.Open(path))
                     {
-                        overriden = true;
+                        bMapOpened = true;
                     }
                 }
 
-                if (overriden)
+                if (bMapOpened)
                 {
                     UI.BuildScreen.WorkSpace = UI.MapEditor;
                     Screen = UI.BuildScreen;

@@ -427,20 +427,20 @@ namespace WorldBuilder
             }
             else if (m_DockPanel.Width > MapToolsWidth)
             {
-                bool isDisplayDockedRight = false;
-                bool isDisplayDockedLeft = false;
+                bool anyPaneDockedRight = false;
+                bool anyPaneDockedLeft = false;
                 foreach (DockPane pane in m_DockPanel.Panes)
                 {
                     if (pane.DockState == DockState.DockRight)
                     {
-                        isDisplayDockedRight = true;
+                        anyPaneDockedRight = true;
                     }
                     else if (pane.DockState == DockState.DockLeft)
                     {
-                        isDisplayDockedLeft = true;
+                        anyPaneDockedLeft = true;
                     }
                 }
-                if (isDisplayDockedLeft && !isDisplayDockedRight)
+                if (anyPaneDockedLeft && !anyPaneDockedRight)
                 {
                     m_DockPanel.DockLeftPortion = MapToolsWidth / m_DockPanel.Width;
                 }

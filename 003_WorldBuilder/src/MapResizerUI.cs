@@ -96,16 +96,16 @@ namespace WorldBuilder
                 uint height = map.MapHeight;
 
                 // Set the enabled/disabled states on the horizontal buttons.
-                m_btnLeftPlus.Enabled = (width < 128u);
-                m_btnLeftMinus.Enabled = (width > 20u);
-                m_btnRightPlus.Enabled = (width < 128u);
-                m_btnRightMinus.Enabled = (width > 20u);
+                m_btnLeftPlus.Enabled = (width < GenerateMapScreen.MaxMapWidth);
+                m_btnLeftMinus.Enabled = (width > GenerateMapScreen.MinMapWidth);
+                m_btnRightPlus.Enabled = (width < GenerateMapScreen.MaxMapWidth);
+                m_btnRightMinus.Enabled = (width > GenerateMapScreen.MinMapWidth);
 
                 // Set the enabled/disabled states on the vertical buttons.
-                m_btnTopPlus.Enabled = (height < 80u);
-                m_btnTopMinus.Enabled = (height > 20u);
-                m_btnBottomPlus.Enabled = (height < 80u);
-                m_btnBottomMinus.Enabled = (height > 20u);
+                m_btnTopPlus.Enabled = (height < GenerateMapScreen.MaxMapHeight);
+                m_btnTopMinus.Enabled = (height > GenerateMapScreen.MinMapHeight);
+                m_btnBottomPlus.Enabled = (height < GenerateMapScreen.MaxMapHeight);
+                m_btnBottomMinus.Enabled = (height > GenerateMapScreen.MinMapHeight);
             }
         }
 

@@ -38,8 +38,7 @@ namespace WorldBuilder
 				// Add and Edit handlers use it without checking.
 				if ( Program.Mod != null )
 				{
-					System.Reflection.Emit.ModuleBuilder modBuilder = Program.Mod.ModuleBuilder;
-					m_FieldBuilder = new FieldBuilderForm( modBuilder );
+					m_FieldBuilder = new FieldBuilderForm( Program.Mod.ModuleBuilder );
 				}
 			}
 		}

@@ -244,8 +244,8 @@ namespace WorldBuilder
                     {
                         owner = 255;
                     }
-                    bool roadPresent = m_cmbRoutes.SelectedIndex > 0;
-                    m_Map.CommandManager.Do(new EditRoute(plot, owner, roadPresent));
+                    bool railRoad = m_cmbRoutes.SelectedIndex > 0;
+                    m_Map.CommandManager.Do(new EditRoute(plot, owner, railRoad));
                 }
             }
         }

@@ -43,8 +43,8 @@ namespace WorldBuilder
             this.m_List.TabIndex = 0;
             this.m_List.UseCompatibleStateImageBehavior = false;
             this.m_List.View = System.Windows.Forms.View.Details;
-            this.m_List.Resize += new System.EventHandler(this.m_BuildingList_Resize);
-            this.m_List.ItemChecked += new System.Windows.Forms.ItemCheckedEventHandler(this.m_BuildingList_ItemChecked);
+            this.m_List.Resize += new System.EventHandler(this.m_List_Resize);
+            this.m_List.ItemChecked += new System.Windows.Forms.ItemCheckedEventHandler(this.m_List_ItemChecked);
             // 
             // PromotionEditor
             // 

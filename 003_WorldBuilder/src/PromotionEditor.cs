@@ -34,12 +34,12 @@ namespace WorldBuilder
             m_List.Columns.Add(m_ListColumn);
         }
 
-        private void m_BuildingList_Resize(object sender, EventArgs e)
+        private void m_List_Resize(object sender, EventArgs e)
         {
             m_ListColumn.Width = m_List.ClientSize.Width - SystemInformation.VerticalScrollBarWidth;
         }
 
-        private void m_BuildingList_ItemChecked(object sender, ItemCheckedEventArgs e)
+        private void m_List_ItemChecked(object sender, ItemCheckedEventArgs e)
         {
             PromotionEntry entry = e.Item as PromotionEntry;
 

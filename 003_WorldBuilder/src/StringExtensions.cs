@@ -11,8 +11,7 @@ namespace WorldBuilder
         /// </summary>
         public static bool UsesPathExtension(this String path, String extension)
         {
-            String pathExtension = Path.GetExtension(path);
-            return pathExtension.Equals(extension, StringComparison.InvariantCultureIgnoreCase);
+            return Path.GetExtension(path).Equals(extension, StringComparison.InvariantCultureIgnoreCase);
         }
     }
 }

@@ -877,12 +877,12 @@ namespace WorldBuilder
             m_cmbStartingEra.Items.Clear();
             if (Program.Mod.Eras != null)
             {
-                foreach (Era steps in Program.Mod.Eras)
+                foreach (Era era in Program.Mod.Eras)
                 {
                     EraEntry entry = new EraEntry();
-                    entry.Type = steps.Type;
-                    entry.Name = steps.Name;
-                    m_EraEntries[steps.Type] = entry;
+                    entry.Type = era.Type;
+                    entry.Name = era.Name;
+                    m_EraEntries[era.Type] = entry;
                     m_cmbStartingEra.Items.Add(entry);
                 }
             }
@@ -1731,15 +1731,15 @@ namespace WorldBuilder
                 e.Graphics.FillRectangle(BackcolorBrush, e.Bounds);
                 // Math.Max keeps the swatches at least 2 pixels high for very small item bounds.
                 int iRectangleHeight = Math.Max(2, e.Bounds.Height - 4);
-                Rectangle rect;
-                rect = new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2, iRectangleHeight, iRectangleHeight);
-                e.Graphics.FillRectangle(entry.PrimaryColorBrush, rect);
-                e.Graphics.DrawRectangle(Pens.Black, rect);
-                Rectangle rect2 = new Rectangle(rect.X + iRectangleHeight + 2, rect.Y, iRectangleHeight, iRectangleHeight);
-                e.Graphics.FillRectangle(entry.SecondaryColorBrush, rect2);
-                e.Graphics.DrawRectangle(Pens.Black, rect2);
-                Rectangle rect3 = new Rectangle(rect2.X + iRectangleHeight + 2, e.Bounds.Y, e.Bounds.Width - (iRectangleHeight * 2 + 6), e.Bounds.Height);
-                e.Graphics.DrawString(entry.Name, e.Font, TextBrush, rect3, System.Drawing.StringFormat.GenericDefault);
+                Rectangle primarySwatch;
+                primarySwatch = new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2, iRectangleHeight, iRectangleHeight);
+                e.Graphics.FillRectangle(entry.PrimaryColorBrush, primarySwatch);
+                e.Graphics.DrawRectangle(Pens.Black, primarySwatch);
+                Rectangle secondarySwatch = new Rectangle(primarySwatch.X + iRectangleHeight + 2, primarySwatch.Y, iRectangleHeight, iRectangleHeight);
+                e.Graphics.FillRectangle(entry.SecondaryColorBrush, secondarySwatch);
+                e.Graphics.DrawRectangle(Pens.Black, secondarySwatch);
+                Rectangle textBounds = new Rectangle(secondarySwatch.X + iRectangleHeight + 2, e.Bounds.Y, e.Bounds.Width - (iRectangleHeight * 2 + 6), e.Bounds.Height);
+                e.Graphics.DrawString(entry.Name, e.Font, TextBrush, textBounds, System.Drawing.StringFormat.GenericDefault);
             }
         }
 

@@ -121,14 +121,12 @@ namespace WorldBuilder
                 UpdatePlayerList();
                 m_MapView.SelectionStyle = m_SelectionStyle;
                 m_MapView.AllowClickCameraControls = false;
-                bool isOn = m_radContinentTypes.Checked;
-                m_MapView.RenderContinentType = isOn;
+                m_MapView.RenderContinentType = m_radContinentTypes.Checked;
 
                 m_MapView.SelectionStyleChanged += new EventHandler(OnSelectionStyleChanged);
                 m_Map.CommandManager.CommandRun += new WorldBuilderEngine.CommandManager.CommandRunListener(OnCommandRun);
 
-                isOn = m_radVisibility.Checked;
-                if (isOn)
+                if (m_radVisibility.Checked)
                 {
                     // An empty team list gives SelectedIndex -1, and the cast turns that into
                     // uint.MaxValue, the same value used to hide the overlay.

@@ -512,8 +512,7 @@ namespace WorldBuilder.Tests
 					Call(miniView, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
 					Call(miniView, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, point.X, point.Y, -240));
 				});
-				MapLocation target = new MapLocation((uint)view.CameraTarget.X, (uint)view.CameraTarget.Y);
-				Assert.Equal(new[] { 20u, 3u }, new[] { (uint)Math.Floor(view.CameraTarget.X - 0.5), target.Y });
+				Assert.Equal(new[] { 20u, 3u }, new[] { (uint)Math.Floor(view.CameraTarget.X - 0.5), (uint)view.CameraTarget.Y });
 				Assert.Equal(1.8f, view.Zoom, 3);
 			}
 			finally

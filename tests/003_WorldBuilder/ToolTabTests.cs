@@ -393,10 +393,10 @@ namespace WorldBuilder.Tests
 				Click(Land);
 				Control<ComboBox>(tool, "m_cmbOwner").SelectedIndex = 3;
 				Click(Land2);
-				UnitInfo cityStates = m_Map.GetUnits(Land).Single(), barbarian = m_Map.GetUnits(Land2).Single();
-				Assert.Equal("Warrior", m_Map.GetUnit(cityStates.ID).Name);
-				Assert.True(cityStates.OwnerCityState);
-				Assert.Equal(0u, cityStates.Owner);
+				UnitInfo cityStateUnit = m_Map.GetUnits(Land).Single(), barbarian = m_Map.GetUnits(Land2).Single();
+				Assert.Equal("Warrior", m_Map.GetUnit(cityStateUnit.ID).Name);
+				Assert.True(cityStateUnit.OwnerCityState);
+				Assert.Equal(0u, cityStateUnit.Owner);
 				Assert.True(barbarian.Barbarian);
 				Undo();
 				Undo();
@@ -519,7 +519,7 @@ namespace WorldBuilder.Tests
 				Control<TextBox>(tool, "m_txtPopulation").Text = "5";
 				Control<TextBox>(tool, "m_txtHealth").Text = "40";
 				WhenShown<BuildingEditor>(form => (bool)Get(form, "m_bActive"), form =>
-					((ListView)Get(form, "m_CityList")).Items.Cast<ListViewItem>().Single(i => i.Text == "Walls").Checked = true);
+					((ListView)Get(form, "m_BuildingList")).Items.Cast<ListViewItem>().Single(i => i.Text == "Walls").Checked = true);
 				Call(tool, "m_btnEditBuildings_Click", null, EventArgs.Empty);
 				CityInfo city = m_Map.GetCity(Land);
 				Assert.Equal("CITY_SKERRY", city.Name);

@@ -35,7 +35,7 @@ namespace WorldBuilder.Tests
 		public DialogResult? NextAnswer;
 		public Control StartupScreen;
 		public string StartupMap;
-		Form m_Thread;
+		Form m_Target;
 		readonly Thread m_UiThread;
 
 		public WorldBuilderSession()
@@ -50,11 +50,11 @@ namespace WorldBuilder.Tests
 			ManualResetEventSlim ready = new ManualResetEventSlim();
 			m_UiThread = new Thread(() =>
 			{
-				m_Thread = new Form();
-				m_Thread.Handle.ToInt32();
+				m_Target = new Form();
+				m_Target.Handle.ToInt32();
 				AnswerMessageBoxes();
 				ready.Set();
-				Telterex.Nexus.Tests.UiThreads.Run(m_Thread);
+				Telterex.Nexus.Tests.UiThreads.Run(m_Target);
 			});
 			m_UiThread.IsBackground = true;
 			m_UiThread.SetApartmentState(ApartmentState.STA);
@@ -108,12 +108,12 @@ namespace WorldBuilder.Tests
 
 		public void Ui(Action action)
 		{
-			m_Thread.Invoke(action);
+			m_Target.Invoke(action);
 		}
 
 		public T Ui<T>(Func<T> function)
 		{
-			return (T)m_Thread.Invoke(function);
+			return (T)m_Target.Invoke(function);
 		}
 
 		/// <summary>Waits, with the UI thread running, until condition (checked on it) holds.</summary>
@@ -180,7 +180,7 @@ namespace WorldBuilder.Tests
 				if (Program.NexusFramework != null)
 					Program.NexusFramework.Shutdown();
 				UI.MainForm?.Dispose();
-				m_Thread.Dispose();
+				m_Target.Dispose();
 			});
 			m_UiThread.Join();
 			Directory.Delete(Folder, true);
