@@ -121,12 +121,12 @@ namespace Telterex.Nexus
                 // names only need to be unique within the utility.
                 if (m_sUtilityBeingInited != null)
                 {
-                    Dictionary<string, IncomingMessageDescriptor> outer = m_UtilitiyMessageMap[m_sUtilityBeingInited];
-                    if (outer.ContainsKey(sMethod))
+                    Dictionary<string, IncomingMessageDescriptor> utilityMap = m_UtilitiyMessageMap[m_sUtilityBeingInited];
+                    if (utilityMap.ContainsKey(sMethod))
                     {
                         throw new Exception("Collision with existing name: " + sMethod);
                     }
-                    outer[sMethod] = descriptor;
+                    utilityMap[sMethod] = descriptor;
                 }
                 else
                 {

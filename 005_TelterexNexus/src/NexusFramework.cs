@@ -88,10 +88,10 @@ namespace Telterex.Nexus
             private set
             {
                 m_sGameBuild = value;
-                GameBuildChangedHandler build = GameBuildChanged;
-                if (build != null)
+                GameBuildChangedHandler handler = GameBuildChanged;
+                if (handler != null)
                 {
-                    build(this, new NexusGameBuildChangedEventArgs(m_sGameBuild, this));
+                    handler(this, new NexusGameBuildChangedEventArgs(m_sGameBuild, this));
                 }
             }
         }

@@ -65,8 +65,7 @@ namespace Telterex.Nexus
         public Color ReadColor()
         {
             // Unpacks the ARGB int that WriteObject packs for Color.
-            int siValue = ReadInt32();
-            return Color.FromArgb(siValue);
+            return Color.FromArgb(ReadInt32());
         }
 
         public Image ReadImage()
@@ -232,7 +231,7 @@ namespace Telterex.Nexus
                 float[] arr = (value as float[]);
                 foreach (float v in arr)
                 {
-                    Write((float)v);
+                    Write(v);
                 }
             }
             else if (t == typeof(float[,]))
@@ -241,7 +240,7 @@ namespace Telterex.Nexus
                 float[,] arr = (value as float[,]);
                 foreach (float v in arr)
                 {
-                    Write((float)v);
+                    Write(v);
                 }
             }
             else if (t == typeof(Color))
@@ -252,7 +251,7 @@ namespace Telterex.Nexus
                   | (colorValue.R & 0xFF) << 16
                   | (colorValue.G & 0xFF) << 8
                   | (colorValue.B & 0xFF);
-                Write((int)siColor);
+                Write(siColor);
             }
             else if (t == typeof(byte[]))
             {

@@ -55,20 +55,20 @@ namespace Telterex.Nexus.Launcher
         public void ApplySettings()
         { 
             NexusLauncher form = Context.Get<NexusLauncher>();
-            AppBarHelper settings = Context.Get<AppBarHelper>();
+            AppBarHelper appBar = Context.Get<AppBarHelper>();
 
             if ( DockToWorkspace )
             {
                 // Removing first means each apply re-registers the form with the current edge,
                 // size and monitor.
-                settings.Remove(form);
-                settings.Add(form, DockStyle, new System.Drawing.Size(126, 69), MonitorIndex);
-                settings.Find(form).UpdatePosition();
+                appBar.Remove(form);
+                appBar.Add(form, DockStyle, new System.Drawing.Size(126, 69), MonitorIndex);
+                appBar.Find(form).UpdatePosition();
                 return;
             }
 
             // Undock before restoring the floating bounds.
-            settings.Remove(form);
+            appBar.Remove(form);
 
             System.Drawing.Rectangle desktop = System.Windows.Forms.SystemInformation.VirtualScreen;
             // The desktop is the virtual screen, spanning all monitors. Example: with a desktop

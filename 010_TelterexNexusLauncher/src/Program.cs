@@ -38,7 +38,7 @@ namespace Telterex.Nexus.Launcher
                     {
                         // A minimized window is restored; otherwise it is brought to the
                         // foreground.
-                        if (NativeMethods.IsIconic((System.IntPtr)hWnd))
+                        if (NativeMethods.IsIconic(hWnd))
                         {
                             NativeMethods.ShowWindowAsync(hWnd, SW_RESTORE);
                         }

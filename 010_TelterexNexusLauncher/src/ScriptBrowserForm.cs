@@ -158,11 +158,10 @@ namespace Telterex.Nexus.Launcher
         // CollectScripts
         void CollectScripts()
         {
-            var scriptDirectory = ScriptPath;
             try
             {
                 // Only the top folder is searched. A missing folder throws here and is ignored.
-                var scriptFiles = Directory.GetFiles(scriptDirectory, "*.cs");
+                var scriptFiles = Directory.GetFiles(ScriptPath, "*.cs");
                 foreach (var file in scriptFiles)
                     AddScript(file, false);
             }
@@ -238,11 +237,11 @@ namespace Telterex.Nexus.Launcher
             foreach (var plugin in scriptFactory.Plugins)
             {
                 // Create the listview item
-                var image = typeof(INexusRunScript).IsAssignableFrom(plugin) ? 0 : 1;
+                var imageIndex = typeof(INexusRunScript).IsAssignableFrom(plugin) ? 0 : 1;
 
                 // Image 0 marks runnable scripts and 1 marks the rest, in the key order of
                 // imageList1.
-                var item = listView.Items.Add(plugin.GetDisplayName(), image);
+                var item = listView.Items.Add(plugin.GetDisplayName(), imageIndex);
                 item.SubItems.Add(plugin.GetDescription());
                 // The selection and run handlers read the Type back from Tag.
                 item.Tag = plugin;

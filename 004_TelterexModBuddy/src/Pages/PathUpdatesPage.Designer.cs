@@ -60,8 +60,8 @@ namespace Telterex.ModBuddy.Pages
             this.txtUserPath.Name = "txtUserPath";
             this.txtUserPath.Size = new System.Drawing.Size(338, 20);
             this.txtUserPath.TabIndex = 10;
-            this.txtUserPath.TextChanged += new System.EventHandler(this.txtModsPath_TextChanged);
-            this.txtUserPath.Validating += new System.ComponentModel.CancelEventHandler(this.txtModsPath_Validating);
+            this.txtUserPath.TextChanged += new System.EventHandler(this.txtUserPath_TextChanged);
+            this.txtUserPath.Validating += new System.ComponentModel.CancelEventHandler(this.txtUserPath_Validating);
             // 
             // btnBrowseBasePath
             // 

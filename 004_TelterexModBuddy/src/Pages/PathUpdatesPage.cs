@@ -110,7 +110,7 @@ namespace Telterex.ModBuddy.Pages
         /// An empty path or one that is not an existing directory puts an error on the browse
         /// button; a valid path clears it with an empty string.
         /// </summary>
-        private void txtModsPath_Validating(object sender, CancelEventArgs e)
+        private void txtUserPath_Validating(object sender, CancelEventArgs e)
         {
             if(string.IsNullOrEmpty(this.txtUserPath.Text) || !Directory.Exists(this.txtUserPath.Text))
             {
@@ -148,7 +148,7 @@ namespace Telterex.ModBuddy.Pages
             this.ValidateChildren(ValidationConstraints.Enabled);
         }
 
-        private void txtModsPath_TextChanged(object sender, EventArgs e)
+        private void txtUserPath_TextChanged(object sender, EventArgs e)
         {
             this.ValidateForm();
         }

@@ -98,8 +98,8 @@ namespace Telterex.ModBuddy.Tasks
                 {
                     // The trimmed command line is taken as the executable path;
                     // "C:\Tools\Updater.exe" in quotes gives C:\Tools\Build.
-                    string tempPath = Environment.CommandLine.Trim('"',' ');
-                    string baseFolder = Path.GetDirectoryName(tempPath);
+                    string exePath = Environment.CommandLine.Trim('"',' ');
+                    string baseFolder = Path.GetDirectoryName(exePath);
                     this.localBuildPath = baseFolder + @"\Build";
                 }
 
@@ -113,19 +113,19 @@ namespace Telterex.ModBuddy.Tasks
             {
                 if (string.IsNullOrEmpty(this.msBuildPath))
                 {
-                    Environment.SpecialFolder specialCase;
+                    Environment.SpecialFolder programFilesFolder;
                     // Because we are writing to the Program Files folder, we need to determine if this is a 64 bit OS or not.
                     if (Environment.Is64BitOperatingSystem)
                     {
-                        specialCase = Environment.SpecialFolder.ProgramFilesX86;
+                        programFilesFolder = Environment.SpecialFolder.ProgramFilesX86;
                     }
                     else
                     {
                         // 32 bit OS, just return the normal path.
-                        specialCase = Environment.SpecialFolder.ProgramFiles;
+                        programFilesFolder = Environment.SpecialFolder.ProgramFiles;
                     }
 
-                    this.msBuildPath = Environment.GetFolderPath(specialCase) + @"\MSBuild\Telterex\ModBuddy\";
+                    this.msBuildPath = Environment.GetFolderPath(programFilesFolder) + @"\MSBuild\Telterex\ModBuddy\";
                 }
 
                 return this.msBuildPath;

@@ -41,11 +41,9 @@ namespace Telterex.ModBuddy.Updater.Tasks
                 string worldBuilderPath = Path.Combine(parentDirectory, @"Worldbuilder\x86\WorldBuilder.exe");
 
                 // Any single mismatch causes all three associations to be rewritten.
-                bool result =   !this.FileAssociationMatches("Civ5Map", worldBuilderPath) ||
-                                !this.FileAssociationMatches("Civ5Proj", modBuddyPath) ||
-                                !this.FileAssociationMatches("Civ5Sln", modBuddyPath);
-
-                return result;
+                return  !this.FileAssociationMatches("Civ5Map", worldBuilderPath) ||
+                        !this.FileAssociationMatches("Civ5Proj", modBuddyPath) ||
+                        !this.FileAssociationMatches("Civ5Sln", modBuddyPath);
             }
         }
 
@@ -72,16 +70,16 @@ namespace Telterex.ModBuddy.Updater.Tasks
         }
 
         /// <summary>
-        /// extension1 is the dotted extension and extension2 the ProgID it names. The icon is index
+        /// extension is the dotted extension and progId the ProgID it names. The icon is index
         /// 0 of the executable, and the open command passes the file as quoted %1.
         /// </summary>
-        private void CreateFileAssociation(string extension1, string extension2, string description, string path)
+        private void CreateFileAssociation(string extension, string progId, string description, string path)
         {
-            RegistryKey key = Registry.ClassesRoot.CreateSubKey(extension1);
-            key.SetValue(string.Empty, extension2);
+            RegistryKey key = Registry.ClassesRoot.CreateSubKey(extension);
+            key.SetValue(string.Empty, progId);
             key.Close();
 
-            key = Registry.ClassesRoot.CreateSubKey(extension2);
+            key = Registry.ClassesRoot.CreateSubKey(progId);
             key.SetValue(string.Empty, description);
             RegistryKey subKey = key.CreateSubKey("DefaultIcon");
             subKey.SetValue(string.Empty, string.Format("{0},0", path));
@@ -92,9 +90,9 @@ namespace Telterex.ModBuddy.Updater.Tasks
             key.Close();
         }
 
-        private bool FileAssociationMatches(string extension2, string path)
+        private bool FileAssociationMatches(string progId, string path)
         {
-            RegistryKey key = Registry.ClassesRoot.OpenSubKey(string.Format(@"{0}\shell\open\command", extension2), false);
+            RegistryKey key = Registry.ClassesRoot.OpenSubKey(string.Format(@"{0}\shell\open\command", progId), false);
             if(key != null)
             {
                 string result = key.GetValue(string.Empty) as string;
