@@ -15,9 +15,7 @@ namespace Telterex.Framework.Granny
         public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
         {
             // The drop-down is offered only when the context can supply a name provider.
-            IGrannyNameProvider provider = context.GetService<IGrannyNameProvider>();
-
-            return provider != null;
+            return context.GetService<IGrannyNameProvider>() != null;
         }
 
         public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)

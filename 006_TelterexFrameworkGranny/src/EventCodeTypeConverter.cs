@@ -47,9 +47,7 @@ namespace Telterex.Framework.Granny
                 list.Add(new EventCodeType("None", 0));
                 list.AddRange(provider.EventCodes);
 
-                StandardValuesCollection col = new StandardValuesCollection(list);
-
-                return col;
+                return new StandardValuesCollection(list);
             }
 
             return null;

@@ -128,10 +128,10 @@ namespace Telterex.Framework.Granny
 		/// </summary>
 		public void SaveAnimationGraph(IGraph graph, string file)
 		{
-			using (IGrannyAnimGraph renderData = CreateAnimGraph())
+			using (IGrannyAnimGraph animGraph = CreateAnimGraph())
 			{
-				renderData.StoreGraph(graph);
-				SaveAnimGraph(renderData, file);
+				animGraph.StoreGraph(graph);
+				SaveAnimGraph(animGraph, file);
 			}
 		}
 
@@ -389,7 +389,7 @@ namespace Telterex.Framework.Granny
 			{
 				return false;
 			}
-			return index < ((Int32)minValue.Value);
+			return index < minValue.Value;
 		}
 
 		public void SaveTriggerSystem(ITriggerSystem trigsys, string file, IAssetProvider AssetProvider)

@@ -154,31 +154,31 @@ namespace Telterex.Framework.Granny {
                 }
 
                 var xml = new XmlDoc(variableDefines.FullPath);
-                var buildVariables = xml.Find("variables");
-                buildVariables = xml.Child(buildVariables, "variable");
+                var variableNode = xml.Find("variables");
+                variableNode = xml.Child(variableNode, "variable");
 
-                while(buildVariables != null) {
-                    string name = xml.GetAttrib(buildVariables, "name");
-                    var var = new SoundVariable(name);
-                    var value = xml.Child(buildVariables, "value");
+                while(variableNode != null) {
+                    string name = xml.GetAttrib(variableNode, "name");
+                    var soundVariable = new SoundVariable(name);
+                    var value = xml.Child(variableNode, "value");
 
                     while(value != null) {
-                        string variable = xml.GetText(value);
+                        string valueText = xml.GetText(value);
 
                         // Empty values are skipped. A variable with none is still added, but
                         // reading its Default then throws unless a default was set.
-                        if(!string.IsNullOrEmpty(variable)) {
-                            var.Values.Add(variable);
+                        if(!string.IsNullOrEmpty(valueText)) {
+                            soundVariable.Values.Add(valueText);
                         }
                         value = xml.Sibling(value, "value");
                     }
 
-                    if(var.Values.Count == 0) {
+                    if(soundVariable.Values.Count == 0) {
                         ExceptionLogger.Log("Missing Sound Variable Values: " + name, "Sound Variable does not contain any values", ValidationResultLevel.Warning);
                     }
 
-                    this.SoundVariables.Add(var);
-                    buildVariables = xml.Sibling(buildVariables, "variable");
+                    this.SoundVariables.Add(soundVariable);
+                    variableNode = xml.Sibling(variableNode, "variable");
                 }
             }
             catch(Exception ex) {
@@ -229,16 +229,16 @@ namespace Telterex.Framework.Granny {
                 // The script node name comes from the type's data name, and its root element is
                 // that name plus "s".
                 SoundEvent evt = new SoundEvent(xml.GetText(node, "ScriptID"), type);
-                string percent;
-                string percent2;
+                string minVolume;
+                string maxVolume;
                 try {
-                    percent = xml.GetText(node, "iMinVolume");
-                    percent2 = xml.GetText(node, "iMaxVolume");
+                    minVolume = xml.GetText(node, "iMinVolume");
+                    maxVolume = xml.GetText(node, "iMaxVolume");
 
-                    if(!string.IsNullOrEmpty(percent) && !string.IsNullOrEmpty(percent2)) {
+                    if(!string.IsNullOrEmpty(minVolume) && !string.IsNullOrEmpty(maxVolume)) {
                         // Volumes are percentages: 50 and 80 give a gain range of 0.5 to 0.8. Both
                         // bounds must be present, or the gain stays unset.
-                        evt.GainRaw = new Point2(Convert.ToInt32(percent), Convert.ToInt32(percent2));
+                        evt.GainRaw = new Point2(Convert.ToInt32(minVolume), Convert.ToInt32(maxVolume));
                         evt.Gain = new FuzzyFloat(evt.GainRaw.X / 100.0f, evt.GainRaw.Y / 100.0f);
                     }
                 }
@@ -248,14 +248,14 @@ namespace Telterex.Framework.Granny {
                     ErrorHandling.Error(ex);
                 }
 
-                string semitone;
-                string semitone2;
+                string pitchDown;
+                string pitchUp;
                 try {
-                    semitone = xml.GetText(node, "iPitchChangeDown");
-                    semitone2 = xml.GetText(node, "iPitchChangeUp");
+                    pitchDown = xml.GetText(node, "iPitchChangeDown");
+                    pitchUp = xml.GetText(node, "iPitchChangeUp");
 
-                    if(!string.IsNullOrEmpty(semitone) && !string.IsNullOrEmpty(semitone2)) {
-                        evt.PitchRaw = new Point2(Convert.ToInt32(semitone), Convert.ToInt32(semitone2));
+                    if(!string.IsNullOrEmpty(pitchDown) && !string.IsNullOrEmpty(pitchUp)) {
+                        evt.PitchRaw = new Point2(Convert.ToInt32(pitchDown), Convert.ToInt32(pitchUp));
                         // Pitch bounds are semitone offsets turned into factors, down bound first
                         // and up bound second.
                         evt.Pitch = new FuzzyFloat(MathEx.Semitone(evt.PitchRaw.X), MathEx.Semitone(evt.PitchRaw.Y));

@@ -303,11 +303,11 @@ namespace FireGraphics
                 set
                 {
                     init = value;
-                    var args = init
+                    var handler = init
                                  ? GraphicsAttached
                                  : GraphicsDetached;
 
-                    if (args != null) args(this, EventArgs.Empty);
+                    if (handler != null) handler(this, EventArgs.Empty);
                 }
                 get { return init; }
             }

@@ -100,8 +100,7 @@ namespace Telterex.Framework.Granny
 
         public virtual IGrannyAnimGraphNode GetNode(int id)
         {
-            IGrannyAnimGraphNode  node = new GrannyContainerNode(this, id);
-            return node;
+            return new GrannyContainerNode(this, id);
         }
 
         public virtual unsafe int GetNodeCount()
@@ -221,7 +220,6 @@ namespace Telterex.Framework.Granny
         IGraph FindOwnerGraph(IGraph graph, int id)
         {
             IGraphContainer cont = null;
-            IGraph owner;
             IGraph o = null;
 
             cont = null; 
@@ -236,8 +234,7 @@ namespace Telterex.Framework.Granny
                 // the graph it sits in.
                 if (((IUniqueID)n).ID == id)
                 {
-                    owner = (cont != null) ? cont.Graph : graph;
-                    return owner;
+                    return (cont != null) ? cont.Graph : graph;
                 }
 
                 if (cont != null)
@@ -247,21 +244,18 @@ namespace Telterex.Framework.Granny
                     o = FindOwnerGraph(cont.Graph, id);
                     if (o != null)
                     {
-                        owner = o;
-                        return owner;
+                        return o;
                     }
                 }
             }
 
-            owner = null;
-            return owner;
+            return null;
         }
 
         IGraphNode GetOutNode(IGraphNode node, int id, SocketBuilderMap sbmap)
         {
 
             SocketBuilder   sb = null;
-            IGraphNode      owner = null;
             IGraphNode      n = null;
 
             sb = sbmap[id];
@@ -269,8 +263,7 @@ namespace Telterex.Framework.Granny
             // otherwise the builder's own node is used.
             n = (sb.inNode != null) && (node.Owner == sb.inNode.Owner) ? sb.inNode : sb.node;
 
-            owner = n;
-            return owner;
+            return n;
         }
 
         System.Type GetSocketType(int type)
@@ -305,82 +298,69 @@ namespace Telterex.Framework.Granny
 
         private unsafe granny_dag2_node* Create_NodeDataPoseAnimSource(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node*   node = GrannyNewPoseAnimSourceNode(dag, arena);
-            return node;
+            return GrannyNewPoseAnimSourceNode(dag, arena);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataBlend(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node* node = GrannyNewBlendNode(dag, arena);
-            return node;
+            return GrannyNewBlendNode(dag, arena);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataBlockCurve(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node* node = GrannyNewBlockCurveNode(dag, arena);
-            return node;
+            return GrannyNewBlockCurveNode(dag, arena);
         }
         
         private unsafe granny_dag2_node* Create_NodeDataLayer(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node* node = GrannyNewLayerNode(dag, arena);
-            return node;
+            return GrannyNewLayerNode(dag, arena);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataScalarSource(granny_dag2* dag, granny_memory_arena* arena)
         {
             // The trailing 1 is passed through to the native constructor as given;
             // Create_TimeShift passes the same value.
-            granny_dag2_node* node = GrannyNewScalarSourceNode(dag, arena, 1);
-            return node;
+            return GrannyNewScalarSourceNode(dag, arena, 1);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataScalarCallback(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node* node = GrannyNewScalarCallbackNode(dag, arena);
-            return node;
+            return GrannyNewScalarCallbackNode(dag, arena);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataScalarSwitch(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node* node = GrannyNewScalarSwitchNode(dag, arena);
-            return node;
+            return GrannyNewScalarSwitchNode(dag, arena);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataScalarSelect(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node* node = GrannyNewScalarSelectNode(dag, arena);
-            return node;
+            return GrannyNewScalarSelectNode(dag, arena);
         }
         
         private unsafe granny_dag2_node* Create_NodeDataScaleOffset(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node* node = GrannyNewScaleOffsetNode(dag, arena);
-            return node;
+            return GrannyNewScaleOffsetNode(dag, arena);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataSelection(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node* node = GrannyNewSelectionNode(dag, arena);
-            return node;
+            return GrannyNewSelectionNode(dag, arena);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataSequence(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node*   node = GrannyNewSequenceNode(dag, arena);
-            return node;
+            return GrannyNewSequenceNode(dag, arena);
         }
 
         private unsafe granny_dag2_node* Create_TimeShift(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node*   node = GrannyNewTimeShift(dag, 1, arena);
-            return node;
+            return GrannyNewTimeShift(dag, 1, arena);
         }
 
         private unsafe granny_dag2_node* Create_NodeDataTrackmask(granny_dag2* dag, granny_memory_arena* arena)
         {
-            granny_dag2_node*   node = GrannyNewTrackmaskNode(dag, arena);
-            return node;
+            return GrannyNewTrackmaskNode(dag, arena);
         }
 
         class SocketBuilder

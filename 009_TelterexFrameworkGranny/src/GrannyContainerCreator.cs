@@ -15,11 +15,7 @@ namespace Telterex.Framework.Granny
         
         public virtual IGrannyAnimGraph CreateAnimGraph()
         {
-            GrannyContainer     c = null;
-            c = new GrannyContainer();
-
-            IGrannyAnimGraph graph = c;
-            return graph;
+            return new GrannyContainer();
         }
 
         public virtual IGrannyAnimGraph LoadAnimGraph(String file)

@@ -20,7 +20,7 @@ namespace Telterex.Tests.Granny
 			skeleton.Bones.Add(new granny_bone { Name = "Bip01_Hand", ParentIndex = 0, LocalTransform = new granny_transform { Position = new float[] { 0, 1, 0 } } });
 			skeleton.Bones.Add(new granny_bone { Name = "#0", ParentIndex = 0 });
 			var material = new granny_material { Name = "Skin", ShaderSet = "Unit" };
-			material.ParameterSets.Add(new granny_parameter_set { Block = "Textures", Parameters = { new granny_parameter { Name = "Diffuse", Type = 6, Value = "skin.dds" } } });
+			material.ParameterSets.Add(new granny_parameter_set { Block = "Textures", Parameters = { new granny_parameter { Name = "Diffuse", Type = (int)Telterex.Framework.FirePlace.DATA_TYPE.DT_2D_TEXTURE, Value = "skin.dds" } } });
 			var mesh = new granny_mesh { Name = "Body", VertexCount = 3, IndexCount = 3, MaterialBindings = { material }, BoneBindings = { "Bip01" } };
 			var model = new granny_model { Name = "Unit", Skeleton = skeleton, MeshBindings = { mesh } };
 			var track = new granny_transform_track { Name = "Bip01_Hand", PositionCurve = new granny_curve { Dimension = 3, Knots = new float[] { 0, 1 }, Controls = new float[] { 0, 1, 0, 3, 1, 0 } } };

@@ -7,7 +7,7 @@ namespace Telterex.Framework.Granny.Trigger
     /// The DataName is the name this trigger's maker registers under in the trigger factory.
     /// </summary>
     [DataName("FTimedTriggerAction")]
-    [ColorProvider((int)0xF0, 0x2F, 0)]
+    [ColorProvider(0xF0, 0x2F, 0)]
     [DisplayName("Action")]
     public class GrannyTriggerAction : GrannyTriggerBase, ITriggerAction
     {
@@ -163,14 +163,14 @@ namespace Telterex.Framework.Granny.Trigger
                     // Components are split on the culture's list separator.
                     char[] chArray = culture.TextInfo.ListSeparator.ToCharArray();
                     string[] items = s.Split(chArray);
-                    AttachTangent temp = AttachTangent.Empty;
+                    AttachTangent tangent = AttachTangent.Empty;
                     // Missing components stay 0 and items past the third are ignored: "1,2" gives
                     // (1, 2, 0).
                     for (int i = 0; i < System.Math.Min(items.Length, 3); i++)
                     {
-                        temp[i] = Transpose.FromString<float>(items[i]);
+                        tangent[i] = Transpose.FromString<float>(items[i]);
                     }
-                    return (temp);
+                    return (tangent);
                 }
                 return base.ConvertFrom(context, culture, value);
 
@@ -217,7 +217,7 @@ namespace Telterex.Framework.Granny.Trigger
 
     [DataName("FTimedTriggerEffect")]
     [DisplayName("Effect")]
-    [ColorProvider(32, (int)0xFF, 0)]
+    [ColorProvider(32, 0xFF, 0)]
     class GrannyTriggerEffect : GrannyTriggerBase, ITriggerEffect, IBoneProvider
     {
         public GrannyTriggerEffect(Telterex.Framework.Trigger.ITriggerSystem owner) : base(owner)
@@ -272,9 +272,8 @@ namespace Telterex.Framework.Granny.Trigger
             base.Load(doc, node);
             Event = doc.GetAttrib(node, "event");
             Bone = doc.GetAttrib(node, "bone");
-            // The cast keeps -1 even when no SoundTier member has that value, and Save writes it
-            // back as -1.
-            SoundTier = (SoundTier)doc.GetAttrib<int>(node, "tier", -1);
+            // A missing tier loads as SoundTier.None (-1), and Save writes it back as -1.
+            SoundTier = (SoundTier)doc.GetAttrib<int>(node, "tier", (int)SoundTier.None);
         }
 
         public override void Save(XmlDoc doc, XmlNode node)

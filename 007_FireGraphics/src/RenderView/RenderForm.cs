@@ -34,7 +34,7 @@ namespace FireGraphics.RenderView
         /// One slot per colour type, indexed by the integer value of EColorType, so incoming types
         /// must be 0 to 6. The bone dialog is given this same array.
         /// </summary>
-        private Color[] akColorTypes = new Color[7];
+        private Color[] akColorTypes = new Color[(int)EColorType.COLORTYPE_COUNT];
 
         private Telterex.Framework.Camera.CameraState CameraState;
         private Telterex.Framework.Camera.CameraHandler CameraFormHandler;
@@ -583,8 +583,7 @@ namespace FireGraphics.RenderView
             }
 
             // The index must be 0 to 6, or the assignment throws.
-            EColorType eColorType = (EColorType)iColorType;
-            this.akColorTypes[(int)eColorType] = kColor;
+            this.akColorTypes[iColorType] = kColor;
             // Reassigning the same array passes the updated colours to the dialog.
             this.kBDOF.ColorOptions = this.akColorTypes;
         }

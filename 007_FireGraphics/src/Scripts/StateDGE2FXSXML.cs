@@ -115,7 +115,7 @@ namespace FireGraphics.Scripts
             foreach (IVirtualFile file in this.files)
             {
                 this.threadEvent.PostDelegate(new UpdateProgressHandler(UpdateProgressBar), file.FullPath);
-                this.CheckFahzizzleEntry(file.FullPath);
+                this.CheckFxsxmlEntry(file.FullPath);
             }
 
             this.threadEvent.PostDelegate(new ThreadCompleteHandler(ThreadComplete));
@@ -273,7 +273,7 @@ namespace FireGraphics.Scripts
         /// every AnimGraph not used by a state node. Names match ignoring case. Files without a
         /// StateMachine get no entry, and any error is logged and leaves that file without one.
         /// </summary>
-        private void CheckFahzizzleEntry(string file)
+        private void CheckFxsxmlEntry(string file)
         {
             try
             {

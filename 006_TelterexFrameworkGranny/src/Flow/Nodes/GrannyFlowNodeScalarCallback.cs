@@ -51,61 +51,59 @@ namespace Telterex.Framework.Granny.Flow.Nodes
 			// it is the raw float.
 			get
 			{
-				string empty;
+				string text;
 				switch (this.Function)
 				{
 				case GrannyCallbackFunction.EventCode:
 				{
-					IGrannyNameProvider serviceProvider = base.Owner.GetService<IGrannyNameProvider>();
-					return serviceProvider.GetEventCodeName((int)this.Value);
+					IGrannyNameProvider nameProvider = base.Owner.GetService<IGrannyNameProvider>();
+					return nameProvider.GetEventCodeName((int)this.Value);
 				}
 				case GrannyCallbackFunction.PathOption:
 				{
-					float value;
 					try
 					{
 						// The float is truncated to int before the cast. For example, 2.7 becomes
 						// option 2.
 						PathOption pathOption = (PathOption)((int)this.Value);
-						empty = pathOption.ToString();
+						text = pathOption.ToString();
 					}
 					catch
 					{
-						value = this.Value;
-						empty = value.ToString();
+						text = this.Value.ToString();
 					}
 					break;
 				}
 				default:
 					return this.Value.ToString();
 				}
-				return empty;
+				return text;
 			}
 			// Parses the text back into Value according to the current Function. If the
 			// default-case parse fails, Value becomes 0.
 			set
 			{
-				float single = 0f;
+				float newValue = 0f;
 				switch (this.Function)
 				{
 				case GrannyCallbackFunction.EventCode:
 				{
 					EventCodeType item = (EventCodeType)TypeDescriptor.GetConverter(typeof(EventCodeType)).ConvertFrom(value);
-					single = (float)item.Code;
+					newValue = (float)item.Code;
 					break;
 				}
 				case GrannyCallbackFunction.PathOption:
 				{
-					single = (int)ReflectionHelper.EnumType<PathOption>(value);
+					newValue = (int)ReflectionHelper.EnumType<PathOption>(value);
 					break;
 				}
 				default:
 				{
-					float.TryParse(value, out single);
+					float.TryParse(value, out newValue);
 					break;
 				}
 				}
-				this.Value = single;
+				this.Value = newValue;
 			}
 		}
 
@@ -133,16 +131,16 @@ namespace Telterex.Framework.Granny.Flow.Nodes
 			// A positive difference means the runtime node has more input edges than this editor
 			// node has sockets. For example, 3 edges and 1 socket means 2 sockets are added. A
 			// negative difference removes sockets from the end.
-			int inputEdgeCount = node.InputEdgeCount - base.InputSockets.Count;
-			while (inputEdgeCount < 0)
+			int missingSockets = node.InputEdgeCount - base.InputSockets.Count;
+			while (missingSockets < 0)
 			{
 				base.RemoveSocketIndex(base.InputSockets.Count - 1, FlowGraphSocketType.Input);
-				inputEdgeCount++;
+				missingSockets++;
 			}
-			while (inputEdgeCount > 0)
+			while (missingSockets > 0)
 			{
 				base.Add(service.GetParameterName(this.Function, base.InputSockets.Count), typeof(GrannySocketTypeScalar), FlowGraphSocketType.Input);
-				inputEdgeCount--;
+				missingSockets--;
 			}
 			// Re-applies the function's required and maximum counts after matching the edge count,
 			// so the socket count may still differ from the number of runtime edges.

@@ -29,16 +29,16 @@ namespace Telterex.Framework.Granny.Flow.Nodes
 		{
 			// Matches the socket count to the runtime input edges. New sockets are numbered from
 			// count-1, which skips the fixed socket 0.
-			int inputEdgeCount = node.InputEdgeCount - base.InputSockets.Count;
-			while (inputEdgeCount < 0)
+			int missingSockets = node.InputEdgeCount - base.InputSockets.Count;
+			while (missingSockets < 0)
 			{
 				base.RemoveSocketIndex(base.InputSockets.Count - 1, FlowGraphSocketType.Input);
-				inputEdgeCount++;
+				missingSockets++;
 			}
-			while (inputEdgeCount > 0)
+			while (missingSockets > 0)
 			{
 				base.Add(string.Format("Value in ({0})", base.InputSockets.Count - 1), typeof(GrannySocketTypeScalar), FlowGraphSocketType.Input);
-				inputEdgeCount--;
+				missingSockets--;
 			}
 		}
 

@@ -28,16 +28,16 @@ namespace Telterex.Framework.Granny.Flow.Nodes
 		{
 			// Grows or shrinks the number of pose sockets to match the runtime edges. New names
 			// start at "Pose in (count-1)" because socket 0 is not a pose entry.
-			int inputEdgeCount = node.InputEdgeCount - base.InputSockets.Count;
-			while (inputEdgeCount < 0)
+			int missingSockets = node.InputEdgeCount - base.InputSockets.Count;
+			while (missingSockets < 0)
 			{
 				base.RemoveSocketIndex(base.InputSockets.Count - 1, FlowGraphSocketType.Input);
-				inputEdgeCount++;
+				missingSockets++;
 			}
-			while (inputEdgeCount > 0)
+			while (missingSockets > 0)
 			{
 				base.Add(string.Format("Pose in ({0})", base.InputSockets.Count - 1), typeof(GrannySocketTypePose), FlowGraphSocketType.Input);
-				inputEdgeCount--;
+				missingSockets--;
 			}
 		}
 

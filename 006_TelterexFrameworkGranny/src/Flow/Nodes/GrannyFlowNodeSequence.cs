@@ -113,10 +113,10 @@ namespace Telterex.Framework.Granny.Flow.Nodes
 			}
 			int code = this.Animations[index].Code;
 			string eventCodeName = "";
-			IGrannyNameProvider serviceProvider = base.Owner.GetService<IGrannyNameProvider>();
-			if (serviceProvider != null)
+			IGrannyNameProvider nameProvider = base.Owner.GetService<IGrannyNameProvider>();
+			if (nameProvider != null)
 			{
-				eventCodeName = serviceProvider.GetEventCodeName(code);
+				eventCodeName = nameProvider.GetEventCodeName(code);
 			}
 			if (string.IsNullOrEmpty(eventCodeName))
 			{
