@@ -212,8 +212,7 @@ namespace WorldBuilderEngine
 		/// <summary>The city on the plot; an invalid CityInfo when there is none.</summary>
 		public CityInfo GetCity(MapLocation loc)
 		{
-			CityInfo city = FindCity(loc);
-			return city ?? new CityInfo { Location = loc };
+			return FindCity(loc) ?? new CityInfo { Location = loc };
 		}
 		internal CityInfo FindCity(MapLocation loc) { return P.Cities.Find(c => c.Location.X == loc.X && c.Location.Y == loc.Y); }
 

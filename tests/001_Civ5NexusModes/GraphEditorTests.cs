@@ -96,8 +96,7 @@ namespace Civ5NexusModes.Tests
 			graph.DefaultState = graph.Nodes[0];
 			IStateGraphSocket transition = (IStateGraphSocket)((IStateGraphNode)graph.Nodes[0]).CreateSocket();
 			transition.Connect(graph.Nodes[1]);
-			FFSMConditionCheckStateTime condition = new FFSMConditionCheckStateTime(transition) { Value = 1.5f };
-			transition.Nubs.Add(condition);
+			transition.Nubs.Add(new FFSMConditionCheckStateTime(transition) { Value = 1.5f });
 			graph.Nodes[0].Sockets.Add(transition);
 			m_Granny.SaveStateGraph(graph, Fsm);
 		}

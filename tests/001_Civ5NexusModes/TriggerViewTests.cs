@@ -171,8 +171,7 @@ namespace Civ5NexusModes.Tests
 
 		static void Key(Form view, Keys keys)
 		{
-			Message message = new Message();
-			view.GetType().GetMethod("ProcessCmdKey", Hidden).Invoke(view, new object[] { message, keys });
+			view.GetType().GetMethod("ProcessCmdKey", Hidden).Invoke(view, new object[] { new Message(), keys });
 		}
 
 		static void EnableEdit(Form view)

@@ -257,8 +257,7 @@ namespace Telterex.Framework.Scrollables
 		{
 			if ( updating > 0 )
 				return;
-			int count = Rows.Count;
-			scrollBar.Maximum = Math.Max( 0, count - VisibleRowCount );
+			scrollBar.Maximum = Math.Max( 0, Rows.Count - VisibleRowCount );
 			scrollBar.Visible = scrollBar.Maximum > 0;
 			Invalidate();
 			LayoutChanged?.Invoke( this, EventArgs.Empty );

@@ -17,7 +17,7 @@ namespace GameStandIn
 		readonly bool[] m_BoneFlags = { true, false, true, false, false, false };
 		readonly Color[] m_Colors = { Color.Yellow, Color.Orange, Color.Red, Color.Lime, Color.Blue, Color.White, Color.Cyan };
 		string m_BoneFilter = "";
-		bool m_FPS;
+		bool m_FPSEnabled;
 		int m_AssetId;
 
 		public override string[][] Table
@@ -66,7 +66,7 @@ namespace GameStandIn
 					m_Colors[(int)args[1]] = (Color)args[2];
 					break;
 				case "SetFPSEnable":
-					m_FPS = (bool)args[1];
+					m_FPSEnabled = (bool)args[1];
 					break;
 				default:
 					if (name.StartsWith("BoneShow"))
@@ -82,7 +82,7 @@ namespace GameStandIn
 			Send("BoneSetFilter", m_AssetId, m_BoneFilter);
 			for (int i = 0; i < m_Colors.Length; i++)
 				Send("ColorType", m_AssetId, i, m_Colors[i]);
-			Send("FPSEnable", m_AssetId, m_FPS);
+			Send("FPSEnable", m_AssetId, m_FPSEnabled);
 		}
 
 		void SendBounds()

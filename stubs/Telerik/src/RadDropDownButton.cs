@@ -42,8 +42,7 @@ namespace Telerik.WinControls.UI
 			{
 				if (item.Visibility != ElementVisibility.Visible)
 					continue;
-				RadItem picked = item;
-				menu.Items.Add(item.Text, item.Image, (s, a) => picked.PerformClick());
+				menu.Items.Add(item.Text, item.Image, (s, a) => item.PerformClick());
 			}
 			menu.Show(this, 0, Height);
 		}
