@@ -82,6 +82,10 @@ namespace FireGraphics.Tests
 			Telterex.Framework.Camera.CameraState camera = ViewerSession.Field<Telterex.Framework.Camera.CameraState>(view, "CameraState");
 			ViewerSession.Until(() => camera.Target.Equals(new Vec3(1, 2, 3)));
 			Assert.True(ViewerSession.Field<ToolStripMenuItem>(view, "BoneShowPoints").Checked);
+
+			// A shader build's progress past the bar's maximum so far.
+			typeof(RenderForm).GetMethod("ShaderCallback", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(view, new object[] { "Compiling,Shaders/Skinned.fsl,150,200" });
+			Assert.Equal(150, ViewerSession.Field<ToolStripProgressBar>(view, "statusProgress").Value);
 		}
 
 		[Fact]

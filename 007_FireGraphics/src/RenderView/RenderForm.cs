@@ -255,8 +255,8 @@ namespace FireGraphics.RenderView
             // contain none. Fewer than four fields throws.
             string[] strs = message.Split( ',' );
             this.statusLabel.Text = string.Format( "{0}: {1}", strs[0], Path.GetFileName( strs[1] ) );
-            this.statusProgress.Value = Transpose.FromString<int>( strs[2] );
             this.statusProgress.Maximum = Transpose.FromString<int>( strs[3] );
+            this.statusProgress.Value = Transpose.FromString<int>( strs[2] );
             this.statusProgress.Visible = true;
         }
 
