@@ -31,6 +31,9 @@ namespace WorldBuilder
             // this only copies the fields and attaches nothing.
             m_Editor_MapChanged(null, System.EventArgs.Empty);
 
+            // Filling the list selects its first entry; the handler is off meanwhile, so an open
+            // map keeps its world type.
+            m_cmbWorldType.SelectedIndexChanged -= new EventHandler(m_cmbWorldType_SelectedIndexChanged);
             m_cmbWorldType.BeginUpdate();
             m_cmbWorldType.Items.Clear();
 
@@ -59,6 +62,7 @@ namespace WorldBuilder
             }
 
             m_cmbWorldType.EndUpdate();
+            m_cmbWorldType.SelectedIndexChanged += new EventHandler(m_cmbWorldType_SelectedIndexChanged);
         }
 
         public void Activate()

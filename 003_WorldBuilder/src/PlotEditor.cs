@@ -553,7 +553,12 @@ namespace WorldBuilder
                     }
 
                     MapLocation loc = m_MapView.Selection.GetAt(0);
-                    if (featureType < 0)
+                    // "No Feature" on a plot with a natural wonder removes the wonder.
+                    if (featureType < 0 && m_Map.GetNaturalWonderType(loc) < Program.Mod.NaturalWonderTypes.Length)
+                    {
+                        m_Map.CommandManager.Do(new ChangeNaturalWonderType(loc));
+                    }
+                    else if (featureType < 0)
                     {
                         m_Map.CommandManager.Do(new ChangeFeatureType(loc));
                     }
@@ -834,7 +839,11 @@ namespace WorldBuilder
             if (!m_bUpdatingPlotInfo && m_MapView != null && m_MapView.Selection.Size == 1)
             {
                 MapLocation loc = m_MapView.Selection.GetAt(0);
-                m_Map.CommandManager.Do(new ChangeFeatureType(loc));
+                // The button is also enabled for a natural wonder, which it removes instead.
+                if (m_Map.GetNaturalWonderType(loc) < Program.Mod.NaturalWonderTypes.Length)
+                    m_Map.CommandManager.Do(new ChangeNaturalWonderType(loc));
+                else
+                    m_Map.CommandManager.Do(new ChangeFeatureType(loc));
             }
         }
 

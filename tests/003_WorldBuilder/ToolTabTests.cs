@@ -146,6 +146,14 @@ namespace WorldBuilder.Tests
 				Assert.Equal(0u, m_Map.GetNaturalWonderType(Land));
 				Undo();
 				Assert.Equal(Map.None, m_Map.GetNaturalWonderType(Land));
+
+				// Remove Feature and "No Feature" take a natural wonder off too.
+				Select(tool, "m_cmbFeatureType", "Great Crater");
+				Call(tool, "m_btnRemoveFeature_Click", null, EventArgs.Empty);
+				Assert.Equal(Map.None, m_Map.GetNaturalWonderType(Land));
+				Undo();
+				Select(tool, "m_cmbFeatureType", "No Feature");
+				Assert.Equal(Map.None, m_Map.GetNaturalWonderType(Land));
 			});
 		}
 
@@ -569,6 +577,9 @@ namespace WorldBuilder.Tests
 				Assert.True(m_Map.WorldWrap && m_Map.RandomResources && m_Map.RandomGoodies);
 				Assert.Equal("WORLDSIZE_SMALL", m_Map.WorldType);
 				Assert.Equal(Map.None, m_Map.GetResourceType(Land));
+				// Loading the mod data again initialises the tools; the open map keeps its world type.
+				UI.MapEditor.Init();
+				Assert.Equal("WORLDSIZE_SMALL", m_Map.WorldType);
 				m_Map.CommandManager.Undo(m_Map.CommandManager.UndoStackSize - steps);
 				Assert.False(m_Map.WorldWrap || m_Map.RandomResources || m_Map.RandomGoodies);
 				Assert.Equal("", m_Map.WorldType);
