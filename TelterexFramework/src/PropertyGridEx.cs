@@ -15,7 +15,7 @@ namespace Telterex.Framework
 		string filter = "";
 		bool readOnly;
 		bool wrapping;
-		readonly Dictionary<string, object> oldValues = new Dictionary<string, object>();
+		readonly Dictionary<string, List<object>> oldValues = new Dictionary<string, List<object>>();
 
 		[Browsable( false ), DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public IServiceProvider ServiceProvider { get; set; }
@@ -69,13 +69,14 @@ namespace Telterex.Framework
 
 		/// <summary>
 		/// Reports as OldValue the value the property had when the selection was made or last
-		/// changed or refreshed (Mono's grid reports the new value).
+		/// changed or refreshed (Mono's grid reports the new value); with several objects selected,
+		/// a List&lt;object&gt; of each one's value, in the order of the selection.
 		/// </summary>
 		protected override void OnPropertyValueChanged( PropertyValueChangedEventArgs e )
 		{
-			object old;
+			List<object> old;
 			if ( e.ChangedItem?.PropertyDescriptor != null && oldValues.TryGetValue( e.ChangedItem.PropertyDescriptor.Name, out old ) )
-				e = new PropertyValueChangedEventArgs( e.ChangedItem, old );
+				e = new PropertyValueChangedEventArgs( e.ChangedItem, old.Count == 1 ? old[0] : old );
 			RememberValues();
 			base.OnPropertyValueChanged( e );
 		}
@@ -92,9 +93,16 @@ namespace Telterex.Framework
 			object[] selected = SelectedObjects;
 			if ( selected == null || selected.Length == 0 || selected[0] == null )
 				return;
-			object target = selected[0] is View ? ( (View)selected[0] ).Target : selected[0];
-			foreach ( PropertyDescriptor property in TypeDescriptor.GetProperties( target ) )
-				oldValues[property.Name] = property.GetValue( target );
+			foreach ( object item in selected )
+			{
+				object target = item is View ? ( (View)item ).Target : item;
+				foreach ( PropertyDescriptor property in TypeDescriptor.GetProperties( target ) )
+				{
+					if ( !oldValues.ContainsKey( property.Name ) )
+						oldValues[property.Name] = new List<object>();
+					oldValues[property.Name].Add( property.GetValue( target ) );
+				}
+			}
 		}
 
 		void Wrap()

@@ -304,6 +304,15 @@ namespace Civ5NexusModes.Tests
 			Assert.Equal(new[] { 0.25f }, Times(view, 12, "Sound"));
 			Redo(view);
 			Assert.Equal(new[] { 0.4f }, Times(view, 12, "Sound"));
+
+			// Keys of different times edited together each get their own time back.
+			TimeLine(view).TimeTrack.SelectedKeys.Clear();
+			TimeLine(view).TimeTrack.SelectedKeys.AddRange(Keys(view, 12, "Sound").Concat(Keys(view, 12, "Effect")).ToArray());
+			EditInGrid(view, "Time", 0.7f);
+			Assert.Equal(new[] { 0.7f }, Times(view, 12, "Effect"));
+			Undo(view);
+			Assert.Equal(new[] { 0.4f }, Times(view, 12, "Sound"));
+			Assert.Equal(new[] { 0.5f }, Times(view, 12, "Effect"));
 		}
 
 		[Fact]

@@ -547,9 +547,9 @@ namespace Civ5NexusModes.AssetViewer
 				triggers.Add( key.Trigger );
 			}
 
-			// One old value, e.OldValue, is recorded for every selected trigger, since the grid
-			// reports a single change.
-			undoStack.Add( new UndoTriggerFields( triggers, e.ChangedItem.PropertyDescriptor.Name, e.OldValue ) );
+			// With several triggers selected, e.OldValue lists each one's old value.
+			List<object> oldValues = e.OldValue as List<object>;
+			undoStack.Add( oldValues != null ? new UndoTriggerFields( triggers, e.ChangedItem.PropertyDescriptor.Name, oldValues ) : new UndoTriggerFields( triggers, e.ChangedItem.PropertyDescriptor.Name, e.OldValue ) );
 
 			Modified = true;
 			timeLineControl.TimeTrack.Invalidate();
